@@ -6,7 +6,6 @@ namespace DrariRen
 {
     public partial class FormMain : Form
     {
-        public static bool m_bLicenseExist = false;
 
         /// <summary>
         /// These are static fields, not const, so any code in the class can change them at runtime.

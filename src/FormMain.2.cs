@@ -21,27 +21,8 @@ namespace DrariRen
 {
     public partial class FormMain : Form
     {
-        public static System.Resources.ResourceManager m_ResLang;
 
-        private bool m_bWizardDlg = false;
-        private frmWizard m_frmWizardWindow = null;
-        public frmImageEditor m_frmImageEditorWindow = null;
-        private SQLiteConnection m_SqlConn;
-        private DBConnecter m_DBConnecter;
-        private DataTable m_DataTable;
-        public int m_nCurrentDevice = 0;
-        public string m_szCurrentDevice;
-        public SQLiteConnection sqlite_conn;
-        public bool bDeviceOnline = false;
-        private FormGenie frmGenie = null;
-        public bool m_bGenieDlg = false;
-        public int m_nGenieID;
-        public int m_nAddPictoIdx = -1;
-        public int m_nReadImgCnt = 0;
-        public UserRect URect = new UserRect();
-        private frmSearchResult frmSearchResultWindow = null;
 
-        private bool m_bZoomOutBtn = false;
         private void btnL90_Click(object sender, EventArgs e)
         {
             if (PB_Main.Image == null)
@@ -109,8 +90,6 @@ namespace DrariRen
             URect.setCropButtonUnChecked();
         }
 
-        public PictureBox PB_Main;
-        public ComboBox COMBO_DEVICE_LIST;
 
         /// <summary>
         /// Each step doubles the picture box size; the ratio counts steps, not a scale factor, so 4
@@ -258,17 +237,6 @@ namespace DrariRen
             m_arScanList.RemoveAt(j);
             RefreshScanList(false, true);
         }
-        private ListView lvScanList;
-        private int m_nZoomRatio;
-        public string m_szDBPath;
-        public string m_szSavePath;
-        public string m_szTmpPath;
-        public string m_szDocPath;
-        public string m_szScanFile;
-        private List<string> m_arScanList;
-        public nint m_hAviScanHnd;
-        private List<ST_DEVICE_INFO> m_listActiveDeviceInfo;
-        public string[] m_arGeniePath;
         private void InitPath()
         {
             if (!Directory.Exists(m_szSavePath))
@@ -890,22 +858,9 @@ namespace DrariRen
             return true;
         }
         #endregion
-        private Button btnZoomOut;
-        private Button btnZoomIn;
-        private Label lbZoomRatio;
-        public PictureBox PB_WQAttach;
-        public PictureBox PB_AnswerPic;
-        public PictureBox PB_ConceptPic;
-        private ToolStripButton TSB_Scan;
-        private ToolStripButton TSB_ZoomIn;
-        private ToolStripLabel LSB_ZoomRatio;
-        private ToolStripButton TSB_ZoomOut;
 
-        public string[] TABLE_VERSION = { "School", "Exam_Subject", "Region", "Exam_Volume", "Signing_Address", "Department" };
 
-        private bool m_bZoomInBtn = false;
 
-        public bool m_bBtnEnable = false;
 
         public static bool m_bLicenseExist = false;
     }
