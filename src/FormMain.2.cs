@@ -625,7 +625,7 @@ namespace DrariRen
                                 Bitmap bmp = null;
                                 // An existing picture gets the new image merged into it instead of
                                 // being replaced.
-                                IL_MergeImage(new Bitmap(PB_AddImg.Image), new Bitmap(ImgDoneCopy), 0, ref bmp);
+                                UserRect.IL_MergeImage(new Bitmap(PB_AddImg.Image), new Bitmap(ImgDoneCopy), 0, ref bmp);
                                 PB_AddImg.Image = bmp;
                             }
                         }

@@ -388,7 +388,7 @@ namespace DrariRen
 		/// bLatest selects the last item, and otherwise the selection is kept. bDelete moves the
 		/// selection back by one, so after a delete the item before the removed one is selected.
 		/// </summary>
-		private void RefreshScanList(bool bLatest, bool bDelete)
+		private void RefreshScanList(bool bLatest, bool bDelete = false)
 		{
 			// An empty scan list only clears the views and selects nothing, since there would be
 			// no item to index.

@@ -585,6 +585,51 @@ namespace DrariRen
         }
 
         /// <summary>
+        /// Writes the edited blank exam page, which the image editor leaves in the temp folder as
+        /// BlankExamTemp_Edited.jpg, as the only content of fname.docx in the Word output folder,
+        /// fitted to an A4 page in the chosen orientation, and keeps the file's path in oFilePath.
+        /// </summary>
+        private void ExportToWordBlankExam(string fname, bool IsLandscape)
+        {
+            IniManager cf = new IniManager(m_szINIPath);
+            string szPath = cf.ReadIniFile("ExportCommon", "OutputPath", m_szDocPath);
+            string szImgPath = m_szTmpPath + "BlankExamTemp_Edited.jpg";
+            ulong nPageW = IsLandscape ? 16838UL : 11906UL;
+            ulong nPageH = IsLandscape ? 11906UL : 16838UL;
+
+            XWPFDocument xdoc = new XWPFDocument();
+            xdoc.Document.body.sectPr = new CT_SectPr();
+            CT_SectPr srcPr = xdoc.Document.body.sectPr;
+            srcPr.pgSz.w = nPageW;
+            srcPr.pgSz.h = nPageH;
+            srcPr.pgMar.left = ((ulong)400);
+            srcPr.pgMar.right = ((ulong)400);
+            srcPr.pgMar.top = "500";
+            srcPr.pgMar.bottom = "500";
+
+            // The page less its margins, in points (20 twips each), bounds the picture.
+            double dMaxW = (nPageW - 800) / 20.0;
+            double dMaxH = (nPageH - 1000) / 20.0 - 20;
+            XWPFRun run = xdoc.CreateParagraph().CreateRun();
+            using (FileStream fs = new FileStream(szImgPath, FileMode.Open, FileAccess.Read))
+            {
+                double dScale;
+                using (Bitmap img = new Bitmap(szImgPath))
+                {
+                    dScale = Math.Min(dMaxW / img.Width, dMaxH / img.Height);
+                    run.AddPicture(fs, (int)NPOI.XWPF.UserModel.PictureType.JPEG, Path.GetFileName(szImgPath),
+                        (int)Units.ToEMU(img.Width * dScale), (int)Units.ToEMU(img.Height * dScale));
+                }
+            }
+
+            oFilePath = Path.Combine(szPath, fname + ".docx");
+            using (FileStream sw = new FileStream(oFilePath.ToString(), FileMode.Create))
+            {
+                xdoc.Write(sw);
+            }
+        }
+
+        /// <summary>
         /// This is the PDF twin of the exam-only export and is written to the temp folder for
         /// upload.
         /// </summary>

@@ -3,12 +3,10 @@ namespace DrariRen
     using Ionic.Zip;
     using iTextSharp.text;
     using iTextSharp.text.pdf;
-    using Myspace;
     using Newtonsoft.Json;
     using NPOI.HSSF.UserModel;
     using NPOI.SS.UserModel;
     using NPOI.XSSF.UserModel;
-    using StiLib;
     using System;
     using System.Data;
     using System.Data.Common;
@@ -127,7 +125,7 @@ namespace DrariRen
             FileStream fileoStream = null;
 
 
-            Image imgOutput = null;
+            System.Drawing.Image imgOutput = null;
 
             // The path is cleared first, so an attachment with no image leaves it empty and no
             // file is written.

@@ -13,12 +13,10 @@ using System.Security.Cryptography;
 using System.Data.SQLite;
 using System.Text.RegularExpressions;
 using System.Threading;
-using new_ui_test;
 using System.Net.Sockets;
 
 using Ionic.Zip;
 
-using DCP_TO_EDIC4;
 using System.Reflection.Emit;
 using System.Data.Common;
 
@@ -26,7 +24,6 @@ using NPOI.HSSF.Record;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
-using ST;
 using System.Diagnostics;
 
 using System.Runtime.Serialization.Formatters.Binary;

@@ -411,9 +411,9 @@ namespace DrariRen
             // The callback delegates are kept in fields so the garbage collector cannot collect
             // them while native code still holds the function pointers. They must be created
             // before InitSDK and before any scan starts.
-            this.m_CBNotify = new DeviceWrapper.AVISP_NOTIFY_CALLBACK(this.fnNotifyCallback);
-            this.m_CBEvent = new DeviceWrapper.AVISP_EVENT_NOTIFY_CALLBACK(this.fnDeviceEventCallback);
-            this.m_CBStatus = new DeviceWrapper.AVISP_SCAN_STATUS_CALLBACK(this.fnScanStatusCallback);
+            this.m_CBNotify = new DeviceWrapper.AVISP_NOTIFY_CALLBACK(fnNotifyCallback);
+            this.m_CBEvent = new DeviceWrapper.AVISP_EVENT_NOTIFY_CALLBACK(fnDeviceEventCallback);
+            this.m_CBStatus = new DeviceWrapper.AVISP_SCAN_STATUS_CALLBACK(fnScanStatusCallback);
 
             // InitSDK runs before VerifyLicense and RefreshDevice, which both call into the device
             // wrapper.

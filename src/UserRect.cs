@@ -746,7 +746,7 @@ namespace DrariRen
         /// the two and the height is their sum. Columns beyond the narrower image are filled white.
         /// Returns 0 on success and -1 when either image has a zero side.
         /// </summary>
-        private static int
+        internal static int
         IL_MergeImage( Bitmap ImageFront,  Bitmap ImageRear, int MergeType, ref Bitmap TarImage)
         {
             byte[] ByteBufFront = null;

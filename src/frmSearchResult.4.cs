@@ -16,7 +16,6 @@ namespace DrariRen
     using System.Resources;
     using System.Text;
     using System.Windows.Forms;
-    using ExcelHelper_Ver20;
     #endregion END
 
 
@@ -291,7 +290,7 @@ namespace DrariRen
 
                 File.Copy(searchFile, dstFile);
 
-                WQATTACHs insRec = new WQATTACHs();
+                FormMain.WQATTACHs insRec = new FormMain.WQATTACHs();
                 SQLiteCommand sql_cmd = sqlite_conn.CreateCommand();
                 insRec.fAttachName = tname;
                 // Only the file name is stored, with no folder, so pictures are always looked up
@@ -464,7 +463,7 @@ namespace DrariRen
 
                 File.Copy(searchFile, dstFile);
 
-                WQANSWERs insRec = new WQANSWERs();
+                FormMain.WQANSWERs insRec = new FormMain.WQANSWERs();
                 SQLiteCommand sql_cmd = sqlite_conn.CreateCommand();
                 insRec.fAnswerName = tname;
                 insRec.fAnswerPic = Path.GetFileName(dstFile);
@@ -693,7 +692,7 @@ namespace DrariRen
         /// </summary>
         private int sqlCopyInsertWQSimilarByWQID(string tname, string tswqid, string wqid)
         {
-            WQSIMILARs insRec = new WQSIMILARs();
+            FormMain.WQSIMILARs insRec = new FormMain.WQSIMILARs();
             SQLiteCommand sql_cmd = sqlite_conn.CreateCommand();
             insRec.fSimilarName = tname;
             insRec.fSimilarWQID = Convert.ToInt32(tswqid);

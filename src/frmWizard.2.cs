@@ -458,8 +458,8 @@ namespace DrariRen
         /// </summary>
         private int sqlInsertRecordNew2(string szSavePath)
         {
-            EXAMRECORD2s ER2;
-            ER2 = new EXAMRECORD2s();
+            FormMain.EXAMRECORD2s ER2;
+            ER2 = new FormMain.EXAMRECORD2s();
 
             SQLiteCommand SQ = form.sqlite_conn.CreateCommand();
             ER2.fUser = form.labUser.Text;
