@@ -145,6 +145,15 @@ namespace DrariRen
 
         }
 
+        private void TSB_Wizard_Click(object sender, EventArgs e)
+        {
+            m_frmWizardWindow = new frmWizard(this);
+            m_bWizardDlg = true;
+            m_frmWizardWindow.ShowDialog();
+            m_bWizardDlg = false;
+            m_frmWizardWindow = null;
+        }
+
         // Send image to Picture box
         public void SendImage2Picburebox(int imgid, Image imgtmp)
         {

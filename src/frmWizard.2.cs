@@ -733,5 +733,329 @@ namespace DrariRen
             bMousedown_Edit = true;
             m_PtEraseStart = e.Location;
         }
+        private void PB_PicEditPreview_MouseMove(object sender, MouseEventArgs e)
+        {
+            if (!chkPicEditErase.Checked || e.Button != MouseButtons.Left || PB_PicEditPreview.Image == null)
+                return;
+
+            if (bMousedown_Edit)
+            {
+                m_PtEraseEnd = e.Location;
+                int iX = Math.Min(m_PtEraseEnd.X, m_PtEraseStart.X);
+                int iY = Math.Min(m_PtEraseEnd.Y, m_PtEraseStart.Y);
+                int iW = Math.Abs(m_PtEraseEnd.X - m_PtEraseStart.X);
+                int iH = Math.Abs(m_PtEraseEnd.Y - m_PtEraseStart.Y);
+
+
+                if (iX < 0)
+                {
+                    iX = 0;
+                    iW = m_PtEraseEnd.X < 0 ? m_PtEraseStart.X : m_PtEraseEnd.X;
+                }
+                if (iX + (Math.Abs(m_PtEraseStart.X - m_PtEraseEnd.X)) > PB_PicEditPreview.Width)
+                {
+                    iW = PB_PicEditPreview.Width - iX;
+                }
+
+                if (iY < 0)
+                {
+                    iY = 0;
+                    iH = m_PtEraseEnd.Y < 0 ? m_PtEraseStart.Y : m_PtEraseEnd.Y;
+                }
+
+                if (iY + (Math.Abs(m_PtEraseStart.Y - m_PtEraseEnd.Y)) > PB_PicEditPreview.Height)
+                {
+                    iH = PB_PicEditPreview.Height - iY;
+                }
+
+
+                m_EraseRect = new Rectangle(iX, iY, iW, iH);
+                PB_PicEditPreview.Refresh();
+            }
+        }
+        private void PB_PicEditPreview_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (!chkPicEditErase.Checked || e.Button != MouseButtons.Left || PB_PicEditPreview.Image == null)
+                return;
+            m_PtEraseEnd = e.Location;
+            m_EraseRect = new Rectangle(0, 0, 0, 0);
+
+
+            bMousedown_Edit = false;
+            int iX = Math.Min(m_PtEraseEnd.X, m_PtEraseStart.X);
+            int iY = Math.Min(m_PtEraseEnd.Y, m_PtEraseStart.Y);
+            int iW = Math.Abs(m_PtEraseEnd.X - m_PtEraseStart.X);
+            int iH = Math.Abs(m_PtEraseEnd.Y - m_PtEraseStart.Y);
+
+
+            if (iX < 0)
+            {
+                iX = 0;
+                iW = m_PtEraseEnd.X < 0 ? m_PtEraseStart.X : m_PtEraseEnd.X;
+            }
+            if (iX + (Math.Abs(m_PtEraseStart.X - m_PtEraseEnd.X)) > PB_PicEditPreview.Width)
+            {
+                iW = PB_PicEditPreview.Width - iX;
+            }
+
+
+            if (iY < 0)
+            {
+                iY = 0;
+                iH = m_PtEraseEnd.Y < 0 ? m_PtEraseStart.Y : m_PtEraseEnd.Y;
+            }
+
+            if (iY + (Math.Abs(m_PtEraseStart.Y - m_PtEraseEnd.Y)) > PB_PicEditPreview.Height)
+            {
+                iH = PB_PicEditPreview.Height - iY;
+            }
+
+            m_ListEraseRect_Edit.Add(new Rectangle(iX, iY, iW, iH));
+
+        }
+        private void PB_PicEditPreview_Paint(object sender, PaintEventArgs e)
+        {
+            if (!chkPicEditErase.Checked || PB_PicEditPreview.Image == null)
+                return;
+
+            PB_PicEditPreview.CreateGraphics().SmoothingMode = SmoothingMode.AntiAlias;
+            e.Graphics.FillRectangle(new SolidBrush(Color.White), m_EraseRect);
+
+            foreach (Rectangle R2 in m_ListEraseRect_Edit)
+                e.Graphics.FillRectangle(new SolidBrush(Color.White), R2);
+        }
+        private void chkPicEditErase_CheckedChanged(object sender, EventArgs e)
+        {
+            if (chkPicEditErase.Checked == true)
+            {
+                PB_PicEditPreview.Cursor = new Cursor(global::DrariRen.Properties.Resources.icoEraser2_20x20.Handle);
+            }
+            else
+            {
+                PB_PicEditPreview.Cursor = Cursors.Default;
+            }
+        }
+        private void btnPicEditUndo_Click(object sender, EventArgs e)
+        {
+            if (m_ListEraseRect_Edit.Count > 0)
+            {
+                m_ListEraseRect_Edit.RemoveAt(m_ListEraseRect_Edit.Count - 1);
+                PB_PicEditPreview.Refresh();
+            }
+        }
+        /// <summary>
+        /// The edit preview holds the processed crop, not a file of its own, so it is turned in
+        /// memory only; the source scan file that the crop rotation rewrites is left alone.
+        /// </summary>
+        private void btnPicEditL90_Click(object sender, EventArgs e)
+        {
+            if (PB_PicEditPreview.Image == null)
+                return;
+            PB_PicEditPreview.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            PB_PicEditPreview.Refresh();
+        }
+        private void btnPicEditR90_Click(object sender, EventArgs e)
+        {
+            if (PB_PicEditPreview.Image == null)
+                return;
+            PB_PicEditPreview.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            PB_PicEditPreview.Refresh();
+        }
+        private void btnPicEditZoomIn_Click(object sender, EventArgs e)
+        {
+            if (PB_PicEditPreview.Image == null)
+                return;
+            m_zoomRatio_Edit++;
+
+            if (m_zoomRatio_Edit > 4)
+            {
+                m_zoomRatio_Edit--;
+                return;
+            }
+            PB_PicEditPreview.Width = Convert.ToInt32(PB_PicEditPreview.Width * 2);
+            PB_PicEditPreview.Height = Convert.ToInt32(PB_PicEditPreview.Height * 2);
+
+            if (m_zoomRatio_Edit == 4)
+                btnPicEditZoomIn.Enabled = false;
+            else
+                btnPicEditZoomIn.Enabled = true;
+
+            btnPicEditZoomOut.Enabled = true;
+            labPicEditZoomRate.Text = m_zoomRatio_Edit.ToString() + "x";
+        }
+        private void btnPicEditZoomOut_Click(object sender, EventArgs e)
+        {
+            if (PB_PicEditPreview.Image == null)
+                return;
+            m_zoomRatio_Edit--;
+
+            if (m_zoomRatio_Edit < 1)
+            {
+                m_zoomRatio_Edit++;
+                return;
+            }
+            PB_PicEditPreview.Width = Convert.ToInt32(PB_PicEditPreview.Width / 2);
+            PB_PicEditPreview.Height = Convert.ToInt32(PB_PicEditPreview.Height / 2);
+
+            if (m_zoomRatio_Edit == 1)
+                btnPicEditZoomOut.Enabled = false;
+            else
+                btnPicEditZoomOut.Enabled = true;
+
+            btnPicEditZoomIn.Enabled = true;
+            labPicEditZoomRate.Text = m_zoomRatio_Edit.ToString() + "x";
+        }
+        private void btnPicEditFitWin_Click(object sender, EventArgs e)
+        {
+            if (m_zoomRatio_Edit == 1)
+                return;
+
+            for (int i = m_zoomRatio_Edit, ii = 0; ii < i - 1; ii++)
+                btnPicEditZoomOut_Click(null, null);
+        }
+
+        private void btnPicCropPrev_Click(object sender, EventArgs e)
+        {
+            tvexNavigator.SelectedNode = tvexNavigator.Nodes[0].Nodes[0];
+            tvexNavigator.Focus();
+            tvexNavigator.SwitchPageByNode(tvexNavigator.SelectedNode);
+        }
+        private void btnPicEditPrev_Click(object sender, EventArgs e)
+        {
+            tvexNavigator.SelectedNode = tvexNavigator.Nodes[0].Nodes[1];
+            tvexNavigator.Focus();
+            tvexNavigator.SwitchPageByNode(tvexNavigator.SelectedNode);
+        }
+        private void btnFieldSetPrev_Click(object sender, EventArgs e)
+        {
+            tvexNavigator.SelectedNode = tvexNavigator.Nodes[0].Nodes[2];
+            tvexNavigator.Focus();
+            tvexNavigator.SwitchPageByNode(tvexNavigator.SelectedNode);
+        }
+        /// <summary>
+        /// Another question starts again at the load step, with no step marked done.
+        /// </summary>
+        private void btnNewWQAddNew_Click(object sender, EventArgs e)
+        {
+            for (int i = 0; i < tvexNavigator.getWQPageCount(); i++)
+                tvexNavigator.setPageDone(i, false);
+            tvexNavigator.SelectedNode = tvexNavigator.Nodes[0].Nodes[0];
+            tvexNavigator.Focus();
+            tvexNavigator.SwitchPageByNode(tvexNavigator.SelectedNode);
+            tvexNavigator.Refresh();
+        }
+        private void btnNewWQGoMain_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+        private void btnWQStartExit_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
+        /// <summary>
+        /// Scanning goes through the main form; while the wizard is open the main form hands each
+        /// scanned page to getFilePath.
+        /// </summary>
+        private void btnPicLoadScan_Click(object sender, EventArgs e)
+        {
+            form.btnScan_Click(sender, e);
+        }
+
+        private void chkPicCropCrop_CheckedChanged(object sender, EventArgs e)
+        {
+            if (!chkPicCropCrop.Checked && URect.mPictureBox != null)
+            {
+                URect.setCropButtonUnChecked();
+                URect.mPictureBox.Cursor = Cursors.Default;
+            }
+        }
+
+        private void btnPicCropSelColor_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                Point ptLowerLeft = Control.MousePosition;
+                ctmsRtbMenu.Show(ptLowerLeft);
+            }
+        }
+
+        /// <summary>
+        /// Level 0 shows the loaded page again; any other level has the main form remove the gray
+        /// from the loaded page, and SendRemoveGrayImg shows the result and enables the wizard
+        /// again.
+        /// </summary>
+        private void tbarPicCropGrayLevel_MouseCaptureChanged(object sender, EventArgs e)
+        {
+            if (PB_CropPreview.Image == null)
+            {
+                tbarPicCropGrayLevel.Value = 0;
+                return;
+            }
+
+            int grayvline = tbarPicCropGrayLevel.Value;
+
+            if (grayvline == 0)
+            {
+                CB_PicCropGrayLevel.Checked = false;
+                FileStream wFileStream = new FileStream(m_szFileOrg, FileMode.Open, FileAccess.Read);
+                PB_CropPreview.Image = new Bitmap(wFileStream);
+                wFileStream.Close();
+            }
+            else
+            {
+                CB_PicCropGrayLevel.Checked = true;
+                this.Enabled = false;
+                form.RemoveGray(grayvline, 1, m_szFileOrg);
+            }
+        }
+
+        private void pboxWQImportance_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                StarMousedown = true;
+                StarStartpoint = e.Location;
+            }
+        }
+        private void pboxWQImportance_MouseMove(object sender, MouseEventArgs e)
+        {
+        }
+        private void pboxWQImportance_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (StarMousedown)
+            {
+                StarEndpoint = e.Location;
+                StarMousedown = false;
+            }
+        }
+        private void pboxWQMastery_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                StarMousedown = true;
+                StarStartpoint = e.Location;
+            }
+        }
+        private void pboxWQMastery_MouseMove(object sender, MouseEventArgs e)
+        {
+        }
+        private void pboxWQMastery_MouseUp(object sender, MouseEventArgs e)
+        {
+            if (StarMousedown)
+            {
+                StarEndpoint = e.Location;
+                StarMousedown = false;
+            }
+        }
+        private void tbarImportance_ValueChanged(object sender, EventArgs e)
+        {
+        }
+        private void tbarMastery_ValueChanged(object sender, EventArgs e)
+        {
+        }
+        private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+        }
     }
 }

@@ -42,6 +42,7 @@ namespace DrariRen
             CreateKeepColorMenu();
 
             URect = new UserRect(new Rectangle(0, 0, 0, 0), 1, form);
+            URect.SetPictureBox(this, PB_CropPreview);
         }
 
         /// <summary>
