@@ -322,13 +322,13 @@ namespace DrariRen
             Setting_TSMI_KindReason.Text = m_ResLang.GetString("MAIN_MENU_SETTING_REASONKIND");
 
             // set tabpage value
-            lbDCPTOEDIC4.TabPages[0].Text = m_ResLang.GetString("MAIN_GENERAL_WQ");
-            // This assumes lbDCPTOEDIC4 has at least five tab pages; with fewer, the indexer
+            tabControlWQ.TabPages[0].Text = m_ResLang.GetString("MAIN_GENERAL_WQ");
+            // This assumes tabControlWQ has at least five tab pages; with fewer, the indexer
             // throws.
-            lbDCPTOEDIC4.TabPages[1].Text = m_ResLang.GetString("MAIN_GENERAL_WQATTACH");
-            lbDCPTOEDIC4.TabPages[2].Text = m_ResLang.GetString("MAIN_GENERAL_WQANSWER");
-            lbDCPTOEDIC4.TabPages[3].Text = m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT");
-            lbDCPTOEDIC4.TabPages[4].Text = m_ResLang.GetString("MAIN_GENERAL_WQSIMILAR");
+            tabControlWQ.TabPages[1].Text = m_ResLang.GetString("MAIN_GENERAL_WQATTACH");
+            tabControlWQ.TabPages[2].Text = m_ResLang.GetString("MAIN_GENERAL_WQANSWER");
+            tabControlWQ.TabPages[3].Text = m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT");
+            tabControlWQ.TabPages[4].Text = m_ResLang.GetString("MAIN_GENERAL_WQSIMILAR");
 
             rtboxPictureTag.Text = m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_TXT_KEYWORD");
             btnCropPictureSave.Text = m_ResLang.GetString("MAIN_GENERAL_FINISHTHISWQ");

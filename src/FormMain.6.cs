@@ -274,7 +274,7 @@ namespace DrariRen
             rtboxAnswerText1.Text = m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER");
             rtboxConceptText.Text = m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT");
             // Index 0 must exist in this list, or setting it throws.
-            lbDCPTOEDIC4.SelectedIndex = 0;
+            tabControlWQ.SelectedIndex = 0;
         }
 
         //取得加入後的編號ID

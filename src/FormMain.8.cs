@@ -171,9 +171,9 @@ namespace DrariRen
             System.Drawing.Graphics g = e.Graphics;
             System.Drawing.Brush _textBrush;
             // Get the item from the collection.
-            TabPage _tabPage = (TabPage)lbDCPTOEDIC4.TabPages[e.Index];
+            TabPage _tabPage = (TabPage)tabControlWQ.TabPages[e.Index];
             // Get the real bounds for the tab rectangle.
-            System.Drawing.Rectangle _tabBounds = lbDCPTOEDIC4.GetTabRect(e.Index);
+            System.Drawing.Rectangle _tabBounds = tabControlWQ.GetTabRect(e.Index);
 
             // Only the selected tab gets a solid white fill; the others are filled transparent,
             // which leaves the existing background showing.

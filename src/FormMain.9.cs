@@ -168,24 +168,24 @@ namespace DrariRen
                     Bitmap imgAtt = new Bitmap(imgtmp);
                     PB_WQAttach.Image = (Image)imgAtt.Clone();
                     //
-                    lbDCPTOEDIC4.SelectedIndex = 1;     // force to change to attachment image panel
+                    tabControlWQ.SelectedIndex = 1;     // force to change to attachment image panel
                     // Calling the handler directly opens the editor. It does nothing if
                     // PB_WQAttach.Image is null.
                     btnWQAttachEdit_Click(null, null);  // force to open photo editor
                     break;
                 case 2: // Attachment  2:2013/12/18
                     PB_WQAttach.Image = imgtmp;
-                    lbDCPTOEDIC4.SelectedIndex = 1;     // force to change to attachment image panel
+                    tabControlWQ.SelectedIndex = 1;     // force to change to attachment image panel
                     btnWQAttachEdit_Click(null, null);  // force to open photo editor
                     break;
                 case 3: // Answer 1 3:2013/12/18
                     PB_AnswerPic.Image = imgtmp;
-                    lbDCPTOEDIC4.SelectedIndex = 2;
+                    tabControlWQ.SelectedIndex = 2;
                     btnAnswerPic1Edit_Click(null, null);
                     break;
                 case 4: // Concept 4:2013/12/18
                     PB_ConceptPic.Image = imgtmp;
-                    lbDCPTOEDIC4.SelectedIndex = 3;
+                    tabControlWQ.SelectedIndex = 3;
                     btnConceptPicEdit_Click(null, null);
                     break;
 

@@ -612,7 +612,7 @@ namespace DrariRen
             Draw(mPictureBox.CreateGraphics());
             mPictureBox.Refresh();            
             // The form's list is moved to the slot that has just received the picture.
-            _F1.lbDCPTOEDIC4.SelectedIndex = _F1.m_nAddPictoIdx;
+            _F1.tabControlWQ.SelectedIndex = _F1.m_nAddPictoIdx;
             _F1.SwitchUIProportionByOutside();
             _F1.m_nAddtoMode = 0;
         }
