@@ -690,7 +690,7 @@ namespace DrariRen
 			{
 				foreach (object obj in arrayList)
 				{
-					string text = Path.Combine(this.m_SearchResult.m_szSavePath, obj.ToString());
+					string text = Path.Combine(this._F1.m_szSavePath, obj.ToString());
 					if (File.Exists(text))
 					{
 						File.Delete(text);
@@ -703,12 +703,12 @@ namespace DrariRen
 		{
 			// This compares the count of highlighted grid rows, not the checked or already-output
 			// rows, against the limit.
-			if (this.dgvRecord.SelectedRows.Count >= this.m_SearchResult.getMAX_OUTPUT_COUNT())
+			if (this.dgvRecord.SelectedRows.Count >= this._F1.getMAX_OUTPUT_COUNT())
 			{
 				string[] array = new string[5];
 				array[0] = FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_1");
 				array[1] = " ";
-				array[2] = this.m_SearchResult.getMAX_OUTPUT_COUNT().ToString();
+				array[2] = this._F1.getMAX_OUTPUT_COUNT().ToString();
 				array[3] = " ";
 				array[4] = FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_2");
 				MessageBox.Show(string.Concat(array));
@@ -719,7 +719,7 @@ namespace DrariRen
 				return;
 			}
 			string[] array2 = new string[this.dgvRecord.ColumnCount];
-			IEnumerator enumerator = this.dgvRecord.Rows.GetEnumerator();
+			IEnumerator enumerator = ((IEnumerable)this.dgvRecord.Rows).GetEnumerator();
 			{
 				while (enumerator.MoveNext())
 				{
@@ -748,7 +748,7 @@ namespace DrariRen
 							array2[i] = ((dataGridViewRow.Cells[i].Value == null) ? "" : dataGridViewRow.Cells[i].Value.ToString());
 						}
 						bool flag2 = false;
-						IEnumerator enumerator2 = this.dgvOutputList.Rows.GetEnumerator();
+						IEnumerator enumerator2 = ((IEnumerable)this.dgvOutputList.Rows).GetEnumerator();
 						{
 							while (enumerator2.MoveNext())
 							{
@@ -802,7 +802,7 @@ namespace DrariRen
 				return;
 			}
 			ArrayList arrayList = new ArrayList();
-			IEnumerator enumerator = this.dgvOutputList.Rows.GetEnumerator();
+			IEnumerator enumerator = ((IEnumerable)this.dgvOutputList.Rows).GetEnumerator();
 			{
 				while (enumerator.MoveNext())
 				{

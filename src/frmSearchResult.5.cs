@@ -526,6 +526,17 @@ namespace DrariRen
             setEditEnable(true);
         }
 
+        /// <summary>
+        /// Edit mode gates the picture-edit buttons, which also check m_bEditMode themselves.
+        /// </summary>
+        private void setEditEnable(bool bEnable)
+        {
+            m_bEditMode = bEnable;
+            btnWQAttachEdit.Enabled = bEnable;
+            btnAnswerPic1Edit.Enabled = bEnable;
+            btnConceptPicEdit.Enabled = bEnable;
+        }
+
         public System.Windows.Forms.Panel GetRatingBarParent()
         {
             return this.panel16;
@@ -797,6 +808,28 @@ namespace DrariRen
 
             m_frmImageEditorWindow = new frmImageEditor(_F1, PB_AnswerPic.Image, 3, this);
             m_frmImageEditorWindow.Show();
+        }
+
+        /// <summary>
+        /// The image editor hands its result back here: 2 is the attachment, 3 the answer picture
+        /// and 5 the concept picture, as in FormMain.ReturnEditedPicture.
+        /// </summary>
+        public void ReturnEditedPicture(Image img, int nMode)
+        {
+            if (img == null) return;
+            Image tmp = new Bitmap(img);
+            switch (nMode)
+            {
+                case 2:
+                    PB_WQAttach.Image = tmp;
+                    break;
+                case 3:
+                    PB_AnswerPic.Image = tmp;
+                    break;
+                case 5:
+                    PB_ConceptPic.Image = tmp;
+                    break;
+            }
         }
         #endregion
     }
