@@ -142,9 +142,7 @@ namespace DrariRen
 
         public void setAns1PicText(Image pictmp, string txttmp)
         {
-            // The answer picture is set as BackgroundImage, not Image, so the answer handlers,
-            // which check PB_AnswerPic.Image, do not see it.
-            PB_AnswerPic.BackgroundImage = pictmp;
+            PB_AnswerPic.Image = pictmp;
             rtboxAnswerText1.Text = txttmp;
         }
 
