@@ -464,7 +464,7 @@ namespace DrariRen
 
             m_UploadConnector = new UploadConnector(cbUploadState);
             m_UploadConnector.currPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location)
-                                            , "UploadMgr\\"); 
+                                            , "UploadMgr") + Path.DirectorySeparatorChar; 
         }
 
         /// <summary>
