@@ -116,7 +116,7 @@ static int write_all(int fd, const void *buf, size_t n)
 {
     for (size_t put = 0; put < n; )
     {
-        ssize_t r = write(fd, (const char *)buf + put, n - put);
+        ssize_t r = send(fd, (const char *)buf + put, n - put, MSG_NOSIGNAL);
         if (r <= 0) return 0;
         put += r;
     }
