@@ -475,7 +475,7 @@ namespace DrariRen
             ER2.fWQImportance = tbarImportance.Value;
             ER2.fWQMastery = tbarMastery.Value;
             ER2.fWQType =cboxWQType.Items.Count>0? cboxWQType.Text : "";
-            ER2.fWQKind = "";
+            ER2.fWQKind = cboxWQStyle.Items.Count>0? cboxWQStyle.Text : "";
 
 
             SQ.CommandText = "INSERT INTO " + form.TableNameWQ + " (User, Grade, Subject, WQPic, CreateDate, CreateTime, PicTag, WQSource, WQTopic,  WQReason, WQImportance, WQMastery, WQType, WQKind)  VALUES (:fUser, :fGrade,:fSubject,:fWQPic,:fCreateDate,:fCreateTime,:fPicTag, :fWQSource, :fWQTopic,:fWQReason, :fWQImportance,:fWQMastery,:fWQType,:fWQKind)";
