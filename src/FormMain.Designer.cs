@@ -398,7 +398,7 @@ namespace DrariRen
             // FormMain (maximised at Load)
             //
             this.ClientSize = new Size(1280, 720);
-            this.Controls.AddRange(new Control[] { this.panCropPicture, this.panMain, this.panScanPreview, this.panel1 });
+            this.Controls.AddRange(new Control[] { this.panCropPicture, this.panScanPreview, this.panMain, this.panel1 });
             this.Load += this.FormMain_Load;
             this.Shown += this.FormMain_Shown;
             this.ResizeEnd += this.FormMain_ResizeEnd;
