@@ -29,9 +29,8 @@ namespace DrariRen
         /// </summary>
         public String m_szDBPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\Belmeza"
                                     + "\\DrariRen";
-        public string m_szSavePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Belmeza"
-                                    + "\\DrariRen\\";
-        public string m_szTmpPath = Path.GetTempPath() + "Belmeza" + "\\DrariRen\\";
+        public string m_szSavePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Belmeza", "DrariRen") + Path.DirectorySeparatorChar;
+        public string m_szTmpPath = Path.Combine(Path.GetTempPath(), "Belmeza", "DrariRen") + Path.DirectorySeparatorChar;
         public String m_szDocPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Belmeza"
                                     + "\\DrariRen\\";
         public string m_szScanFile = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + "\\Belmeza"

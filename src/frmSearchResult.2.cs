@@ -764,7 +764,10 @@ namespace DrariRen
 						}
 						if (!flag2)
 						{
-							this.dgvOutputList.Rows.Add(array2);
+							// The row is filled before it is added, so RowsAdded already sees its WQID (Mono's Rows.Add(values) adds first, then fills).
+							DataGridViewRow row = new DataGridViewRow();
+							row.CreateCells(this.dgvOutputList, array2);
+							this.dgvOutputList.Rows.Add(row);
 							this.alOutputList.Add(array2[1]);
 						}
 					}

@@ -201,7 +201,11 @@ namespace DrariRen
 
                 foreach (DataRow DR in DT.Rows)
                 {
-                    dgvAttachList.Rows.Add(new object[]{DR["ATTID"], DR["AttachName"], DR["AttachPic"], DR["CreateDate"], DR["WQID"]});
+                    // The row is filled before it is added, so SelectionChanged on the first row already
+                    // reads its values (Mono's Rows.Add(values) adds the row first, then fills it).
+                    DataGridViewRow row = new DataGridViewRow();
+                    row.CreateCells(dgvAttachList, new object[]{DR["ATTID"], DR["AttachName"], DR["AttachPic"], DR["CreateDate"], DR["WQID"]});
+                    dgvAttachList.Rows.Add(row);
                 }
             }
 
@@ -292,7 +296,9 @@ namespace DrariRen
 
                 foreach (DataRow DR in DT.Rows)
                 {
-                    dgvAnswerList.Rows.Add(new object[]{DR["ANSID"], DR["AnswerName"], DR["AnswerPic"], DR["AnswerText"], DR["CreateDate"], DR["WQID"]});
+                    DataGridViewRow row = new DataGridViewRow();
+                    row.CreateCells(dgvAnswerList, new object[]{DR["ANSID"], DR["AnswerName"], DR["AnswerPic"], DR["AnswerText"], DR["CreateDate"], DR["WQID"]});
+                    dgvAnswerList.Rows.Add(row);
                 }
             }
 
@@ -381,7 +387,9 @@ namespace DrariRen
 
                 foreach (DataRow DR in DT.Rows)
                 {
-                    dgvConceptList.Rows.Add(new object[]{DR["CONID"], DR["ConceptName"], DR["ConceptPic"], DR["ConceptText"], DR["CreateDate"], DR["WQID"]});
+                    DataGridViewRow row = new DataGridViewRow();
+                    row.CreateCells(dgvConceptList, new object[]{DR["CONID"], DR["ConceptName"], DR["ConceptPic"], DR["ConceptText"], DR["CreateDate"], DR["WQID"]});
+                    dgvConceptList.Rows.Add(row);
                 }
             }
 
@@ -734,11 +742,13 @@ namespace DrariRen
             tabControl2.SelectedIndex = 1;
             m_nRecordType = 0;
 
-            // The Save button is shown only in search mode 1. Edit is always hidden here.
+            // The Save button is shown only in search mode 1. Edit is always hidden here. Delete
+            // is shown again, since opening a record from the output list hides it.
             if (m_nSearchMode == 1)
             {
                 btnEdit.Visible = false;
                 btnSave.Visible = true;
+                btnDelete.Visible = true;
             }
             else
             {

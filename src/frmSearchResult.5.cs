@@ -338,7 +338,7 @@ namespace DrariRen
                 // An existing file name on the first attachment row is reused, so the JPEG written
                 // later overwrites that file in place; a new time-stamped name is made only when
                 // the row has none and a picture is shown.
-                if (!string.IsNullOrEmpty(dgvAttachList.Rows[0].Cells["AttachPic"].Value.ToString()))
+                if (dgvAttachList.Rows.Count > 0 && !string.IsNullOrEmpty(dgvAttachList.Rows[0].Cells["AttachPic"].Value.ToString()))
                 {
                     attachname = System.IO.Path.Combine(_F1.m_szSavePath, dgvAttachList.Rows[0].Cells["AttachPic"].Value.ToString());
                 }
@@ -354,11 +354,11 @@ namespace DrariRen
                                                                 " VALUES (:fAttachName, :fAttachPic, :fCreateDate, :fWQID)";
                 // Only the first row of each attachment, answer and concept grid is written back,
                 // so a question keeps at most one row of each after a save.
-                command.Parameters.Add("fAttachName", System.Data.DbType.String).Value = dgvAttachList.Rows[0].Cells["AttachName"].Value.ToString();
+                command.Parameters.Add("fAttachName", System.Data.DbType.String).Value = (dgvAttachList.Rows.Count > 0) ? dgvAttachList.Rows[0].Cells["AttachName"].Value.ToString() : "";
                 // The stored name is the bare file name; the folder comes from m_szSavePath when
                 // the path is rebuilt, and an empty name means no picture.
                 command.Parameters.Add("fAttachPic", System.Data.DbType.String).Value = (PB_WQAttach.Image == null) ? "" : System.IO.Path.GetFileName(attachname);
-                command.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = dgvAttachList.Rows[0].Cells["CreateDate"].Value.ToString();
+                command.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = (dgvAttachList.Rows.Count > 0) ? dgvAttachList.Rows[0].Cells["CreateDate"].Value.ToString() : "";
                 command.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = iWQID;
                 // answer is reset to the DELETE count before each += here, so its final value is
                 // not a total of all rows written; only the first UPDATE decides success.

@@ -52,7 +52,9 @@ namespace DrariRen
             // tabControl1: [0] search and output lists, [1] output (kept from an earlier layout), [2] the record detail
             //
             this.tabControl1.Dock = DockStyle.Fill;
+            this.tabControl1.Size = new Size(1280, 760);
             this.tabControl1.TabPages.AddRange(new TabPage[] { this.tabpSearchResult, this.tabpOutput, this.tabPage1 });
+            this.tabpSearchResult.Size = new Size(1272, 752);
             this.tabpSearchResult.Controls.AddRange(new Control[] { this.panel19, this.panel16 });
             //
             // panel16: keyword and filters; the rating bars are added under labFilterImportance / labFilterMastery
