@@ -198,7 +198,8 @@ namespace DrariRen
         private void cboxSearchList_SelectedValueChanged(object sender, EventArgs e)
         {
             string szSearchRecord = "";
-            tboxSearch.Text = cboxSearchList.SelectedItem.ToString();
+            // btnSearch_Click searches the toolbar box's text, so the picked entry goes there too.
+            TSTB_Search.Text = tboxSearch.Text = cboxSearchList.SelectedItem.ToString();
             btnSearch_Click(null, null);
             szSearchRecord = tboxSearch.Text;
             if (szSearchRecord.Length <= 0) return;
@@ -209,7 +210,7 @@ namespace DrariRen
             if (tboxSearch.Text.Length <= 0) return;
             if (e.KeyCode == Keys.Return)
             {
-                string szSearchRecord = tboxSearch.Text;
+                string szSearchRecord = TSTB_Search.Text = tboxSearch.Text;
                 btnSearch_Click(null, null);
                 cboxSearchList.DroppedDown = false;
             }

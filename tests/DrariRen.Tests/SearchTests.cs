@@ -58,10 +58,15 @@ public class SearchTests
     // The main window's toolbar search with szKeyword in its search box; its ShowDialog loop still runs App.Run's calls.
     static frmSearchResult Open(string szKeyword)
     {
+        App.Run(m => App.Get<ToolStripTextBox>(m, "TSTB_Search").Text = szKeyword);
+        return OpenBy(m => App.Get<ToolStripButton>(m, "TSB_Search").PerformClick());
+    }
+
+    static frmSearchResult OpenBy(Action<FormMain> trigger)
+    {
         FormMain f = App.Form;
         frmSearchResult old = App.Run(m => App.Get<frmSearchResult>(m, "frmSearchResultWindow"));
-        App.Run(m => App.Get<ToolStripTextBox>(m, "TSTB_Search").Text = szKeyword);
-        f.BeginInvoke(new MethodInvoker(() => App.Get<ToolStripButton>(f, "TSB_Search").PerformClick()));
+        f.BeginInvoke(new MethodInvoker(() => trigger(f)));
         App.WaitFor(m => App.Get<frmSearchResult>(m, "frmSearchResultWindow") is frmSearchResult s && s != old && s.Visible);
         return App.Run(m => App.Get<frmSearchResult>(m, "frmSearchResultWindow"));
     }
@@ -101,6 +106,24 @@ public class SearchTests
 
         frmSearchResult s = Open("srchB" + m_szId);
         Assert.Equal(new List<long> { nB }, App.Run(m => Ids(C<DataGridView>(s, "dgvRecord"))));
+        Close(s);
+    }
+
+    [Fact]
+    public void PickingASearchHistoryEntrySearchesIt()
+    {
+        string szWord = "srchHist" + m_szId;
+        App.Run(m =>
+        {
+            App.Get<TextBox>(m, "tboxSearch").Text = szWord;
+            App.Get<ToolStripTextBox>(m, "TSTB_Search").Text = "";
+        });
+        frmSearchResult s = OpenBy(m =>
+        {
+            ComboBox cb = App.Get<ComboBox>(m, "cboxSearchList");
+            cb.SelectedIndex = cb.Items.IndexOf(szWord);
+        });
+        Assert.Equal(szWord, App.Run(m => C<TextBox>(s, "tboxSearch").Text));
         Close(s);
     }
 
