@@ -856,6 +856,8 @@ namespace DrariRen
             }
 
             cbHeaderRecord.Checked = false;
+            // A header click also sorts the bound rows, which empties the display-only columns.
+            ConvertImpoMastShowValue(dgvRecord);
 
             m_bcbHeaderRecord_ClickIng = false;
         }

@@ -176,6 +176,21 @@ public class SearchTests
     }
 
     [Fact]
+    public void SortingTheResultsKeepsTheShownRatings()
+    {
+        SaveWQ("srchSort" + m_szId);
+        frmSearchResult s = Open("srchSort" + m_szId);
+        App.Run(m =>
+        {
+            DataGridView dgv = C<DataGridView>(s, "dgvRecord");
+            typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dgv,
+                new object[] { new DataGridViewCellMouseEventArgs(dgv.Columns["PicTag"].Index, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+            Assert.NotNull(dgv.Rows[0].Cells["ShowImportance"].Value);
+        });
+        Close(s);
+    }
+
+    [Fact]
     public void OpenedRecordMovesToTheNextWithItsAttachment()
     {
         SaveWQ("srchNavA" + m_szId);
