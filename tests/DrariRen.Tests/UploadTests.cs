@@ -9,39 +9,40 @@ public class UploadTests
     [Fact]
     public void ExportUploadPutsThePdfInTheManagersFolderAndCloseEndsIt()
     {
-        string szDir = Environment.GetEnvironmentVariable("DRARIREN_UPLOAD_DIR");
-        if (string.IsNullOrEmpty(szDir))
-        {
-            szDir = Path.Combine(Path.GetTempPath(), "upload-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("DRARIREN_UPLOAD_DIR", szDir);
-        }
+        // The connector FormMain_Load made (one a process: a second one's window class would
+        // keep the first one's procedure); a missing user32 would have thrown there.
+        UploadConnector conn = App.Form.m_UploadConnector;
+        Assert.NotEqual(IntPtr.Zero, App.Get<IntPtr>(App.Get<MessageReceiver>(conn, "m_MsgRecv"), "m_hwnd"));
+
         string szName = "exam-" + Guid.NewGuid().ToString("N") + ".pdf";
-        string szPdf = Path.Combine(Path.GetTempPath(), szName);
+        string szPdf = Path.Combine(App.Root, szName);
         File.WriteAllText(szPdf, "%PDF-1.4");
 
-        // As FormMain_Load makes it: this is where a missing user32 would throw DllNotFoundException.
-        UploadConnector conn = new UploadConnector(null);
-        conn.currPath = Path.Combine(Path.GetDirectoryName(typeof(UploadConnector).Assembly.Location), "UploadMgr") + Path.DirectorySeparatorChar;
-
-        // As ExportDoc uses it.
-        conn.startUploadProcess();
-        bool acctstatus = conn.GetAccountStatus("GoogleDrive");
-        if (!acctstatus)
+        // As ExportDoc uses it, on the window's thread.
+        Assert.True(App.Run(f =>
         {
-            acctstatus = conn.LogIn("GoogleDrive");
-        }
-        Assert.True(acctstatus);
-        conn.addFile(szPdf, "GoogleDrive", "Default");
-        conn.itsLast("GoogleDrive");
+            conn.startUploadProcess();
+            bool acctstatus = conn.GetAccountStatus("GoogleDrive");
+            if (!acctstatus)
+            {
+                acctstatus = conn.LogIn("GoogleDrive");
+            }
+            if (acctstatus)
+            {
+                conn.addFile(szPdf, "GoogleDrive", "Default");
+                conn.itsLast("GoogleDrive");
+            }
+            return acctstatus;
+        }));
 
-        string szUploaded = Path.Combine(szDir, szName);
+        string szUploaded = Path.Combine(Environment.GetEnvironmentVariable("DRARIREN_UPLOAD_DIR"), szName);
         for (int i = 0; i < 50 && !File.Exists(szUploaded); i++)
         {
             Thread.Sleep(100);
         }
         Assert.Equal("%PDF-1.4", File.ReadAllText(szUploaded));
 
-        conn.CloseUpload();
+        App.Run(f => conn.CloseUpload());
         for (int i = 0; i < 50 && MessageReceiver.FindWindow("Belmeza Upload Manager", null) != IntPtr.Zero; i++)
         {
             Thread.Sleep(100);
