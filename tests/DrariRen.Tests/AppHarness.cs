@@ -38,6 +38,9 @@ public static class App
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
         File.WriteAllText(Path.Combine(Root, "config", "user-dirs.dirs"), "XDG_PICTURES_DIR=\"" + Path.Combine(Root, "Pictures") + "\"\n");
         Environment.SetEnvironmentVariable("DRARIREN_UPLOAD_DIR", Path.Combine(Root, "uploaded"));
+        // The user32 stand-in keeps its windows under TMPDIR: this run's windows are its own.
+        Directory.CreateDirectory(Path.Combine(Root, "tmp"));
+        Environment.SetEnvironmentVariable("TMPDIR", Path.Combine(Root, "tmp"));
         Environment.SetEnvironmentVariable("DRARIREN_SCAN_PAGES", Path.Combine(Root, "pages"));
         Directory.CreateDirectory(Path.Combine(Root, "pages"));
         string szShared = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Belmeza", "DrariRen");
