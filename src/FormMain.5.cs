@@ -313,7 +313,7 @@ namespace DrariRen
                     // This uses face 1 of the MingLiU collection with Identity-H encoding so
                     // Chinese text renders. The font is not embedded, so the reader's system must
                     // supply it.
-                    BaseFont bfChinese = iTextSharp.text.pdf.BaseFont.CreateFont("c:\\windows\\fonts\\mingliu.ttc,1", iTextSharp.text.pdf.BaseFont.IDENTITY_H, iTextSharp.text.pdf.BaseFont.NOT_EMBEDDED);
+                    BaseFont bfChinese = iTextSharp.text.pdf.BaseFont.CreateFont(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Fonts), "mingliu.ttc") + ",1", iTextSharp.text.pdf.BaseFont.IDENTITY_H, iTextSharp.text.pdf.BaseFont.NOT_EMBEDDED);
                     iTextSharp.text.Font font12 = new iTextSharp.text.Font(bfChinese, 12, iTextSharp.text.Font.NORMAL);
 
                     for (int i = 0; CurrOutputWQID[i].Length > 0; i++)
@@ -701,7 +701,7 @@ namespace DrariRen
                     // Open the Document for writing
                     document.Open();
 
-                    BaseFont bfChinese = iTextSharp.text.pdf.BaseFont.CreateFont("c:\\windows\\fonts\\mingliu.ttc,1", iTextSharp.text.pdf.BaseFont.IDENTITY_H, iTextSharp.text.pdf.BaseFont.NOT_EMBEDDED);
+                    BaseFont bfChinese = iTextSharp.text.pdf.BaseFont.CreateFont(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Fonts), "mingliu.ttc") + ",1", iTextSharp.text.pdf.BaseFont.IDENTITY_H, iTextSharp.text.pdf.BaseFont.NOT_EMBEDDED);
                     iTextSharp.text.Font font12 = new iTextSharp.text.Font(bfChinese, 12, iTextSharp.text.Font.NORMAL);
 
                     for (int i = 0; CurrOutputWQID[i].Length > 0; i++)
@@ -865,7 +865,7 @@ namespace DrariRen
                     break;
             }
             // This opens the folder holding the Word file in Explorer.
-            Process.Start(Path.GetDirectoryName(ansfn));
+            ShellOpen(Path.GetDirectoryName(ansfn));
 
             // The upload runs only if the PDF was written. If the account is not signed in, it
             // tries one login and stops on failure.

@@ -528,7 +528,7 @@ namespace DrariRen
                 }
 
                 // Zip File
-                string szZipFileTo = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\MyeCoachData-" + System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".bak";
+                string szZipFileTo = Path.Combine(Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory)).FullName, "MyeCoachData-" + System.DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".bak");
                 // The name carries the time to the second, so a clash only comes from two exports
                 // within the same second. In that case the older file is replaced.
                 if (File.Exists(szZipFileTo)) { File.Delete(szZipFileTo); }
@@ -550,7 +550,7 @@ namespace DrariRen
 
                 MessageBox.Show(m_ResLang.GetString("MAIN_ALERT28") + " " + szZipFileTo, m_ResLang.GetString("MAIN_ALERT30"), MessageBoxButtons.OK);
                 // Opens the desktop folder that holds the archive.
-                System.Diagnostics.Process.Start(Path.GetDirectoryName(szZipFileTo)); // i.e. "C:\Mydocuments\Pictures"
+                ShellOpen(Path.GetDirectoryName(szZipFileTo)); // i.e. "C:\Mydocuments\Pictures"
 
             }
 
@@ -795,7 +795,7 @@ namespace DrariRen
             // The folder is opened only if at least one copy path was built.
             if (!string.IsNullOrEmpty(szTo))
             {
-                System.Diagnostics.Process.Start(Path.GetDirectoryName(szTo)); // i.e. "C:\Mydocuments\Pictures"
+                ShellOpen(Path.GetDirectoryName(szTo)); // i.e. "C:\Mydocuments\Pictures"
             }
 
         }

@@ -695,13 +695,13 @@ namespace DrariRen
             switch (Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName)
             {
                 case "en":
-                    System.Diagnostics.Process.Start(mIni.ReadIniFile("DemoVideo", "en", "https://www.vendor.example/tw/solutions/study/video.php"));
+                    ShellOpen(mIni.ReadIniFile("DemoVideo", "en", "https://www.vendor.example/tw/solutions/study/video.php"));
                     break;
                 case "zh":
                     if (Thread.CurrentThread.CurrentCulture.Name.Contains("TW"))
-                        System.Diagnostics.Process.Start(mIni.ReadIniFile("DemoVideo", "zhTW", "https://www.vendor.example/tw/solutions/study/video.php"));
+                        ShellOpen(mIni.ReadIniFile("DemoVideo", "zhTW", "https://www.vendor.example/tw/solutions/study/video.php"));
                     else
-                        System.Diagnostics.Process.Start(mIni.ReadIniFile("DemoVideo", "zhCN", "http://www.vendor-cn.example/chn/solutions/study/video.php"));
+                        ShellOpen(mIni.ReadIniFile("DemoVideo", "zhCN", "http://www.vendor-cn.example/chn/solutions/study/video.php"));
                     break;
                 default:
                     break;
@@ -810,9 +810,21 @@ namespace DrariRen
             ExportToWordBlankExam( fname, IsLandscape);
 
             // The exported file is opened first, then its folder.
-            Process.Start(oFilePath.ToString());
-            Process.Start(System.IO.Path.GetDirectoryName(oFilePath.ToString()));
+            ShellOpen(oFilePath.ToString());
+            ShellOpen(System.IO.Path.GetDirectoryName(oFilePath.ToString()));
 
+        }
+
+        /// <summary>
+        /// Hands a folder, document or address to the desktop. Mono's shell execute never reaches
+        /// xdg-open on Linux, so it is called by name there.
+        /// </summary>
+        private static void ShellOpen(string szTarget)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + szTarget + "\"");
+            else
+                Process.Start(szTarget);
         }
     }//end class
 }//end namespace

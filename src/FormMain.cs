@@ -31,8 +31,9 @@ namespace DrariRen
                                     + "\\DrariRen";
         public string m_szSavePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Belmeza", "DrariRen") + Path.DirectorySeparatorChar;
         public string m_szTmpPath = Path.Combine(Path.GetTempPath(), "Belmeza", "DrariRen") + Path.DirectorySeparatorChar;
-        public String m_szDocPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "\\Belmeza"
-                                    + "\\DrariRen\\";
+        // Mono on Linux has no shared documents folder (empty); the user's documents stand in.
+        public String m_szDocPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var szDocs && szDocs != "" ? szDocs
+                                    : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Belmeza", "DrariRen") + Path.DirectorySeparatorChar;
         public string m_szScanFile = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + "\\Belmeza"
                                     + "\\DrariRen\\ScanFile\\";
         /// <summary>
