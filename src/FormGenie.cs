@@ -76,6 +76,9 @@ namespace DrariRen
                     break;
                 case 3:
                     labSpeakText.Text = string.Format(GENIE_TXT_CROP, m_nPicture + 1, GENIE_PICTURE[m_nPicture]);
+                    // From here on a crop result (Next, or a send button under the crop box)
+                    // goes to this picture's slot.
+                    _F1.m_nGenieID = m_nPicture;
                     break;
             }
             _F1.SetFlashButtonType(m_nStep);
@@ -104,9 +107,6 @@ namespace DrariRen
                         labSpeakText.Text = string.Format(GENIE_TXT_NOCROP, GENIE_PICTURE[m_nPicture]);
                         return;
                     }
-                    // The slot is set just before the crop, so a late result of the previous
-                    // picture cannot land in this picture's slot.
-                    _F1.m_nGenieID = m_nPicture;
                     _F1.URect.getCropImg(_F1.ckboxKeepColor.Checked);
                     if (m_nPicture < 2)
                     {
