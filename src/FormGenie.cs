@@ -17,9 +17,10 @@ namespace DrariRen
     /// </summary>
     public partial class FormGenie : Form
     {
-        const string GENIE_TXT_PAGE = "Step {0} of 3: scan or load the page with the {1}, or pick it in the scan list, then press Next.";
-        const string GENIE_TXT_ADJUST = "Step {0} of 3: turn or zoom the page if needed, then press Next.";
-        const string GENIE_TXT_CROP = "Step {0} of 3: draw a box around the {1} (tick keep colour to keep the marker colours), then press Next.";
+        const string GENIE_TXT_TITLE = "Genie";
+        const string GENIE_TXT_PAGE = "{0} of 3, the {1}: scan or load its page, or pick it in the scan list, then press Next.";
+        const string GENIE_TXT_ADJUST = "{0} of 3, the {1}: turn or zoom the page if needed, then press Next.";
+        const string GENIE_TXT_CROP = "{0} of 3, the {1}: draw a box around it (tick keep colour to keep the marker colours), then press Next.";
         const string GENIE_TXT_NOPAGE = "There is no page yet: scan or load the page with the {0} first.";
         const string GENIE_TXT_NOCROP = "Draw a box around the {0} first, then press Next.";
         const string GENIE_TXT_SAVING = "Saving the question with its attachment and answer...";
@@ -34,7 +35,7 @@ namespace DrariRen
         {
             InitializeComponent();
             _F1 = f;
-            this.Text = FormMain.m_ResLang.GetString("MAIN_BTN_WIZARD");
+            this.Text = GENIE_TXT_TITLE;
             this.Location = new Point(_F1.Right - this.Width - 20, _F1.Bottom - this.Height - 20);
 
             // Paths of an earlier run must not be saved again.
@@ -72,7 +73,7 @@ namespace DrariRen
                     labSpeakText.Text = string.Format(GENIE_TXT_PAGE, m_nPicture + 1, GENIE_PICTURE[m_nPicture]);
                     break;
                 case 2:
-                    labSpeakText.Text = string.Format(GENIE_TXT_ADJUST, m_nPicture + 1);
+                    labSpeakText.Text = string.Format(GENIE_TXT_ADJUST, m_nPicture + 1, GENIE_PICTURE[m_nPicture]);
                     break;
                 case 3:
                     labSpeakText.Text = string.Format(GENIE_TXT_CROP, m_nPicture + 1, GENIE_PICTURE[m_nPicture]);

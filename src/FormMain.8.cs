@@ -593,6 +593,7 @@ namespace DrariRen
                         tbarPicCropGrayLevel.Enabled = true;
                         btnPullWQMenu.Enabled = true;
                         TSB_Wizard.Enabled = true;
+                        btnWizard.Enabled = true;
                         TSB_LoadPic.Enabled = true;
                         TSB_Scan.Enabled = true;
                         TSB_L90.Enabled = true;
@@ -610,6 +611,7 @@ namespace DrariRen
                         chkboxCrop.Enabled = false;
                         tbarPicCropGrayLevel.Enabled = false;
                         TSB_Wizard.Enabled = false;
+                        btnWizard.Enabled = false;
                         TSB_LoadPic.Enabled = false;
                         TSB_Scan.Enabled = false;
                         TSB_L90.Enabled = false;
@@ -639,6 +641,7 @@ namespace DrariRen
                     tbarPicCropGrayLevel.Enabled = true;
                     btnPullWQMenu.Enabled = true;
                     TSB_Wizard.Enabled = true;
+                    btnWizard.Enabled = true;
                     TSB_LoadPic.Enabled = true;
                     TSB_Scan.Enabled = true;
                     TSB_L90.Enabled = true;
@@ -660,6 +663,7 @@ namespace DrariRen
                     chkboxCrop.Enabled = false;
                     tbarPicCropGrayLevel.Enabled = false;
                     TSB_Wizard.Enabled = false;
+                    btnWizard.Enabled = false;
                     TSB_LoadPic.Enabled = false;
                     TSB_Scan.Enabled = false;
                     TSB_L90.Enabled = false;

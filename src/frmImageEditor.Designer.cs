@@ -73,6 +73,8 @@ namespace DrariRen
             this.chkErase.Name = "chkErase";
             this.chkErase.Size = new System.Drawing.Size(50, 50);
             this.chkErase.TabIndex = 0;
+            this.chkErase.Text = "Erase";
+            this.chkErase.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             this.chkErase.UseVisualStyleBackColor = true;
             this.chkErase.CheckedChanged += new System.EventHandler(this.chkErase_CheckedChanged);
             // 
@@ -84,6 +86,7 @@ namespace DrariRen
             this.btnUndo.Name = "btnUndo";
             this.btnUndo.Size = new System.Drawing.Size(50, 50);
             this.btnUndo.TabIndex = 1;
+            this.btnUndo.Text = "Undo";
             this.btnUndo.UseVisualStyleBackColor = true;
             this.btnUndo.Click += new System.EventHandler(this.btnUndo_Click);
             // 
@@ -95,6 +98,7 @@ namespace DrariRen
             this.btnKeepColor.Name = "btnKeepColor";
             this.btnKeepColor.Size = new System.Drawing.Size(50, 50);
             this.btnKeepColor.TabIndex = 2;
+            this.btnKeepColor.Text = "Color";
             this.btnKeepColor.UseVisualStyleBackColor = true;
             this.btnKeepColor.Click += new System.EventHandler(this.btnKeepColor_Click);
             // 
@@ -116,6 +120,7 @@ namespace DrariRen
             this.btnGrayLevel.Name = "btnGrayLevel";
             this.btnGrayLevel.Size = new System.Drawing.Size(50, 50);
             this.btnGrayLevel.TabIndex = 4;
+            this.btnGrayLevel.Text = "Gray";
             this.btnGrayLevel.UseVisualStyleBackColor = true;
             this.btnGrayLevel.Click += new System.EventHandler(this.btnGrayLevel_Click);
             // 
@@ -127,6 +132,7 @@ namespace DrariRen
             this.btnZoomIn.Name = "btnZoomIn";
             this.btnZoomIn.Size = new System.Drawing.Size(50, 50);
             this.btnZoomIn.TabIndex = 5;
+            this.btnZoomIn.Text = "+";
             this.btnZoomIn.UseVisualStyleBackColor = true;
             this.btnZoomIn.Click += new System.EventHandler(this.btnZoomIn_Click);
             // 
@@ -149,6 +155,7 @@ namespace DrariRen
             this.btnZoomOut.Name = "btnZoomOut";
             this.btnZoomOut.Size = new System.Drawing.Size(50, 50);
             this.btnZoomOut.TabIndex = 7;
+            this.btnZoomOut.Text = "-";
             this.btnZoomOut.UseVisualStyleBackColor = true;
             this.btnZoomOut.Click += new System.EventHandler(this.btnZoomOut_Click);
             // 
@@ -160,6 +167,7 @@ namespace DrariRen
             this.btnFitWin.Name = "btnFitWin";
             this.btnFitWin.Size = new System.Drawing.Size(50, 50);
             this.btnFitWin.TabIndex = 8;
+            this.btnFitWin.Text = "Fit";
             this.btnFitWin.UseVisualStyleBackColor = true;
             this.btnFitWin.Click += new System.EventHandler(this.btnFitWin_Click);
             // 
