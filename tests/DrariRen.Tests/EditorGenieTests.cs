@@ -91,7 +91,9 @@ public class EditorGenieTests
         long nWQID = Count(f, "SELECT MAX(WQID) FROM WQ");
         Assert.Equal(1L, Count(f, "SELECT COUNT(*) FROM WQAttach WHERE WQID = " + nWQID));
         Assert.Equal(1L, Count(f, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = " + nWQID));
+        // Guided mode is left and the Genie button can open it again.
         Assert.False(App.Run(m => m.m_bGenieDlg));
+        Assert.True(App.Run(m => App.Get<Button>(m, "btnWizard").Enabled));
     }
 
     static long Count(FormMain f, string szSql)
