@@ -585,6 +585,8 @@ namespace DrariRen
 
 		private void chkboxCrop_CheckedChanged(object sender, EventArgs e)
 		{
+			// The check box and the toolbar button both switch crop mode; the one clicked sets the other.
+			this.TSCB_Crop.Checked = this.chkboxCrop.Checked = (sender == this.chkboxCrop) ? this.chkboxCrop.Checked : this.TSCB_Crop.Checked;
 			if (!this.TSCB_Crop.Checked && this.URect.mPictureBox != null)
 			{
 				this.URect.setCropButtonUnChecked();

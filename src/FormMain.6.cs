@@ -463,11 +463,12 @@ namespace DrariRen
         private int CropPictureSave()
         {
 
-            // These add-button handlers run first so that content still being edited in each pane
-            // is pushed into its list before the lists are saved.
-            btnAddWQAttach_Click(null, null);
-            btnAddAnswer_Click(null, null);
-            btnConceptAdd_Click(null, null);
+            // These add-button handlers run first so that the content shown in a pane whose list
+            // is still empty is pushed into it before the lists are saved. A list that has rows
+            // already holds what was added, and the pane still shows it.
+            if (dgvAttachList.Rows.Count == 0) btnAddWQAttach_Click(null, null);
+            if (dgvAnswerList.Rows.Count == 0) btnAddAnswer_Click(null, null);
+            if (dgvConceptList.Rows.Count == 0) btnConceptAdd_Click(null, null);
             
 
             // One timestamp is taken for this save. ExportWQPic must run before

@@ -379,8 +379,9 @@ namespace DrariRen
         private void sqlSelectSubjectByNationGrade(string fNation, string fGrade) 
         {
             SQLiteCommand command = sqlite_conn.CreateCommand();
-            command.CommandText = "Select DISTINCT Subject  From " + TabNameSubject + " where  Nation=@Nation ;";
+            command.CommandText = "Select DISTINCT Subject  From " + TabNameSubject + " where  Nation=@Nation and Grade=@Grade ;";
             command.Parameters.AddWithValue("@Nation", fNation);
+            command.Parameters.AddWithValue("@Grade", fGrade);
             SQLiteDataAdapter reader = new SQLiteDataAdapter(command);
             dtSubject.Clear();
             reader.Fill(dtSubject);

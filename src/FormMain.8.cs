@@ -588,7 +588,7 @@ namespace DrariRen
                 {
                     if (bEnable)
                     {
-                        ckboxKeepColor.Enabled = true;
+                        ckboxKeepColor.Enabled = btnKeepColor.Enabled = true;
                         chkboxCrop.Enabled = true;
                         tbarPicCropGrayLevel.Enabled = true;
                         btnPullWQMenu.Enabled = true;
@@ -607,7 +607,7 @@ namespace DrariRen
                     }
                     else
                     {
-                        ckboxKeepColor.Enabled = false;
+                        ckboxKeepColor.Enabled = btnKeepColor.Enabled = false;
                         chkboxCrop.Enabled = false;
                         tbarPicCropGrayLevel.Enabled = false;
                         TSB_Wizard.Enabled = false;
@@ -636,7 +636,7 @@ namespace DrariRen
             {
                 if (bEnable)
                 {
-                    ckboxKeepColor.Enabled = true;
+                    ckboxKeepColor.Enabled = btnKeepColor.Enabled = true;
                     chkboxCrop.Enabled = true;
                     tbarPicCropGrayLevel.Enabled = true;
                     btnPullWQMenu.Enabled = true;
@@ -659,7 +659,7 @@ namespace DrariRen
                 }
                 else
                 {
-                    ckboxKeepColor.Enabled = false;
+                    ckboxKeepColor.Enabled = btnKeepColor.Enabled = false;
                     chkboxCrop.Enabled = false;
                     tbarPicCropGrayLevel.Enabled = false;
                     TSB_Wizard.Enabled = false;

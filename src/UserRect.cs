@@ -407,9 +407,10 @@ namespace DrariRen
                     _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nIsRemoving = 0;
                     _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.fSensitivity = 1.0;
 
-                    // The colour flag is a bit set: red 1, blue 2, green 8. Combinations are their
-                    // ORs, so red and blue is 1|2 = 3, red and green is 1|8 = 9, blue and green is
-                    // 2|8 = 10, and all three is 11. The combined cases are tested first because
+                    // The colour flag is a bit set: black 1, red 2, blue 8, as the menu items read.
+                    // Combinations are their ORs, so black and red is 1|2 = 3, black and blue is
+                    // 1|8 = 9, red and blue is 2|8 = 10, and all three is 11. The combined cases
+                    // are tested first because
                     // the single-colour tests would also match them. When nothing is ticked,
                     // nColorFlag keeps whatever it held before.
                     if ((tsmRtbMenuu[0].Checked) && (tsmRtbMenuu[1].Checked) && (tsmRtbMenuu[2].Checked))
@@ -428,15 +429,15 @@ namespace DrariRen
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 10;
                     }
-                    else if (tsmRtbMenuu[0].Checked) //red scankeycolor_mod
+                    else if (tsmRtbMenuu[0].Checked) //black scankeycolor_mod
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 1;
                     }
-                    else if (tsmRtbMenuu[1].Checked) //blue
+                    else if (tsmRtbMenuu[1].Checked) //red
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 2;
                     }
-                    else if (tsmRtbMenuu[2].Checked) //green
+                    else if (tsmRtbMenuu[2].Checked) //blue
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 8;
                     }
