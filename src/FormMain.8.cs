@@ -296,10 +296,10 @@ namespace DrariRen
             {
                 ExportWQPicByType(2);  // 导出图片
             }
+            else { m_expfiles[2] = ""; }
 
             bool bImage, bText;
-            // m_expfiles[2] is read even when no picture was exported in this call, so a path from
-            // an earlier export can be attached to a text-only answer.
+            // Without a picture the path is cleared above, so a text-only answer gets no picture.
             bImage = (String.IsNullOrEmpty(m_expfiles[2])) ? false : true;
             bText = (rtboxAnswerText1.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) ? false : true;
             string answertxt = (rtboxAnswerText1.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) ? "" : rtboxAnswerText1.Text;
@@ -432,6 +432,7 @@ namespace DrariRen
             {
                 ExportWQPicByType(3);  // 导出图片
             }
+            else { m_expfiles[3] = ""; }
             bool bImage, bText;
             bImage = (String.IsNullOrEmpty(m_expfiles[3])) ? false : true;
             bText = (rtboxConceptText.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT")) ? false : true;

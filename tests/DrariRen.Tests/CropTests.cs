@@ -138,6 +138,29 @@ public class CropTests
     }
 
     [Fact]
+    public void TextOnlyAnswerAfterAPictureAnswerSavesNoPicture()
+    {
+        FormMain f = App.Form;
+        ShowPage();
+        Crop();
+        App.Run(m =>
+        {
+            m.PB_AnswerPic.Image = new Bitmap(80, 40);
+            App.Get<Button>(m, "btnAddAnswer").PerformClick();
+        });
+        Save();
+        ShowPage();
+        Crop();
+        App.Run(m =>
+        {
+            App.Get<RichTextBox>(m, "rtboxAnswerText1").Text = "text only";
+            App.Get<Button>(m, "btnAddAnswer").PerformClick();
+        });
+        long nWQID = Save();
+        Assert.Equal(1L, App.Run(m => Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerPic = ''", nWQID)));
+    }
+
+    [Fact]
     public void KeepColourRedKeepsRedStrokesAndWhitensBlackOnes()
     {
         FormMain f = App.Form;
