@@ -73,9 +73,9 @@ public class DialogTests
         App.Run(m =>
         {
             Assert.True(Has(m, "cboxGrade", szGrade));
-            Assert.True(Has(m, "cboxSubject", szSubject));
-            // The user picks the new grade and subject; the topic list is read for them.
+            // The user picks the new grade, then its subject; each pick reads the next list.
             m.cboxGrade.SelectedItem = szGrade;
+            Assert.True(Has(m, "cboxSubject", szSubject));
             m.cboxSubject.SelectedItem = szSubject;
             Assert.True(Has(m, "cboxWQTopic", szTopic));
         });
