@@ -42,6 +42,8 @@ namespace DrariRen
             string[] paths = m_arScanList[j].Split(',');
             // Rotation mutates the displayed Image in place, then the same bitmap is written back
             // to disk at quality 100 so the file and the view stay in step.
+            // A fresh copy is turned: libgdiplus crashes turning a bitmap it has already drawn.
+            PB_Main.Image = (Bitmap)PB_Main.Image.Clone();
             PB_Main.Image.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipNone);
             EncoderParameters encoderParameters = new EncoderParameters(1);
             encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
@@ -73,6 +75,8 @@ namespace DrariRen
                     j = LVI.Index;
             }
             string[] paths = m_arScanList[j].Split(',');
+            // A fresh copy is turned: libgdiplus crashes turning a bitmap it has already drawn.
+            PB_Main.Image = (Bitmap)PB_Main.Image.Clone();
             PB_Main.Image.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
             EncoderParameters encoderParameters = new EncoderParameters(1);
             encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
