@@ -170,7 +170,7 @@ public class ScanTests
     }
 
     [Fact]
-    public void ZoomDoublesAndHalvesThePreviewAndFitReturnsIt()
+    public void ZoomInStopsAtFourAndZoomOutHalvesThePreview()
     {
         Scan(new Size(300, 400));
         App.Run(f =>
@@ -178,13 +178,17 @@ public class ScanTests
             Click(f, "TSB_FitWin");
             Size size = f.PB_Main.Size;
             Func<string> ratio = () => App.Get<ToolStripLabel>(f, "LSB_ZoomRatio").Text;
-            Click(f, "TSB_ZoomIn");
-            Click(f, "TSB_ZoomIn");
+            for (int i = 0; i < 3; i++)
+            {
+                Click(f, "TSB_ZoomIn");
+            }
+            Assert.Equal("4x", ratio());
+            Assert.Equal(new Size(size.Width * 8, size.Height * 8), f.PB_Main.Size);
+            Assert.False(App.Get<ToolStripButton>(f, "TSB_ZoomIn").Enabled);
+            Click(f, "TSB_ZoomOut");
             Assert.Equal("3x", ratio());
             Assert.Equal(new Size(size.Width * 4, size.Height * 4), f.PB_Main.Size);
-            Click(f, "TSB_ZoomOut");
-            Assert.Equal("2x", ratio());
-            Assert.Equal(new Size(size.Width * 2, size.Height * 2), f.PB_Main.Size);
+            Assert.True(App.Get<ToolStripButton>(f, "TSB_ZoomIn").Enabled);
             Click(f, "TSB_FitWin");
             Assert.Equal("1x", ratio());
             Assert.Equal(size, f.PB_Main.Size);
