@@ -37,6 +37,38 @@ public class EditorGenieTests
     }
 
     [Fact]
+    public void EditorKeepColourGoesThroughTheScannerAndBack()
+    {
+        frmImageEditor ed = App.Run(m =>
+        {
+            Bitmap b = new Bitmap(200, 100);
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.Clear(Color.White);
+                g.FillRectangle(Brushes.Black, 10, 10, 80, 80);
+                g.FillRectangle(Brushes.Red, 110, 10, 80, 80);
+            }
+            m.PB_AnswerPic.Image = b;
+            App.Call(m, "btnAnswerPic1Edit_Click", null, EventArgs.Empty);
+            // Keep black only.
+            m.tsmRtbMenuu[0].Checked = true;
+            m.tsmRtbMenuu[1].Checked = false;
+            m.tsmRtbMenuu[2].Checked = false;
+            App.Call(m.m_frmImageEditorWindow, "btnKeepColor_Click", null, EventArgs.Empty);
+            return m.m_frmImageEditorWindow;
+        });
+        App.WaitFor(m => App.Get<List<Image>>(ed, "m_ListUndo").Count == 1);
+        Bitmap bmp = App.Run(m =>
+        {
+            App.Call(ed, "btnOK_Click", null, EventArgs.Empty);
+            return new Bitmap(m.PB_AnswerPic.Image);
+        });
+        Assert.True(bmp.GetPixel(50, 50).GetBrightness() < 0.3);
+        Assert.True(bmp.GetPixel(150, 50).GetBrightness() > 0.9);
+        Assert.Equal(0, App.Run(m => m.m_nReadImgCnt));
+    }
+
+    [Fact]
     public void GenieThreeStepsSaveOneWQWithAttachmentAndAnswer()
     {
         FormMain f = App.Form;
