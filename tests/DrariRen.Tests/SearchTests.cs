@@ -260,13 +260,8 @@ public class SearchTests
             Assert.Equal(new List<long> { n }, Ids(C<DataGridView>(s, "dgvOutputList")));
             Assert.Equal(n.ToString(), m.CurrOutputWQID[0]);
         });
-        // ExportDoc ends by opening the folder with Process.Start, which this Mono cannot do for a folder.
         foreach (string szButton in new[] { "btn_outputWQonly", "btn_OutputExamAnswer" })
-            App.Run(m =>
-            {
-                try { C<Button>(s, szButton).PerformClick(); }
-                catch (System.ComponentModel.Win32Exception) { }
-            });
+            App.Run(m => C<Button>(s, szButton).PerformClick());
         Close(s);
         Assert.Equal(2, Directory.GetFiles(szDir, "*.docx").Length);
     }
