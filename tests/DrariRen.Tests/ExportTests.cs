@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Diagnostics;
+using System.Globalization;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -12,8 +14,8 @@ using Xunit;
 
 /// <summary>
 /// The export jobs of the main window: the Word handout and exam-only files (with the PDF handed to
-/// the upload stand-in), the blank exam, and the zip backup with its restore. Each export test
-/// points the settings file's output folder at a folder of its own and puts the file back after.
+/// the upload stand-in), the blank exam, the zip backup with its restore, and the About, tutorial
+/// video and licence registration items. A test that changes the settings file puts it back after.
 /// </summary>
 public class ExportTests
 {
@@ -57,15 +59,20 @@ public class ExportTests
     }
 
     // Runs action on the UI thread while each message box is answered Yes (or OK), and an open-file
-    // dialog gets szFile typed as its file name and is accepted, as a user does.
-    static void Answer(string szFile, Action action)
+    // dialog gets szFile typed as its file name and is accepted, as a user does; returns the texts
+    // of the message boxes.
+    static List<string> Answer(string szFile, Action action)
     {
+        List<string> texts = new List<string>();
         System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 200 };
         t.Tick += (s, e) =>
         {
             foreach (Form o in Application.OpenForms.Cast<Form>().ToList())
-                if (o.GetType().Name == "MessageBoxForm")
+                if (o.GetType().Name == "MessageBoxForm" && o.DialogResult == DialogResult.None)
+                {
+                    texts.Add(App.Get<string>(o, "msgbox_text"));
                     o.DialogResult = DialogResult.Yes;
+                }
                 else if (o.GetType().Name == "DialogForm" && o.Visible && szFile != null)
                 {
                     o.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = szFile;
@@ -76,6 +83,7 @@ public class ExportTests
         t.Start();
         try { action(); }
         finally { t.Stop(); }
+        return texts;
     }
 
     // Runs action with [ExportCommon] writing into a new folder (and uploading when bUpload), then
@@ -84,12 +92,18 @@ public class ExportTests
     {
         string szDir = Path.Combine(App.Root, "export-" + m_szId);
         Directory.CreateDirectory(szDir);
+        WithIni("[ExportCommon]", "OutputPath=" + szDir + "\nGoogleDrive=" + (bUpload ? "1" : "0"), action);
+        return szDir;
+    }
+
+    // Runs action with szLines first in the settings file's section szSection, then puts the file back.
+    static void WithIni(string szSection, string szLines, Action action)
+    {
         string szIni = App.Run(m => m.m_szINIPath);
         string szOld = File.ReadAllText(szIni);
-        File.WriteAllText(szIni, szOld.Replace("[ExportCommon]", "[ExportCommon]\nOutputPath=" + szDir + "\nGoogleDrive=" + (bUpload ? "1" : "0")));
+        File.WriteAllText(szIni, szOld.Replace(szSection, szSection + "\n" + szLines));
         try { action(); }
         finally { File.WriteAllText(szIni, szOld); }
-        return szDir;
     }
 
     // Chooses the questions for export as the search window's output list does, and exports.
@@ -205,5 +219,54 @@ public class ExportTests
         {
             File.Delete(szBak);
         }
+    }
+
+    [Fact]
+    public void AboutShowsTheNameAndTheFileVersion()
+    {
+        List<string> texts = App.Run(m => Answer(null, () => App.Get<ToolStripMenuItem>(m, "Setting_TSMI_About").PerformClick()));
+        string szVersion = FileVersionInfo.GetVersionInfo(typeof(FormMain).Assembly.Location).FileVersion;
+        Assert.Equal(new List<string> { FormMain.m_ResLang.GetString("MAIN_GENERAL_NAME") + "\n(" + szVersion + ")" }, texts);
+    }
+
+    [Fact]
+    public void TutorialVideoHandsTheSettingsAddressToTheDesktop()
+    {
+        // A stand-in xdg-open first on the PATH notes what it is given.
+        string szBin = Path.Combine(App.Root, "bin-" + m_szId), szOpened = Path.Combine(szBin, "opened");
+        Directory.CreateDirectory(szBin);
+        File.WriteAllText(Path.Combine(szBin, "xdg-open"), "#!/bin/sh\necho \"$1\" > " + szOpened + "\n");
+        Process.Start("chmod", "+x " + Path.Combine(szBin, "xdg-open")).WaitForExit();
+        string szPath = Environment.GetEnvironmentVariable("PATH");
+        string szUrl = "https://video.example/" + m_szId;
+        Environment.SetEnvironmentVariable("PATH", szBin + ":" + szPath);
+        try
+        {
+            WithIni("[DemoVideo]", "en=" + szUrl, () => App.Run(m =>
+            {
+                CultureInfo ci = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                try { App.Get<ToolStripButton>(m, "TSB_Video").PerformClick(); }
+                finally { Thread.CurrentThread.CurrentCulture = ci; }
+            }));
+            for (int i = 0; i < 50 && !File.Exists(szOpened); i++)
+                Thread.Sleep(100);
+            Assert.Equal(szUrl, File.ReadAllText(szOpened).Trim());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PATH", szPath);
+        }
+    }
+
+    [Fact]
+    public void RefusedLicenceRegistrationKeepsTheScannerUsable()
+    {
+        App.Run(m => App.Get<ToolStripButton>(m, "TSB_LicenseRegister").PerformClick());
+        App.Run(m =>
+        {
+            Assert.NotEqual(0, App.Get<ComboBox>(m, "COMBO_DEVICE_LIST").Items.Count);
+            Assert.True(App.Get<ToolStripButton>(m, "TSB_Scan").Enabled);
+        });
     }
 }
