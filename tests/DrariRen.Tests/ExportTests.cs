@@ -152,6 +152,8 @@ public class ExportTests
         string szUploaded = Path.Combine(Environment.GetEnvironmentVariable("DRARIREN_UPLOAD_DIR"), Path.GetFileName(szPdf));
         for (int i = 0; i < 100 && !File.Exists(szUploaded); i++)
             Thread.Sleep(100);
+        // The export started the upload manager; it is closed as the window's closing does.
+        App.Run(m => m.m_UploadConnector.CloseUpload());
         Assert.Equal(File.ReadAllBytes(szPdf), File.ReadAllBytes(szUploaded));
     }
 
