@@ -38,7 +38,8 @@ namespace DrariRen
                     j = LVI.Index;
             }
             // A single path is the scan itself; "a,b" pairs keep the edited image second, so the
-            // rotation overwrites the second entry.
+            // rotation overwrites the second entry and turns the first (the original, which a new
+            // gray level starts from) as well.
             string[] paths = m_arScanList[j].Split(',');
             // Rotation mutates the displayed Image in place, then the same bitmap is written back
             // to disk at quality 100 so the file and the view stay in step.
@@ -48,6 +49,12 @@ namespace DrariRen
             EncoderParameters encoderParameters = new EncoderParameters(1);
             encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
             PB_Main.Image.Save(paths.Count()==1? paths[0] : paths[1], GetEncoder(ImageFormat.Jpeg), encoderParameters);
+            if (paths.Count() > 1)
+            {
+                Image imgOrg = Image.FromStream(new MemoryStream(File.ReadAllBytes(paths[0])));
+                imgOrg.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipNone);
+                imgOrg.Save(paths[0], GetEncoder(ImageFormat.Jpeg), encoderParameters);
+            }
             PB_Main.Refresh();
             // Zoom is captured before fitting because btnFitWin_Click resets m_nZoomRatio to 1;
             // the loop below zooms back in ratio-1 times to restore it, e.g. 4x gives three
@@ -81,6 +88,12 @@ namespace DrariRen
             EncoderParameters encoderParameters = new EncoderParameters(1);
             encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
             PB_Main.Image.Save(paths.Count()==1 ? paths[0] : paths[1], GetEncoder(ImageFormat.Jpeg), encoderParameters);
+            if (paths.Count() > 1)
+            {
+                Image imgOrg = Image.FromStream(new MemoryStream(File.ReadAllBytes(paths[0])));
+                imgOrg.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
+                imgOrg.Save(paths[0], GetEncoder(ImageFormat.Jpeg), encoderParameters);
+            }
             PB_Main.Refresh();
             // Same restore sequence as the left rotation: fit to 1x, rebuild the list, then zoom
             // back to the saved ratio.
@@ -236,8 +249,10 @@ namespace DrariRen
 
             PB_Main.Image.Dispose();
             PB_Main.Image = null;
-            // The list entry is removed after the file, keeping index j valid for the delete.
-            File.Delete(m_arScanList[j]);
+            // The list entry is removed after its files (the page, and for a gray-removed page
+            // "original,processed,level" its first two parts), keeping index j valid for the delete.
+            foreach (string szFile in m_arScanList[j].Split(',').Take(2))
+                File.Delete(szFile);
             m_arScanList.RemoveAt(j);
             RefreshScanList(false, true);
         }

@@ -452,8 +452,9 @@ namespace DrariRen
             if (MBoxResult == DialogResult.No) return;
             //存檔動作
             CropPictureSave();
-            // After a save the layout goes back to style 0. The buttons are enabled only when a
-            // device is listed.
+            // After a save the layout goes back to style 0 and a tab's pending Add is dropped. The
+            // buttons are enabled only when a device is listed.
+            m_nAddtoMode = 0;
             fUIStyle = 0;
             SwitchUIProportion();
             if (COMBO_DEVICE_LIST.Items.Count > 0) { setBtnEnable(true); }
@@ -463,12 +464,12 @@ namespace DrariRen
         private int CropPictureSave()
         {
 
-            // These add-button handlers run first so that the content shown in a pane whose list
-            // is still empty is pushed into it before the lists are saved. A list that has rows
-            // already holds what was added, and the pane still shows it.
-            if (dgvAttachList.Rows.Count == 0) btnAddWQAttach_Click(null, null);
-            if (dgvAnswerList.Rows.Count == 0) btnAddAnswer_Click(null, null);
-            if (dgvConceptList.Rows.Count == 0) btnConceptAdd_Click(null, null);
+            // These add-button handlers run first so that the content shown in a pane is pushed
+            // into its list before the lists are saved, unless the list has rows and its Tag holds
+            // what the pane showed when last added or picked from the list (then it is a row).
+            if (dgvAttachList.Rows.Count == 0 || dgvAttachList.Tag != PB_WQAttach.Image) btnAddWQAttach_Click(null, null);
+            if (dgvAnswerList.Rows.Count == 0 || !Tuple.Create(PB_AnswerPic.Image, rtboxAnswerText1.Text).Equals(dgvAnswerList.Tag)) btnAddAnswer_Click(null, null);
+            if (dgvConceptList.Rows.Count == 0 || !Tuple.Create(PB_ConceptPic.Image, rtboxConceptText.Text).Equals(dgvConceptList.Tag)) btnConceptAdd_Click(null, null);
             
 
             // One timestamp is taken for this save. ExportWQPic must run before

@@ -213,6 +213,7 @@ namespace DrariRen
             // ExportWQPicByType(1) is expected to leave the exported path in m_expfiles[1]. The
             // serial counter only increases, so deleting rows leaves gaps in the names.
             dgvAttachList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQATTACH") + Convert.ToString(fCurrAttachSNo++), DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[1]);
+            dgvAttachList.Tag = PB_WQAttach.Image;
         }
 
 
@@ -281,6 +282,7 @@ namespace DrariRen
                 // 可能文件已经被删除;
                 PB_WQAttach.Image = null;
             }
+            dgvAttachList.Tag = PB_WQAttach.Image;
         }
 
 
@@ -304,6 +306,7 @@ namespace DrariRen
             bText = (rtboxAnswerText1.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) ? false : true;
             string answertxt = (rtboxAnswerText1.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) ? "" : rtboxAnswerText1.Text;
             dgvAnswerList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQANSWER") + Convert.ToString(fCurrAnswerSNo++), bImage, bText, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[2], answertxt);
+            dgvAnswerList.Tag = Tuple.Create(PB_AnswerPic.Image, rtboxAnswerText1.Text);
 
         }
 
@@ -383,6 +386,7 @@ namespace DrariRen
             // An empty answer text brings back the placeholder prompt, which the add handler
             // treats as no text.
             rtboxAnswerText1.Text = String.IsNullOrEmpty(answertxtcell) ? (m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) : answertxtcell;
+            dgvAnswerList.Tag = Tuple.Create(PB_AnswerPic.Image, rtboxAnswerText1.Text);
         }
 
         //插入全新的知识点
@@ -439,6 +443,7 @@ namespace DrariRen
             dgvConceptList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT_ABBREV") + Convert.ToString(fCurrConceptSNo++),
                                         bImage, bText, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[3],
                                         rtboxConceptText.Text == (m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT")) ? "" : rtboxConceptText.Text);
+            dgvConceptList.Tag = Tuple.Create(PB_ConceptPic.Image, rtboxConceptText.Text);
         }
 
         private void dgvConceptList_CellClick(object sender, DataGridViewCellEventArgs e)
@@ -517,6 +522,7 @@ namespace DrariRen
             // An empty note brings back the placeholder prompt, so the add button treats the box
             // as empty.
             rtboxConceptText.Text = String.IsNullOrEmpty(conceptnotecell) ? (m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT")) : conceptnotecell;
+            dgvConceptList.Tag = Tuple.Create(PB_ConceptPic.Image, rtboxConceptText.Text);
 
 
         }

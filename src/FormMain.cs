@@ -708,10 +708,6 @@ namespace DrariRen
 
         public void btnScan_Click(object sender, EventArgs e)
         {
-            TSB_Scan.Enabled = false; 
-            PB_Main.Enabled = false; 
-            this.Cursor = Cursors.WaitCursor;
-
             if (fUIStyle == 1)
             {
                 if (PB_CropPicture.Image != null)
@@ -736,8 +732,14 @@ namespace DrariRen
                     {
                         return;
                     }
+                    // The crop disabled the buttons; the record is saved or dropped now.
+                    setBtnEnable(true);
                 }
             }
+
+            TSB_Scan.Enabled = false;
+            PB_Main.Enabled = false;
+            this.Cursor = Cursors.WaitCursor;
 
             fUIStyle = 0;
             SwitchUIProportion();
@@ -781,9 +783,8 @@ namespace DrariRen
             // m_CBNotify, and those delegates must stay referenced in fields for the whole scan.
             status = DeviceWrapper.AviSP_StartScan(m_hAviScanHnd, m_CBStatus, this.Handle);
 
-            // On this failure path, and on the early returns after the save prompt above, the
-            // toolbar button, PB_Main and the wait cursor stay as they were set at the top of the
-            // method.
+            // On this failure path the toolbar button, PB_Main and the wait cursor stay as they
+            // were set after the save prompt above.
             if ((int)status != 0)
             {
                 Console.WriteLine("AviSP_StartScan [Fail] : " + (int)status);

@@ -46,14 +46,19 @@ public class CropTests
     {
         App.Run(m =>
         {
-            int w = m.PB_Main.Width, h = m.PB_Main.Height;
-            Mouse(m.PB_Main, "OnMouseDown", 1, w / 20, h / 5);
-            Mouse(m.PB_Main, "OnMouseMove", 0, w * 19 / 20, h * 3 / 5);
-            Mouse(m.PB_Main, "OnMouseUp", 1, w * 19 / 20, h * 3 / 5);
+            Box(m);
             Mouse(App.Get<Button>(m.URect, "btnAddToWQ"), "OnMouseDown", 1, 5, 5);
         });
         App.WaitFor(m => m.PB_CropPicture.Image != null && m.m_frmImageEditorWindow != null);
         App.Run(m => m.m_frmImageEditorWindow.Close());
+    }
+
+    static void Box(FormMain m)
+    {
+        int w = m.PB_Main.Width, h = m.PB_Main.Height;
+        Mouse(m.PB_Main, "OnMouseDown", 1, w / 20, h / 5);
+        Mouse(m.PB_Main, "OnMouseMove", 0, w * 19 / 20, h * 3 / 5);
+        Mouse(m.PB_Main, "OnMouseUp", 1, w * 19 / 20, h * 3 / 5);
     }
 
     // The Finish button; its question and its report are both answered.
@@ -134,6 +139,69 @@ public class CropTests
             Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQAttach WHERE WQID = @p0", nWQID));
             Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerText = @p1", nWQID, szAnswer));
             Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0", nWQID));
+        });
+    }
+
+    [Fact]
+    public void PanesChangedAfterAddAreSavedAsShownAndAnUnchangedOneOnce()
+    {
+        FormMain f = App.Form;
+        ShowPage();
+        Crop();
+        string szId = Guid.NewGuid().ToString("N");
+        App.Run(m =>
+        {
+            // Each tab is shown before its buttons are pressed, as a hidden button does nothing.
+            App.Get<Button>(m, "btnAddWQAttach").PerformClick();
+            m.tabControlWQ.SelectedIndex = 2;
+            App.Get<RichTextBox>(m, "rtboxAnswerText1").Text = "before" + szId;
+            App.Get<Button>(m, "btnAddAnswer").PerformClick();
+            App.Get<RichTextBox>(m, "rtboxAnswerText1").Text = "after" + szId;
+            m.tabControlWQ.SelectedIndex = 3;
+            App.Get<RichTextBox>(m, "rtboxConceptText").Text = "concept" + szId;
+            App.Get<Button>(m, "btnConceptAdd").PerformClick();
+            // The attachment's editor: the whole picture erased with a drag, then OK.
+            m.tabControlWQ.SelectedIndex = 1;
+            App.Get<Button>(m, "btnWQAttachEdit").PerformClick();
+            frmImageEditor ed = m.m_frmImageEditorWindow;
+            App.Get<CheckBox>(ed, "chkErase").Checked = true;
+            PictureBox pb = App.Get<PictureBox>(ed, "PB_Preview");
+            Mouse(pb, "OnMouseDown", 1, 0, 0);
+            Mouse(pb, "OnMouseUp", 1, pb.Width, pb.Height);
+            App.Get<Button>(ed, "btnOK").PerformClick();
+        });
+        long nWQID = Save();
+
+        App.Run(m =>
+        {
+            SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
+            cmd.CommandText = "SELECT AttachPic FROM WQAttach WHERE WQID = @p0 ORDER BY rowid DESC";
+            cmd.Parameters.AddWithValue("@p0", nWQID);
+            using (Bitmap bmp = new Bitmap(Path.Combine(m.m_szSavePath, (string)cmd.ExecuteScalar())))
+                Assert.Equal(0, Count(bmp, c => c.R < 90 && c.G < 90 && c.B < 90));
+            Assert.Equal(2L, Scalar(m, "SELECT COUNT(*) FROM WQAttach WHERE WQID = @p0", nWQID));
+            Assert.Equal(2L, Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerText IN (@p1, @p2)", nWQID, "before" + szId, "after" + szId));
+            Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQConcept WHERE WQID = @p0", nWQID));
+        });
+    }
+
+    [Fact]
+    public void AfterATabsAddThePullStripAndFinishTheNextBoxOffersANewQuestion()
+    {
+        FormMain f = App.Form;
+        ShowPage();
+        Crop();
+        App.Run(m =>
+        {
+            App.Get<Button>(m, "btnWQAttachAdd").PerformClick();
+            App.Get<Button>(m, "btnPullWQMenu").PerformClick();
+        });
+        Save();
+        App.Run(m =>
+        {
+            Box(m);
+            Assert.True(App.Get<Button>(m.URect, "btnAddToWQ").Visible);
+            Assert.False(App.Get<Button>(m.URect, "btnAddPicTo").Visible);
         });
     }
 

@@ -214,6 +214,33 @@ public class ScanTests
         });
     }
 
+    // Sets the gray level of the selected (last) page as the slider's release does; waits for
+    // the scanner's result and returns the page's entry.
+    static string[] Gray(int nLevel)
+    {
+        string szBefore = App.Run(f => ScanList(f).Last());
+        App.Run(f =>
+        {
+            App.Get<TrackBar>(f, "tbarPicCropGrayLevel").Value = nLevel;
+            App.Call(f, "tbarPicCropGrayLevel_MouseCaptureChanged", null, EventArgs.Empty);
+        });
+        App.WaitFor(f => f.Enabled && ScanList(f).Last() != szBefore);
+        return App.Run(f => ScanList(f).Last().Split(','));
+    }
+
+    [Fact]
+    public void GrayRemovedPageStaysTurnedAtANewLevelAndDeleteRemovesItsFiles()
+    {
+        Scan(new Size(320, 200));
+        Gray(2);
+        App.Run(f => Click(f, "TSB_R90"));
+        string[] parts = Gray(1);
+        Assert.Equal(new Size(200, 320), App.Run(f => f.PB_Main.Image.Size));
+        App.Run(f => Click(f, "TSB_Delete"));
+        Assert.False(File.Exists(parts[0]));
+        Assert.False(File.Exists(parts[1]));
+    }
+
     [Fact]
     public void DeviceChangeRescanKeepsTheScannerOpenAndSelected()
     {
