@@ -7,8 +7,8 @@ namespace DrariRen
 {
     /// <summary>
     /// A row of five stars that holds a rating in half-star steps (0 to 5). A click sets the
-    /// rating to the half star under the pointer. It places itself at x,y on the rating panel of
-    /// whichever owner is given (FormMain or frmSearchResult).
+    /// rating to the half star under the pointer. It places itself at x,y on the owner's panel that
+    /// holds its label: FormMain's, or frmSearchResult's for its style (2 filter, 3 record page, 4 review).
     /// </summary>
     public class RatingBar : Control
     {
@@ -22,7 +22,7 @@ namespace DrariRen
             Size = new Size(STAR_SIZE * MAX_STARS, STAR_SIZE);
             Location = new Point(x, y);
             Cursor = Cursors.Hand;
-            Panel parent = (fMain != null) ? fMain.GetRatingBarParent() : fSearch.GetRatingBarParent();
+            Panel parent = (fMain != null) ? fMain.GetRatingBarParent() : fSearch.GetRatingBarParent(nStyle);
             parent.Controls.Add(this);
             BringToFront();
         }

@@ -445,11 +445,24 @@ namespace DrariRen
 			{
 				this.cboxFilterWQReason.Items.Add(dataTable.Rows[i][0].ToString());
 			}
-			this.cboxWQKind.Items.Clear();
-			this.cboxWQKind.Items.Add(FormMain.m_ResLang.GetString("MAIN_CB_WQREASON"));
+			this.cboxWQReason.Items.Clear();
+			this.cboxWQReason.Items.Add(FormMain.m_ResLang.GetString("MAIN_CB_WQREASON"));
 			for (int j = 0; j < dataTable.Rows.Count; j++)
 			{
-				this.cboxWQKind.Items.Add(dataTable.Rows[j][0].ToString());
+				this.cboxWQReason.Items.Add(dataTable.Rows[j][0].ToString());
+			}
+		}
+
+		private void sqlSelectKind()
+		{
+			SQLiteDataAdapter sqliteDataAdapter = new SQLiteDataAdapter("Select Name From " + TabNameKind + " ;", this.sqlite_conn);
+			DataTable dataTable = new DataTable();
+			sqliteDataAdapter.Fill(dataTable);
+			this.cboxWQKind.Items.Clear();
+			this.cboxWQKind.Items.Add(FormMain.m_ResLang.GetString("MAIN_CB_WQKIND"));
+			for (int i = 0; i < dataTable.Rows.Count; i++)
+			{
+				this.cboxWQKind.Items.Add(dataTable.Rows[i][0].ToString());
 			}
 		}
 

@@ -537,9 +537,9 @@ namespace DrariRen
             btnConceptPicEdit.Enabled = bEnable;
         }
 
-        public System.Windows.Forms.Panel GetRatingBarParent()
+        public System.Windows.Forms.Panel GetRatingBarParent(int nStyle)
         {
-            return this.panel16;
+            return (nStyle == 3) ? this.panel2 : (nStyle == 4) ? this.panel7 : this.panel16;
         }
 
         private void frmSearchResult_Resize(object sender, EventArgs e)

@@ -373,7 +373,7 @@ namespace DrariRen
             FillComboByRes(cboxFilterWQType, "MAIN_CB_WQTYPE", 3);
             FillComboByRes(cboxFilterWQReason, "MAIN_CB_WQREASON", 7);
             // This is called after the reason combo is filled from resources, and it reads the
-            // reason list from the database.
+            // reason list from the database into it and into the record page's reason combo.
             sqlSelectReason();
 
             tabControl2.TabPages[0].Text = FormMain.m_ResLang.GetString("MAIN_GENERAL_WQ");
@@ -383,9 +383,8 @@ namespace DrariRen
             tabControl2.TabPages[4].Text = FormMain.m_ResLang.GetString("MAIN_GENERAL_WQSIMILAR");
 
             FillComboByRes(cboxWQSource, "MAIN_CB_SOURCE", 5);
-            FillComboByRes(cboxWQKind, "MAIN_CB_WQKIND", 12);
+            sqlSelectKind();
             FillComboByRes(cboxWQType, "MAIN_CB_WQTYPE", 3);
-            FillComboByRes(cboxWQReason, "MAIN_CB_WQREASON", 7);
 
             string szAllQuestion = FormMain.m_ResLang.GetString("MAIN_GENERAL_AllQUESTION");
             string szExamAnswer = FormMain.m_ResLang.GetString("MAIN_CB_SOURCE5");

@@ -228,6 +228,41 @@ public class SearchTests
     }
 
     [Fact]
+    public void OpenedRecordShowsItsStarsAndKeepsItsOwnKindAndReason()
+    {
+        string szKind = "srchKind" + m_szId, szReason = "srchWhy" + m_szId;
+        App.Run(m =>
+        {
+            // Added in "Kinds and Reasons"; its closing refreshes the main window's lists.
+            using (frmKindReasonSet dlg = new frmKindReasonSet(m))
+            {
+                App.Get<TextBox>(dlg, "tboxKind").Text = szKind;
+                App.Call(dlg, "btnKindAdd_Click", null, EventArgs.Empty);
+                App.Get<TextBox>(dlg, "tboxReason").Text = szReason;
+                App.Call(dlg, "btnReasonAdd_Click", null, EventArgs.Empty);
+                App.Call(dlg, "frmKindReasonSet_FormClosed", null, null);
+            }
+            App.Get<ComboBox>(m, "cboxWQKind").SelectedItem = szKind;
+            App.Get<ComboBox>(m, "cboxWQReason").SelectedItem = szReason;
+            App.Get<RatingBar>(m, "m_rbarImportant").SetRateValue(2.5f);
+        });
+        long n = SaveWQ("srchRate" + m_szId);
+        frmSearchResult s = Open("srchRate" + m_szId);
+        App.Run(m =>
+        {
+            OpenRow(s, 0);
+            RatingBar bar = C<RatingBar>(s, "m_rbarWQEditImportant");
+            Assert.Same(C<Label>(s, "labWQEditImportance").Parent, bar.Parent);
+            Assert.Equal(2.5f, bar.GetRateValue());
+            // A click on the right half of the fourth star.
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 75, 10, 0) });
+            Answer(DialogResult.OK, () => C<Button>(s, "btnSave").PerformClick());
+        });
+        Close(s);
+        Assert.Equal(1, App.Run(m => Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND WQImportance = 8 AND WQKind = @p1 AND WQReason = @p2", n, szKind, szReason)));
+    }
+
+    [Fact]
     public void SavingARecordWithoutAttachmentWorks()
     {
         long n = SaveWQ("srchBare" + m_szId, false);
