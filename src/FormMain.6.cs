@@ -507,6 +507,8 @@ namespace DrariRen
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
+            // The bottom bar's button searches the bottom box's text, as Enter there does.
+            if (sender == btnSearch) TSTB_Search.Text = tboxSearch.Text;
             frmSearchResultWindow = new frmSearchResult(this, TSTB_Search.Text, 1);
             frmSearchResultWindow.ShowDialog();
         }
@@ -690,7 +692,7 @@ namespace DrariRen
         {
             if (e.KeyCode == Keys.Return)
             {
-                btnSearch_Click(btnSearch, null);
+                btnSearch_Click(TSB_Search, null);
             }
         }
 

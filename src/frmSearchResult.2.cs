@@ -153,14 +153,16 @@ namespace DrariRen
 			{
 				this.dgvRecord.Rows[j].Cells["IsSelected"].Value = false;
 			}
+			// The new rows start unticked, and so does the list of ticked rows.
+			this.alSelectedData?.Clear();
 			// Column 0 with row -1 is the header cell of IsSelected. The values place the 18x18
 			// box a quarter of the way across and centred vertically. For a header 100 wide and 24
 			// high: X = left + 25 - 9, Y = top + 12 - 9.
 			Rectangle cellDisplayRectangle = dataGridView.GetCellDisplayRectangle(0, -1, true);
 			cellDisplayRectangle.X = cellDisplayRectangle.Location.X + cellDisplayRectangle.Width / 4 - 9;
 			cellDisplayRectangle.Y = cellDisplayRectangle.Location.Y + (cellDisplayRectangle.Height / 2 - 9);
-			// A new header checkbox is created on every search. The earlier one is not removed
-			// from dgvRecord.Controls by the shown code.
+			// A new header checkbox is created on every search, in place of the earlier one.
+			dataGridView.Controls.Remove(cbHeaderRecord);
 			cbHeaderRecord = new CheckBox();
 			cbHeaderRecord.Name = "checkboxHeader";
 			cbHeaderRecord.Size = new Size(18, 18);
@@ -311,15 +313,17 @@ namespace DrariRen
 		}
 
 		/// <summary>
-		/// fGrade is accepted but not used in the query, so the subject list covers the whole
-		/// nation, not one grade.
+		/// Lists the subjects of grade fGrade; the filter's "any grade" entry lists the whole
+		/// nation's.
 		/// </summary>
 		private void sqlSelectSubjectByNationGrade(string fNation, string fGrade, Control ctrl, bool bStrLimit)
 		{
 			ComboBox comboBox = ctrl as ComboBox;
 			SQLiteCommand sqliteCommand = this.sqlite_conn.CreateCommand();
-			sqliteCommand.CommandText = "Select DISTINCT Subject  From " + DBTableSubject + " where  Nation=@nation ;";
+			sqliteCommand.CommandText = "Select DISTINCT Subject  From " + DBTableSubject + " where  Nation=@nation and (Grade=@grade or @grade=@anyGrade) ;";
 			sqliteCommand.Parameters.AddWithValue("@nation", fNation);
+			sqliteCommand.Parameters.AddWithValue("@grade", fGrade);
+			sqliteCommand.Parameters.AddWithValue("@anyGrade", FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED") + FormMain.m_ResLang.GetString("MAIN_CB_GRADE"));
 			SQLiteDataAdapter sqliteDataAdapter = new SQLiteDataAdapter(sqliteCommand);
 			this.dtSubject.Clear();
 			sqliteDataAdapter.Fill(this.dtSubject);
@@ -780,6 +784,8 @@ namespace DrariRen
 							// The row is filled before it is added, so RowsAdded already sees its WQID (Mono's Rows.Add(values) adds first, then fills).
 							DataGridViewRow row = new DataGridViewRow();
 							row.CreateCells(this.dgvOutputList, array2);
+							// The tick goes in as a bool: the check-box cell toggles only a bool (a string stays ticked).
+							row.Cells[0].Value = bool.Parse(array2[0]);
 							this.dgvOutputList.Rows.Add(row);
 							this.alOutputList.Add(array2[1]);
 						}

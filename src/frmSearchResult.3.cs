@@ -20,7 +20,7 @@ namespace DrariRen
         /// </summary>
         private void btnRecordDel_Click(object sender, EventArgs e)
         {
-            if (dgvRecord.SelectedRows.Count == 0)
+            if (alSelectedData.Count == 0)
             {
                 return;
             }
@@ -36,8 +36,7 @@ namespace DrariRen
             }
 
             // Each entry of alSelectedData is a WQID string, added when a row's IsSelected box is
-            // checked. The grid selection tested above only gates the prompt; the checked rows are
-            // what get deleted, so an empty list deletes nothing but still refreshes the search.
+            // checked; these checked rows are what get deleted.
             foreach (Object obj in alSelectedData)
             {
                 // Child tables are cleared before the question itself so that no attachment,
@@ -819,25 +818,6 @@ namespace DrariRen
             {
                 cbHeaderRecord.Checked = true;
             }           
-        }
-
-        /// <summary>
-        /// A click on the IsSelected cell flips its value, which in turn fires CellValueChanged. A
-        /// null cell is left alone.
-        /// </summary>
-        private void dgvRecord_Click(object sender, EventArgs e)
-        {
-            DataGridView dgv = sender as DataGridView;
-
-            if (dgv.CurrentCell == null || m_bcbHeaderRecord_ClickIng)
-            {
-                return;
-            }
-
-            if (dgv.CurrentCell == dgv.CurrentRow.Cells["IsSelected"] && dgv.CurrentRow.Cells["IsSelected"].Value != null)
-            {
-                dgv.CurrentRow.Cells["IsSelected"].Value = !bool.Parse(dgv.CurrentRow.Cells["IsSelected"].Value.ToString());
-            }
         }
 
         /// <summary>

@@ -735,22 +735,6 @@ namespace DrariRen
 
             cbHeaderOutputlist.Checked = !isCheckAll;
         }
-        /// <summary>
-        /// 防止 header does not selected banding row
-        /// </summary>
-        private void dgvOutputList_Click(object sender, EventArgs e)
-        {
-            DataGridView dgv = sender as DataGridView;
-
-            // 如果點選 header ，則不執行
-            if (m_bcbHeaderOutputlist_ClickIng || dgv.CurrentCell == null)
-                return;
-
-            // 當有勾選或者取消勾選時，直接改變IsSelect值，不要勾資料格。
-            if (dgv.CurrentCell == dgv.CurrentRow.Cells["IsSelected"])
-                dgv.CurrentRow.Cells["IsSelected"].Value = !bool.Parse(dgv.CurrentRow.Cells["IsSelected"].Value.ToString());
-        }
-
         private void rtboxPictureTag_MouseClick(object sender, MouseEventArgs e)
         {
             // The placeholder text is the concatenation of two resource strings, and the box is

@@ -273,7 +273,6 @@ namespace DrariRen
             this.cboxFilterWQTopic.SelectedIndexChanged += this.cboxFilterWQTopic_SelectedIndexChanged;
             this.dgvRecord.CellDoubleClick += this.dgvRecord_CellDoubleClick;
             this.dgvRecord.CellValueChanged += this.dgvRecord_CellValueChanged;
-            this.dgvRecord.Click += this.dgvRecord_Click;
             this.dgvRecord.ColumnHeaderMouseClick += this.dgvRecord_ColumnHeaderMouseClick;
             this.dgvRecord.CellMouseEnter += this.dgv_CellMouseEnter;
             this.dgvRecord.CellMouseLeave += this.dgv_CellMouseLeave;
@@ -285,7 +284,6 @@ namespace DrariRen
             this.dgvOutputList.RowsRemoved += this.dgvOutputList_RowsRemoved;
             this.dgvOutputList.ColumnHeaderMouseClick += this.dgvOutputList_ColumnHeaderMouseClick;
             this.dgvOutputList.CellValueChanged += this.dgvOutputList_CellValueChanged;
-            this.dgvOutputList.Click += this.dgvOutputList_Click;
             this.dgvOutputList.CellMouseEnter += this.dgv_CellMouseEnter;
             this.dgvOutputList.CellMouseLeave += this.dgv_CellMouseLeave;
             this.btnOutputDelRec.Click += this.btnOutputDelRec_Click;

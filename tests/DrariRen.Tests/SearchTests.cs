@@ -88,13 +88,26 @@ public class SearchTests
         return dgv.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt64(r.Cells["WQID"].Value)).ToList();
     }
 
-    // Ticks the first result as a click on its IsSelected cell does, and highlights the row.
-    static void TickFirst(frmSearchResult s)
+    // A mouse click on row nRow's tick box, as the grid gets it: down, click, mouse click, up.
+    static void ClickTick(DataGridView dgv, int nRow)
     {
-        DataGridView dgv = C<DataGridView>(s, "dgvRecord");
-        dgv.CurrentCell = dgv.Rows[0].Cells["IsSelected"];
-        typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dgv, new object[] { EventArgs.Empty });
-        dgv.Rows[0].Selected = true;
+        Rectangle r = dgv.GetCellDisplayRectangle(dgv.Columns["IsSelected"].Index, nRow, false);
+        MouseEventArgs me = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+        dgv.Focus();
+        foreach (string szOn in new[] { "OnMouseDown", "OnClick", "OnMouseClick", "OnMouseUp" })
+            typeof(DataGridView).GetMethod(szOn, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dgv, new object[] { me });
+    }
+
+    // A mouse click on a button: it takes the focus (which ends a grid's edit), then clicks.
+    static void Press(Button b)
+    {
+        b.Focus();
+        b.PerformClick();
+    }
+
+    static List<bool> Ticks(DataGridView dgv)
+    {
+        return dgv.Rows.Cast<DataGridViewRow>().Select(r => bool.Parse(r.Cells["IsSelected"].Value.ToString())).ToList();
     }
 
     [Fact]
@@ -128,7 +141,42 @@ public class SearchTests
     }
 
     [Fact]
-    public void DeletingATickedRecordRemovesItsRowsAndPictureFiles()
+    public void BottomSearchButtonSearchesTheBottomBox()
+    {
+        long n = SaveWQ("srchBottom" + m_szId);
+        SaveWQ("srchOther" + m_szId, false);
+        App.Run(m =>
+        {
+            App.Get<TextBox>(m, "tboxSearch").Text = "srchBottom" + m_szId;
+            App.Get<ToolStripTextBox>(m, "TSTB_Search").Text = "";
+        });
+        frmSearchResult s = OpenBy(m => App.Get<Button>(m, "btnSearch").PerformClick());
+        Assert.Equal(new List<long> { n }, App.Run(m => Ids(C<DataGridView>(s, "dgvRecord"))));
+        Close(s);
+    }
+
+    [Fact]
+    public void ClickedTickBoxesTickTheirRowsInBothLists()
+    {
+        long nA = SaveWQ("srchTickA" + m_szId);
+        long nB = SaveWQ("srchTickB" + m_szId);
+        frmSearchResult s = Open(m_szId);
+        App.Run(m =>
+        {
+            DataGridView dgv = C<DataGridView>(s, "dgvRecord"), dgvOut = C<DataGridView>(s, "dgvOutputList");
+            ClickTick(dgv, 0);
+            ClickTick(dgv, 1);
+            Press(C<Button>(s, "btnAddToOutput"));
+            Assert.Equal(new List<long> { nB, nA }, Ids(dgvOut));
+            ClickTick(dgvOut, 0);
+            C<TextBox>(s, "tboxSearch").Focus();
+            Assert.Equal(new List<bool> { false, true }, Ticks(dgvOut));
+        });
+        Close(s);
+    }
+
+    [Fact]
+    public void SelectAllAfterASecondSearchTicksTheRowsThatXDeletes()
     {
         long n = SaveWQ("srchDel" + m_szId);
         string szSave = App.Run(m => m.m_szSavePath.Replace('\\', '/'));
@@ -149,13 +197,54 @@ public class SearchTests
         frmSearchResult s = Open("srchDel" + m_szId);
         App.Run(m =>
         {
-            TickFirst(s);
+            DataGridView dgv = C<DataGridView>(s, "dgvRecord");
+            // The header check box the mouse meets (the first in z-order), clicked.
+            Action selectAll = () =>
+            {
+                Rectangle r = dgv.GetCellDisplayRectangle(0, -1, true);
+                Point pt = new Point(r.X + r.Width / 4, r.Y + r.Height / 2);
+                Control cb = dgv.Controls.Cast<Control>().First(c => c.Visible && c.Bounds.Contains(pt));
+                typeof(CheckBox).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cb, new object[] { EventArgs.Empty });
+            };
+            selectAll();
+            // A second search shows the rows unticked: X then deletes nothing.
+            C<Button>(s, "btnSearch").PerformClick();
+            Answer(DialogResult.Yes, () => C<Button>(s, "btnRecordDel").PerformClick());
+            Assert.Equal(new List<long> { n }, Ids(dgv));
+            selectAll();
+            Assert.Equal(new List<bool> { true }, Ticks(dgv));
+            // No row is highlighted.
+            dgv.ClearSelection();
             Answer(DialogResult.Yes, () => C<Button>(s, "btnRecordDel").PerformClick());
         });
         Assert.Empty(App.Run(m => Ids(C<DataGridView>(s, "dgvRecord"))));
         Close(s);
         Assert.Equal(0, App.Run(m => Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0", n) + Scalar(m, "SELECT count(*) FROM WQAttach WHERE WQID = @p0", n)));
         Assert.All(files, p => Assert.False(File.Exists(p)));
+    }
+
+    [Fact]
+    public void FilterAndDetailGradesListTheirOwnSubjects()
+    {
+        string szSubject = "srchSubj" + m_szId;
+        SaveWQ(szSubject, false);
+        App.Run(m => Scalar(m, "INSERT INTO SubjectTab (Nation, Grade, Subject) VALUES (@p0, 'Junior 2', @p1)", m.fCurrNation, szSubject));
+        frmSearchResult s = Open(szSubject);
+        Func<string, string, bool> listed = (szGradeBox, szGrade) =>
+        {
+            ComboBox cb = C<ComboBox>(s, szGradeBox);
+            cb.SelectedIndex = szGrade == null ? 0 : cb.Items.IndexOf(szGrade);
+            return C<ComboBox>(s, szGradeBox == "cboxGrade" ? "cboxSubject" : "cboxFilterSubject").Items.Contains(szSubject);
+        };
+        App.Run(m =>
+        {
+            OpenRow(s, 0);
+            Assert.Equal(new[] { false, true, true, false, true },
+                new[] { listed("cboxFilterGrade", "Junior 1"), listed("cboxFilterGrade", "Junior 2"), listed("cboxFilterGrade", null),
+                        listed("cboxGrade", "Junior 1"), listed("cboxGrade", "Junior 2") });
+            Scalar(m, "DELETE FROM SubjectTab WHERE Subject = @p0", szSubject);
+        });
+        Close(s);
     }
 
     // Opens result row nRow as a double-click on it does.
@@ -290,8 +379,8 @@ public class SearchTests
         frmSearchResult s = Open("srchOut" + m_szId);
         App.Run(m =>
         {
-            TickFirst(s);
-            C<Button>(s, "btnAddToOutput").PerformClick();
+            ClickTick(C<DataGridView>(s, "dgvRecord"), 0);
+            Press(C<Button>(s, "btnAddToOutput"));
             Assert.Equal(new List<long> { n }, Ids(C<DataGridView>(s, "dgvOutputList")));
             Assert.Equal(n.ToString(), m.CurrOutputWQID[0]);
         });
