@@ -648,6 +648,8 @@ namespace DrariRen
 
             // 當 header 點擊中，不執行 cellValueChanged Event 中的工作。
             m_bcbHeaderRecord_ClickIng = true;
+            // A row's tick clicked just before is still in its cell's edit: it ends here, before all are set.
+            dgvRecord.EndEdit();
 
             bool cbChecked = cbHeaderRecord.Checked;
             
@@ -671,6 +673,7 @@ namespace DrariRen
 
             // 當 header 點擊中，不執行 cellValueChanged Event 中的工作。
             m_bcbHeaderOutputlist_ClickIng = true;
+            dgvOutputList.EndEdit();
 
             bool cbChecked = cbHeaderOutputlist.Checked;
             alOutputList.Clear();

@@ -105,6 +105,15 @@ public class SearchTests
         b.PerformClick();
     }
 
+    // A mouse click on the Select All check box: the one the mouse meets (the first in z-order).
+    static void ClickSelectAll(DataGridView dgv)
+    {
+        Rectangle r = dgv.GetCellDisplayRectangle(0, -1, true);
+        Point pt = new Point(r.X + r.Width / 4, r.Y + r.Height / 2);
+        Control cb = dgv.Controls.Cast<Control>().First(c => c.Visible && c.Bounds.Contains(pt));
+        typeof(CheckBox).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cb, new object[] { EventArgs.Empty });
+    }
+
     static List<bool> Ticks(DataGridView dgv)
     {
         return dgv.Rows.Cast<DataGridViewRow>().Select(r => bool.Parse(r.Cells["IsSelected"].Value.ToString())).ToList();
@@ -171,6 +180,12 @@ public class SearchTests
             ClickTick(dgvOut, 0);
             C<TextBox>(s, "tboxSearch").Focus();
             Assert.Equal(new List<bool> { false, true }, Ticks(dgvOut));
+            // A click that unticks a row, then Select All off and on: all are ticked.
+            ClickTick(dgv, 0);
+            ClickSelectAll(dgv);
+            ClickSelectAll(dgv);
+            C<TextBox>(s, "tboxSearch").Focus();
+            Assert.Equal(new List<bool> { true, true }, Ticks(dgv));
         });
         Close(s);
     }
@@ -198,20 +213,12 @@ public class SearchTests
         App.Run(m =>
         {
             DataGridView dgv = C<DataGridView>(s, "dgvRecord");
-            // The header check box the mouse meets (the first in z-order), clicked.
-            Action selectAll = () =>
-            {
-                Rectangle r = dgv.GetCellDisplayRectangle(0, -1, true);
-                Point pt = new Point(r.X + r.Width / 4, r.Y + r.Height / 2);
-                Control cb = dgv.Controls.Cast<Control>().First(c => c.Visible && c.Bounds.Contains(pt));
-                typeof(CheckBox).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(cb, new object[] { EventArgs.Empty });
-            };
-            selectAll();
+            ClickSelectAll(dgv);
             // A second search shows the rows unticked: X then deletes nothing.
             C<Button>(s, "btnSearch").PerformClick();
             Answer(DialogResult.Yes, () => C<Button>(s, "btnRecordDel").PerformClick());
             Assert.Equal(new List<long> { n }, Ids(dgv));
-            selectAll();
+            ClickSelectAll(dgv);
             Assert.Equal(new List<bool> { true }, Ticks(dgv));
             // No row is highlighted.
             dgv.ClearSelection();
