@@ -34,8 +34,7 @@ namespace DrariRen
         // Mono on Linux has no shared documents folder (empty); the user's documents stand in.
         public String m_szDocPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) is var szDocs && szDocs != "" ? szDocs
                                     : Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Belmeza", "DrariRen") + Path.DirectorySeparatorChar;
-        public string m_szScanFile = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures) + "\\Belmeza"
-                                    + "\\DrariRen\\ScanFile\\";
+        public string m_szScanFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures), "Belmeza", "DrariRen", "ScanFile") + Path.DirectorySeparatorChar;
         /// <summary>
         /// The res and output paths are relative to the executable's folder. OutputPathWord and
         /// OutputPathScanPic resolve to the same directory.

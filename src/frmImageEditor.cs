@@ -286,7 +286,7 @@ namespace DrariRen
             bMousedown = false;
             m_EraseRect = new Rectangle(0, 0, 0, 0);
 
-            Rectangle rcImg = BoxToImage(getEraseRect(m_PtEraseStart, e.Location));
+            Rectangle rcImg = BoxToImage(PB_Preview, getEraseRect(m_PtEraseStart, e.Location));
             if (rcImg.Width == 0 || rcImg.Height == 0)
             {
                 PB_Preview.Refresh();
@@ -312,16 +312,17 @@ namespace DrariRen
         }
 
         /// <summary>
-        /// Maps picture box pixels onto image pixels; the box shows the image zoomed and centred.
+        /// Maps picture box pixels onto the pixels of the image it shows zoomed and centred (also
+        /// the wizard's edit page).
         /// </summary>
-        private Rectangle BoxToImage(Rectangle rc)
+        internal static Rectangle BoxToImage(PictureBox pb, Rectangle rc)
         {
-            float ratio = Math.Min((float)PB_Preview.ClientSize.Width / m_ImgEdit.Width, (float)PB_Preview.ClientSize.Height / m_ImgEdit.Height);
-            float offX = (PB_Preview.ClientSize.Width - m_ImgEdit.Width * ratio) / 2;
-            float offY = (PB_Preview.ClientSize.Height - m_ImgEdit.Height * ratio) / 2;
+            float ratio = Math.Min((float)pb.ClientSize.Width / pb.Image.Width, (float)pb.ClientSize.Height / pb.Image.Height);
+            float offX = (pb.ClientSize.Width - pb.Image.Width * ratio) / 2;
+            float offY = (pb.ClientSize.Height - pb.Image.Height * ratio) / 2;
             Rectangle rcImg = Rectangle.FromLTRB((int)Math.Floor((rc.Left - offX) / ratio), (int)Math.Floor((rc.Top - offY) / ratio),
                                                  (int)Math.Ceiling((rc.Right - offX) / ratio), (int)Math.Ceiling((rc.Bottom - offY) / ratio));
-            return Rectangle.Intersect(rcImg, new Rectangle(0, 0, m_ImgEdit.Width, m_ImgEdit.Height));
+            return Rectangle.Intersect(rcImg, new Rectangle(0, 0, pb.Image.Width, pb.Image.Height));
         }
     }
 }

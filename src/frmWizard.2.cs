@@ -439,6 +439,12 @@ namespace DrariRen
         {
             FileStream FS = null;
             Bitmap bmp = new Bitmap(PB_PicEditPreview.Image);
+            // The areas erased on the edit page are painted white into the saved picture, each
+            // mapped from the preview box onto the picture as the picture editor does.
+            Graphics g = Graphics.FromImage(bmp);
+            foreach (Rectangle R2 in m_ListEraseRect_Edit)
+                g.FillRectangle(Brushes.White, frmImageEditor.BoxToImage(PB_PicEditPreview, R2));
+            g.Dispose();
             FileInfo FI = new FileInfo(szSavePath);
             FS = FI.Create();
             EncoderParameters myEncoderParameters = new EncoderParameters(1);
@@ -507,6 +513,8 @@ namespace DrariRen
             if (PB_CropPreview.Image == null)
                 return;
             URect.setCropButtonUnChecked();
+            // A fresh copy is turned: libgdiplus crashes turning a bitmap it has already drawn.
+            PB_CropPreview.Image = (Bitmap)PB_CropPreview.Image.Clone();
             PB_CropPreview.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
             EncoderParameters myEncoderParameters = new EncoderParameters(1);
             myEncoderParameters.Param[0] = new EncoderParameter(Encoder.Quality, Convert.ToInt64(100));
@@ -518,6 +526,8 @@ namespace DrariRen
             if (PB_CropPreview.Image == null)
                 return;
             URect.setCropButtonUnChecked();
+            // A fresh copy is turned: libgdiplus crashes turning a bitmap it has already drawn.
+            PB_CropPreview.Image = (Bitmap)PB_CropPreview.Image.Clone();
             PB_CropPreview.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
             EncoderParameters myEncoderParameters = new EncoderParameters(1);
             myEncoderParameters.Param[0] = new EncoderParameter(Encoder.Quality, Convert.ToInt64(100));
@@ -851,6 +861,8 @@ namespace DrariRen
         {
             if (PB_PicEditPreview.Image == null)
                 return;
+            // A fresh copy is turned: libgdiplus crashes turning a bitmap it has already drawn.
+            PB_PicEditPreview.Image = (Bitmap)PB_PicEditPreview.Image.Clone();
             PB_PicEditPreview.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
             PB_PicEditPreview.Refresh();
         }
@@ -858,6 +870,8 @@ namespace DrariRen
         {
             if (PB_PicEditPreview.Image == null)
                 return;
+            // A fresh copy is turned: libgdiplus crashes turning a bitmap it has already drawn.
+            PB_PicEditPreview.Image = (Bitmap)PB_PicEditPreview.Image.Clone();
             PB_PicEditPreview.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
             PB_PicEditPreview.Refresh();
         }
@@ -1027,6 +1041,7 @@ namespace DrariRen
             {
                 StarEndpoint = e.Location;
                 StarMousedown = false;
+                tbarImportance.Value = Math.Max(1, (int)(m_rbarImportance.GetRateValue() * 2));
             }
         }
         private void pboxWQMastery_MouseDown(object sender, MouseEventArgs e)
@@ -1046,6 +1061,7 @@ namespace DrariRen
             {
                 StarEndpoint = e.Location;
                 StarMousedown = false;
+                tbarMastery.Value = Math.Max(1, (int)(m_rbarMastery.GetRateValue() * 2));
             }
         }
         private void tbarImportance_ValueChanged(object sender, EventArgs e)

@@ -43,6 +43,19 @@ namespace DrariRen
 
             URect = new UserRect(new Rectangle(0, 0, 0, 0), 1, form);
             URect.SetPictureBox(this, PB_CropPreview);
+
+            // The star boxes show the main window's rating bars; a click on their stars sets the
+            // hidden track bars in half-star steps, stars x 2 as the main window stores them.
+            m_rbarImportance = new RatingBar(1, form, null, 0, 0);
+            m_rbarImportance.Parent = pboxWQImportance;
+            m_rbarImportance.SetRateValue(tbarImportance.Value / 2f);
+            m_rbarImportance.MouseDown += pboxWQImportance_MouseDown;
+            m_rbarImportance.MouseUp += pboxWQImportance_MouseUp;
+            m_rbarMastery = new RatingBar(1, form, null, 0, 0);
+            m_rbarMastery.Parent = pboxWQMastery;
+            m_rbarMastery.SetRateValue(tbarMastery.Value / 2f);
+            m_rbarMastery.MouseDown += pboxWQMastery_MouseDown;
+            m_rbarMastery.MouseUp += pboxWQMastery_MouseUp;
         }
 
         /// <summary>
@@ -692,6 +705,8 @@ namespace DrariRen
         bool StarMousedown = false;
         Point StarStartpoint;
         Point StarEndpoint;
+        RatingBar m_rbarImportance;
+        RatingBar m_rbarMastery;
         DateTime m_SavePicDT;
 
         private System.ComponentModel.IContainer components;

@@ -12,7 +12,7 @@ using Xunit;
 public class WizardTests
 {
     [Fact]
-    public void ToolbarWizardLoadsCropsAndSavesClassifiedWQ()
+    public void ToolbarWizardLoadsTurnsCropsErasesAndSavesRatedWQ()
     {
         FormMain f = App.Form;
         string szName = "wizpage" + Guid.NewGuid().ToString("N");
@@ -22,8 +22,10 @@ public class WizardTests
         {
             using (Graphics g = Graphics.FromImage(bmp))
             {
+                // A colour page: a black block at the top left and a red band below it.
                 g.Clear(Color.White);
                 g.FillRectangle(Brushes.Black, 100, 100, 400, 200);
+                g.FillRectangle(Brushes.Red, 100, 700, 600, 100);
             }
             bmp.Save(Path.Combine(szFolder, szName + ".jpg"), ImageFormat.Jpeg);
         }
@@ -56,18 +58,37 @@ public class WizardTests
         });
         Assert.Equal("tpWQPicCrop", App.Run(m => App.Get<TabControl>(w, "tabControl1").SelectedTab.Name));
 
-        // A drag over the crop preview, delivered as the picture box raises it.
+        // Turned right, the page on disk is turned too (1000x800, the block now at the top right).
+        App.Run(m => App.Call(w, "btnPicCropR90_Click", null, EventArgs.Empty));
+        using (Bitmap bm = Read(App.Run(m => App.Get<string>(w, "m_szPicNow"))))
+        {
+            Assert.Equal(new Size(1000, 800), bm.Size);
+            Assert.True(bm.GetPixel(800, 300).R < 80 && bm.GetPixel(50, 300).R > 180);
+        }
+
+        // A drag over the whole crop preview, delivered as the picture box raises it.
+        Size szBox = App.Run(m => w.PB_CropPreview.Size);
         App.Run(m =>
         {
-            Mouse(w.PB_CropPreview, "OnMouseDown", 1, 40, 40);
-            Mouse(w.PB_CropPreview, "OnMouseMove", 0, 300, 200);
-            Mouse(w.PB_CropPreview, "OnMouseUp", 1, 300, 200);
+            Mouse(w.PB_CropPreview, "OnMouseDown", 1, 2, 2);
+            Mouse(w.PB_CropPreview, "OnMouseMove", 0, szBox.Width - 3, szBox.Height - 3);
+            Mouse(w.PB_CropPreview, "OnMouseUp", 1, szBox.Width - 3, szBox.Height - 3);
         });
-        Assert.Equal(new Rectangle(40, 40, 260, 160), App.Run(m => App.Get<UserRect>(w, "URect").m_Rect));
+        Assert.Equal(new Rectangle(2, 2, szBox.Width - 5, szBox.Height - 5), App.Run(m => App.Get<UserRect>(w, "URect").m_Rect));
         App.Run(m => App.Call(w, "btnPicCropNext_Click", null, EventArgs.Empty));
-        App.WaitFor(m => App.Get<PictureBox>(w, "PB_PicEditPreview").Image != null);
-        Size szCrop = App.Run(m => App.Get<PictureBox>(w, "PB_PicEditPreview").Image.Size);
-        Assert.True(szCrop.Width < 800 && szCrop.Height < 1000);
+        PictureBox pbEdit = App.Run(m => App.Get<PictureBox>(w, "PB_PicEditPreview"));
+        App.WaitFor(m => pbEdit.Image != null);
+
+        // The edit page erases two parts of the block and takes the second back.
+        App.Run(m =>
+        {
+            foreach (float y in new[] { 0.15f, 0.4f })
+            {
+                Mouse(pbEdit, "OnMouseDown", 1, (int)(pbEdit.Width * 0.72f), (int)(pbEdit.Height * y));
+                Mouse(pbEdit, "OnMouseUp", 1, (int)(pbEdit.Width * 0.88f), (int)(pbEdit.Height * (y + 0.2f)));
+            }
+            App.Call(w, "btnPicEditUndo_Click", null, EventArgs.Empty);
+        });
 
         string szTag = "wiztag" + Guid.NewGuid().ToString("N");
         string[] szClass = App.Run(m =>
@@ -80,6 +101,13 @@ public class WizardTests
             cbGrade.SelectedIndex = 3;
             cbType.SelectedIndex = 2;
             cbKind.SelectedIndex = 4;
+            // 3.5 stars of importance and 2 of mastery, clicked on the star boxes' stars.
+            foreach (var click in new[] { Tuple.Create("pboxWQImportance", 65), Tuple.Create("pboxWQMastery", 35) })
+            {
+                Control stars = App.Get<PictureBox>(w, click.Item1).Controls[0];
+                Mouse(stars, "OnMouseDown", 1, click.Item2, 10);
+                Mouse(stars, "OnMouseUp", 1, click.Item2, 10);
+            }
             return new[] { cbGrade.Text, cbType.Text, cbKind.Text };
         });
 
@@ -103,13 +131,20 @@ public class WizardTests
         App.Run(m =>
         {
             SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
-            cmd.CommandText = "SELECT Grade, WQType, WQKind, WQPic FROM WQ WHERE PicTag = @tag";
+            cmd.CommandText = "SELECT Grade, WQType, WQKind, WQPic, WQImportance, WQMastery FROM WQ WHERE PicTag = @tag";
             cmd.Parameters.AddWithValue("@tag", szTag);
             using (SQLiteDataReader r = cmd.ExecuteReader())
             {
                 Assert.True(r.Read());
                 Assert.Equal(szClass, new[] { r.GetString(0), r.GetString(1), r.GetString(2) });
-                Assert.True(File.Exists(Path.Combine(m.m_szSavePath.Replace('\\', '/'), r.GetString(3))));
+                Assert.Equal(new[] { 7, 4 }, new[] { r.GetInt32(4), r.GetInt32(5) });
+                // The saved picture is the turned page, white where erased, black where the erase was undone.
+                using (Bitmap bm = Read(Path.Combine(m.m_szSavePath, r.GetString(3))))
+                {
+                    Assert.True(bm.Width > bm.Height);
+                    Assert.True(bm.GetPixel(bm.Width * 8 / 10, bm.Height / 4).R > 180);
+                    Assert.True(bm.GetPixel(bm.Width * 8 / 10, bm.Height / 2).R < 80);
+                }
                 Assert.False(r.Read());
             }
         });
@@ -117,6 +152,12 @@ public class WizardTests
         App.Run(m => App.Call(w, "btnNewWQGoMain_Click", null, EventArgs.Empty));
         App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") == null);
         Assert.False(App.Run(m => App.Get<bool>(m, "m_bWizardDlg")));
+    }
+
+    static Bitmap Read(string szPath)
+    {
+        using (FileStream fs = new FileStream(szPath, FileMode.Open, FileAccess.Read))
+            return new Bitmap(fs);
     }
 
     static void Mouse(Control c, string szEvent, int nClicks, int x, int y)
