@@ -190,6 +190,8 @@ namespace DrariRen
         /// </summary>
         public void SendKeepColorImg(Image img)
         {
+            // A new crop takes the place of the edited picture: the earlier picture's erases go.
+            m_ListEraseRect_Edit.Clear();
             if (form.InvokeRequired)
             {
                 form.Invoke(new MethodInvoker(() =>

@@ -149,6 +149,10 @@ public class WizardTests
             }
         });
 
+        // A new crop reaches the edit page without the earlier picture's erases.
+        App.Run(m => App.Call(w, "btnPicCropNext_Click", null, EventArgs.Empty));
+        App.WaitFor(m => App.Get<System.Collections.Generic.List<Rectangle>>(w, "m_ListEraseRect_Edit").Count == 0);
+
         App.Run(m => App.Call(w, "btnNewWQGoMain_Click", null, EventArgs.Empty));
         App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") == null);
         Assert.False(App.Run(m => App.Get<bool>(m, "m_bWizardDlg")));
