@@ -1,4 +1,6 @@
 using System;
+using System.Data.SQLite;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -108,6 +110,30 @@ public static class App
                 if (mi.Name == name && mi.GetParameters().Length == args.Length)
                     return mi.Invoke(mi.IsStatic ? null : obj, args);
         throw new MissingMethodException(obj.GetType().Name, name);
+    }
+
+    /// <summary>Raises a left-button mouse event (OnMouseDown, OnMouseMove, OnMouseUp, ...) on c.</summary>
+    public static void Mouse(Control c, string szEvent, int nClicks, int x, int y)
+    {
+        typeof(Control).GetMethod(szEvent, BindingFlags.Instance | BindingFlags.NonPublic)
+            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, nClicks, x, y, 0) });
+    }
+
+    /// <summary>The first column of the first row of szSql, with values bound to @p0, @p1, ...</summary>
+    public static long Scalar(FormMain m, string szSql, params object[] values)
+    {
+        SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
+        cmd.CommandText = szSql;
+        for (int i = 0; i < values.Length; i++)
+            cmd.Parameters.AddWithValue("@p" + i, values[i]);
+        return Convert.ToInt64(cmd.ExecuteScalar());
+    }
+
+    /// <summary>Reads a picture without keeping its file open.</summary>
+    public static Bitmap Read(string szPath)
+    {
+        using (FileStream fs = new FileStream(szPath, FileMode.Open, FileAccess.Read))
+            return new Bitmap(fs);
     }
 
     private static FieldInfo Field(object obj, string name)

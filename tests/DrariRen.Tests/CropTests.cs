@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DrariRen;
 using Xunit;
@@ -47,7 +46,7 @@ public class CropTests
         App.Run(m =>
         {
             Box(m);
-            Mouse(App.Get<Button>(m.URect, "btnAddToWQ"), "OnMouseDown", 1, 5, 5);
+            App.Mouse(App.Get<Button>(m.URect, "btnAddToWQ"), "OnMouseDown", 1, 5, 5);
         });
         App.WaitFor(m => m.PB_CropPicture.Image != null && m.m_frmImageEditorWindow != null);
         App.Run(m => m.m_frmImageEditorWindow.Close());
@@ -56,9 +55,9 @@ public class CropTests
     static void Box(FormMain m)
     {
         int w = m.PB_Main.Width, h = m.PB_Main.Height;
-        Mouse(m.PB_Main, "OnMouseDown", 1, w / 20, h / 5);
-        Mouse(m.PB_Main, "OnMouseMove", 0, w * 19 / 20, h * 3 / 5);
-        Mouse(m.PB_Main, "OnMouseUp", 1, w * 19 / 20, h * 3 / 5);
+        App.Mouse(m.PB_Main, "OnMouseDown", 1, w / 20, h / 5);
+        App.Mouse(m.PB_Main, "OnMouseMove", 0, w * 19 / 20, h * 3 / 5);
+        App.Mouse(m.PB_Main, "OnMouseUp", 1, w * 19 / 20, h * 3 / 5);
     }
 
     // The Finish button; its question and its report are both answered.
@@ -77,7 +76,7 @@ public class CropTests
             t.Start();
             try { App.Get<Button>(m, "btnCropPictureSave").PerformClick(); }
             finally { t.Stop(); }
-            return Scalar(m, "SELECT MAX(WQID) FROM WQ");
+            return App.Scalar(m, "SELECT MAX(WQID) FROM WQ");
         });
     }
 
@@ -97,7 +96,7 @@ public class CropTests
             boxes[2].SelectedIndex = 2;
             boxes[3].SelectedIndex = 3;
             // A click on the right half of the second star.
-            Mouse(App.Get<RatingBar>(m, "m_rbarImportant"), "OnMouseDown", 1, 38, 10);
+            App.Mouse(App.Get<RatingBar>(m, "m_rbarImportant"), "OnMouseDown", 1, 38, 10);
             App.Get<RichTextBox>(m, "rtboxPictureTag").Text = szTag;
             return boxes.Select(b => b.Text).ToArray();
         });
@@ -136,9 +135,9 @@ public class CropTests
 
         App.Run(m =>
         {
-            Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQAttach WHERE WQID = @p0", nWQID));
-            Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerText = @p1", nWQID, szAnswer));
-            Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0", nWQID));
+            Assert.Equal(1L, App.Scalar(m, "SELECT COUNT(*) FROM WQAttach WHERE WQID = @p0", nWQID));
+            Assert.Equal(1L, App.Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerText = @p1", nWQID, szAnswer));
+            Assert.Equal(1L, App.Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0", nWQID));
         });
     }
 
@@ -166,8 +165,8 @@ public class CropTests
             frmImageEditor ed = m.m_frmImageEditorWindow;
             App.Get<CheckBox>(ed, "chkErase").Checked = true;
             PictureBox pb = App.Get<PictureBox>(ed, "PB_Preview");
-            Mouse(pb, "OnMouseDown", 1, 0, 0);
-            Mouse(pb, "OnMouseUp", 1, pb.Width, pb.Height);
+            App.Mouse(pb, "OnMouseDown", 1, 0, 0);
+            App.Mouse(pb, "OnMouseUp", 1, pb.Width, pb.Height);
             App.Get<Button>(ed, "btnOK").PerformClick();
         });
         long nWQID = Save();
@@ -179,9 +178,9 @@ public class CropTests
             cmd.Parameters.AddWithValue("@p0", nWQID);
             using (Bitmap bmp = new Bitmap(Path.Combine(m.m_szSavePath, (string)cmd.ExecuteScalar())))
                 Assert.Equal(0, Count(bmp, c => c.R < 90 && c.G < 90 && c.B < 90));
-            Assert.Equal(2L, Scalar(m, "SELECT COUNT(*) FROM WQAttach WHERE WQID = @p0", nWQID));
-            Assert.Equal(2L, Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerText IN (@p1, @p2)", nWQID, "before" + szId, "after" + szId));
-            Assert.Equal(1L, Scalar(m, "SELECT COUNT(*) FROM WQConcept WHERE WQID = @p0", nWQID));
+            Assert.Equal(2L, App.Scalar(m, "SELECT COUNT(*) FROM WQAttach WHERE WQID = @p0", nWQID));
+            Assert.Equal(2L, App.Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerText IN (@p1, @p2)", nWQID, "before" + szId, "after" + szId));
+            Assert.Equal(1L, App.Scalar(m, "SELECT COUNT(*) FROM WQConcept WHERE WQID = @p0", nWQID));
         });
     }
 
@@ -225,7 +224,7 @@ public class CropTests
             App.Get<Button>(m, "btnAddAnswer").PerformClick();
         });
         long nWQID = Save();
-        Assert.Equal(1L, App.Run(m => Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerPic = ''", nWQID)));
+        Assert.Equal(1L, App.Run(m => App.Scalar(m, "SELECT COUNT(*) FROM WQAnswer WHERE WQID = @p0 AND AnswerPic = ''", nWQID)));
     }
 
     [Fact]
@@ -277,7 +276,7 @@ public class CropTests
         string[] szItems = App.Run(m =>
         {
             for (int i = 0; i < 2; i++)
-                Scalar(m, "INSERT INTO SubjectTab (Nation, Grade, Subject) VALUES (@p0, @p1, @p2)", m.fCurrNation, szGrade[i], szSubject[i]);
+                App.Scalar(m, "INSERT INTO SubjectTab (Nation, Grade, Subject) VALUES (@p0, @p1, @p2)", m.fCurrNation, szGrade[i], szSubject[i]);
             try
             {
                 m.RefreshGradeSubjectTopicConceptAsInit(m.fCurrNation);
@@ -286,20 +285,11 @@ public class CropTests
             }
             finally
             {
-                Scalar(m, "DELETE FROM SubjectTab WHERE Grade = @p0 OR Grade = @p1", szGrade[0], szGrade[1]);
+                App.Scalar(m, "DELETE FROM SubjectTab WHERE Grade = @p0 OR Grade = @p1", szGrade[0], szGrade[1]);
                 m.RefreshGradeSubjectTopicConceptAsInit(m.fCurrNation);
             }
         });
         Assert.Equal(new[] { FormMain.m_ResLang.GetString("MAIN_CB_SUBJECT"), szSubject[1], FormMain.m_ResLang.GetString("MAIN_CB_CUSTOM") }, szItems);
-    }
-
-    static long Scalar(FormMain m, string szSql, params object[] values)
-    {
-        SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
-        cmd.CommandText = szSql;
-        for (int i = 0; i < values.Length; i++)
-            cmd.Parameters.AddWithValue("@p" + i, values[i]);
-        return Convert.ToInt64(cmd.ExecuteScalar());
     }
 
     static int Count(Bitmap bmp, Func<Color, bool> pred)
@@ -310,11 +300,5 @@ public class CropTests
                 if (pred(bmp.GetPixel(x, y)))
                     n++;
         return n;
-    }
-
-    static void Mouse(Control c, string szEvent, int nClicks, int x, int y)
-    {
-        typeof(Control).GetMethod(szEvent, BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, nClicks, x, y, 0) });
     }
 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DrariRen;
 using Xunit;
@@ -25,9 +23,9 @@ public class EditorGenieTests
             frmImageEditor ed = m.m_frmImageEditorWindow;
             // Drag over the left half of the picture box, which shows the whole picture.
             PictureBox pb = App.Get<PictureBox>(ed, "PB_Preview");
-            Mouse(pb, "OnMouseDown", 1, 0, 0);
-            Mouse(pb, "OnMouseMove", 0, pb.Width / 2, pb.Height / 2);
-            Mouse(pb, "OnMouseUp", 1, pb.Width / 2, pb.Height - 1);
+            App.Mouse(pb, "OnMouseDown", 1, 0, 0);
+            App.Mouse(pb, "OnMouseMove", 0, pb.Width / 2, pb.Height / 2);
+            App.Mouse(pb, "OnMouseUp", 1, pb.Width / 2, pb.Height - 1);
             App.Call(ed, "btnOK_Click", null, EventArgs.Empty);
             return new Bitmap(m.PB_AnswerPic.Image);
         });
@@ -109,9 +107,9 @@ public class EditorGenieTests
                 FormGenie genie = App.Get<FormGenie>(m, "frmGenie");
                 App.Call(genie, "btnNext_Click", null, EventArgs.Empty);
                 App.Call(genie, "btnNext_Click", null, EventArgs.Empty);
-                Mouse(m.PB_Main, "OnMouseDown", 1, 20, 20);
-                Mouse(m.PB_Main, "OnMouseMove", 0, 260, 200);
-                Mouse(m.PB_Main, "OnMouseUp", 1, 260, 200);
+                App.Mouse(m.PB_Main, "OnMouseDown", 1, 20, 20);
+                App.Mouse(m.PB_Main, "OnMouseMove", 0, 260, 200);
+                App.Mouse(m.PB_Main, "OnMouseUp", 1, 260, 200);
                 App.Call(genie, "btnNext_Click", null, EventArgs.Empty);
             });
             if (nPic < 2)
@@ -130,17 +128,6 @@ public class EditorGenieTests
 
     static long Count(FormMain f, string szSql)
     {
-        return App.Run(m =>
-        {
-            SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
-            cmd.CommandText = szSql;
-            return Convert.ToInt64(cmd.ExecuteScalar());
-        });
-    }
-
-    static void Mouse(Control c, string szEvent, int nClicks, int x, int y)
-    {
-        typeof(Control).GetMethod(szEvent, BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, nClicks, x, y, 0) });
+        return App.Run(m => App.Scalar(m, szSql));
     }
 }

@@ -32,14 +32,6 @@ public class ScanTests
         return szPath;
     }
 
-    static Bitmap Read(string szPath)
-    {
-        using (FileStream fs = new FileStream(szPath, FileMode.Open, FileAccess.Read))
-        {
-            return new Bitmap(fs);
-        }
-    }
-
     static List<string> ScanList(FormMain f)
     {
         return App.Get<List<string>>(f, "m_arScanList");
@@ -136,8 +128,8 @@ public class ScanTests
         App.Run(f =>
         {
             Assert.Equal(nBefore + 2, App.Get<ListView>(f, "lvScanList").Items.Count);
-            Assert.Equal(new Size(300, 420), Read(added[0]).Size);
-            Assert.Equal(new Size(420, 300), Read(added[1]).Size);
+            Assert.Equal(new Size(300, 420), App.Read(added[0]).Size);
+            Assert.Equal(new Size(420, 300), App.Read(added[1]).Size);
             foreach (string szPath in added)
             {
                 Assert.StartsWith(f.m_szTmpPath, szPath);
@@ -154,14 +146,14 @@ public class ScanTests
         string szPath = Scan(new Size(320, 200))[0];
 
         App.Run(f => Click(f, "TSB_R90"));
-        using (Bitmap bm = Read(szPath))
+        using (Bitmap bm = App.Read(szPath))
         {
             // Turned right: the black corner goes from the top left to the top right.
             Assert.Equal(new Size(200, 320), bm.Size);
             Assert.True(bm.GetPixel(190, 10).R < 80 && bm.GetPixel(10, 10).R > 180);
         }
         App.Run(f => Click(f, "TSB_L90"));
-        using (Bitmap bm = Read(szPath))
+        using (Bitmap bm = App.Read(szPath))
         {
             Assert.Equal(new Size(320, 200), bm.Size);
             Assert.True(bm.GetPixel(10, 10).R < 80 && bm.GetPixel(310, 10).R > 180);

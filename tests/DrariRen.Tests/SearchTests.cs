@@ -23,20 +23,11 @@ public class SearchTests
             m.PB_WQAttach.Image = bAttach ? new Bitmap(30, 20) : null;
             App.Get<RichTextBox>(m, "rtboxPictureTag").Text = szTag;
             Answer(DialogResult.OK, () => App.Call(m, "CropPictureSave"));
-            return Scalar(m, "SELECT max(WQID) FROM WQ");
+            return App.Scalar(m, "SELECT max(WQID) FROM WQ");
         });
         // The picture files are named to the second.
         Thread.Sleep(1100);
         return nWQID;
-    }
-
-    static long Scalar(FormMain m, string szSql, params object[] values)
-    {
-        SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
-        cmd.CommandText = szSql;
-        for (int i = 0; i < values.Length; i++)
-            cmd.Parameters.AddWithValue("@p" + i, values[i]);
-        return Convert.ToInt64(cmd.ExecuteScalar());
     }
 
     // Runs action on the UI thread while every message box that comes up is answered with dr.
@@ -226,7 +217,7 @@ public class SearchTests
         });
         Assert.Empty(App.Run(m => Ids(C<DataGridView>(s, "dgvRecord"))));
         Close(s);
-        Assert.Equal(0, App.Run(m => Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0", n) + Scalar(m, "SELECT count(*) FROM WQAttach WHERE WQID = @p0", n)));
+        Assert.Equal(0, App.Run(m => App.Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0", n) + App.Scalar(m, "SELECT count(*) FROM WQAttach WHERE WQID = @p0", n)));
         Assert.All(files, p => Assert.False(File.Exists(p)));
     }
 
@@ -235,7 +226,7 @@ public class SearchTests
     {
         string szSubject = "srchSubj" + m_szId;
         SaveWQ(szSubject, false);
-        App.Run(m => Scalar(m, "INSERT INTO SubjectTab (Nation, Grade, Subject) VALUES (@p0, 'Junior 2', @p1)", m.fCurrNation, szSubject));
+        App.Run(m => App.Scalar(m, "INSERT INTO SubjectTab (Nation, Grade, Subject) VALUES (@p0, 'Junior 2', @p1)", m.fCurrNation, szSubject));
         frmSearchResult s = Open(szSubject);
         Func<string, string, bool> listed = (szGradeBox, szGrade) =>
         {
@@ -249,7 +240,7 @@ public class SearchTests
             Assert.Equal(new[] { false, true, true, false, true },
                 new[] { listed("cboxFilterGrade", "Junior 1"), listed("cboxFilterGrade", "Junior 2"), listed("cboxFilterGrade", null),
                         listed("cboxGrade", "Junior 1"), listed("cboxGrade", "Junior 2") });
-            Scalar(m, "DELETE FROM SubjectTab WHERE Subject = @p0", szSubject);
+            App.Scalar(m, "DELETE FROM SubjectTab WHERE Subject = @p0", szSubject);
         });
         Close(s);
     }
@@ -319,7 +310,7 @@ public class SearchTests
             return cb.Items[2].ToString();
         });
         Close(s);
-        Assert.Equal(1, App.Run(m => Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND PicTag = @p1 AND WQSource = @p2", n, "srchEdited" + m_szId, szSource)));
+        Assert.Equal(1, App.Run(m => App.Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND PicTag = @p1 AND WQSource = @p2", n, "srchEdited" + m_szId, szSource)));
         Assert.Equal(szAttach, App.Run(m => Pic(m, "WQAttach", n)));
     }
 
@@ -355,7 +346,7 @@ public class SearchTests
             Answer(DialogResult.OK, () => C<Button>(s, "btnSave").PerformClick());
         });
         Close(s);
-        Assert.Equal(1, App.Run(m => Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND WQImportance = 8 AND WQKind = @p1 AND WQReason = @p2", n, szKind, szReason)));
+        Assert.Equal(1, App.Run(m => App.Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND WQImportance = 8 AND WQKind = @p1 AND WQReason = @p2", n, szKind, szReason)));
     }
 
     [Fact]
@@ -370,7 +361,7 @@ public class SearchTests
             Answer(DialogResult.OK, () => C<Button>(s, "btnSave").PerformClick());
         });
         Close(s);
-        Assert.Equal(1, App.Run(m => Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND PicTag = @p1", n, "srchBared" + m_szId)));
+        Assert.Equal(1, App.Run(m => App.Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0 AND PicTag = @p1", n, "srchBared" + m_szId)));
     }
 
     [Fact]

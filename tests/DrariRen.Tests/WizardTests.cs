@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using DrariRen;
 using Xunit;
@@ -60,7 +59,7 @@ public class WizardTests
 
         // Turned right, the page on disk is turned too (1000x800, the block now at the top right).
         App.Run(m => App.Call(w, "btnPicCropR90_Click", null, EventArgs.Empty));
-        using (Bitmap bm = Read(App.Run(m => App.Get<string>(w, "m_szPicNow"))))
+        using (Bitmap bm = App.Read(App.Run(m => App.Get<string>(w, "m_szPicNow"))))
         {
             Assert.Equal(new Size(1000, 800), bm.Size);
             Assert.True(bm.GetPixel(800, 300).R < 80 && bm.GetPixel(50, 300).R > 180);
@@ -70,9 +69,9 @@ public class WizardTests
         Size szBox = App.Run(m => w.PB_CropPreview.Size);
         App.Run(m =>
         {
-            Mouse(w.PB_CropPreview, "OnMouseDown", 1, 2, 2);
-            Mouse(w.PB_CropPreview, "OnMouseMove", 0, szBox.Width - 3, szBox.Height - 3);
-            Mouse(w.PB_CropPreview, "OnMouseUp", 1, szBox.Width - 3, szBox.Height - 3);
+            App.Mouse(w.PB_CropPreview, "OnMouseDown", 1, 2, 2);
+            App.Mouse(w.PB_CropPreview, "OnMouseMove", 0, szBox.Width - 3, szBox.Height - 3);
+            App.Mouse(w.PB_CropPreview, "OnMouseUp", 1, szBox.Width - 3, szBox.Height - 3);
         });
         Assert.Equal(new Rectangle(2, 2, szBox.Width - 5, szBox.Height - 5), App.Run(m => App.Get<UserRect>(w, "URect").m_Rect));
         App.Run(m => App.Call(w, "btnPicCropNext_Click", null, EventArgs.Empty));
@@ -84,8 +83,8 @@ public class WizardTests
         {
             foreach (float y in new[] { 0.15f, 0.4f })
             {
-                Mouse(pbEdit, "OnMouseDown", 1, (int)(pbEdit.Width * 0.72f), (int)(pbEdit.Height * y));
-                Mouse(pbEdit, "OnMouseUp", 1, (int)(pbEdit.Width * 0.88f), (int)(pbEdit.Height * (y + 0.2f)));
+                App.Mouse(pbEdit, "OnMouseDown", 1, (int)(pbEdit.Width * 0.72f), (int)(pbEdit.Height * y));
+                App.Mouse(pbEdit, "OnMouseUp", 1, (int)(pbEdit.Width * 0.88f), (int)(pbEdit.Height * (y + 0.2f)));
             }
             App.Call(w, "btnPicEditUndo_Click", null, EventArgs.Empty);
         });
@@ -105,8 +104,8 @@ public class WizardTests
             foreach (var click in new[] { Tuple.Create("pboxWQImportance", 65), Tuple.Create("pboxWQMastery", 35) })
             {
                 Control stars = App.Get<PictureBox>(w, click.Item1).Controls[0];
-                Mouse(stars, "OnMouseDown", 1, click.Item2, 10);
-                Mouse(stars, "OnMouseUp", 1, click.Item2, 10);
+                App.Mouse(stars, "OnMouseDown", 1, click.Item2, 10);
+                App.Mouse(stars, "OnMouseUp", 1, click.Item2, 10);
             }
             return new[] { cbGrade.Text, cbType.Text, cbKind.Text };
         });
@@ -139,7 +138,7 @@ public class WizardTests
                 Assert.Equal(szClass, new[] { r.GetString(0), r.GetString(1), r.GetString(2) });
                 Assert.Equal(new[] { 7, 4 }, new[] { r.GetInt32(4), r.GetInt32(5) });
                 // The saved picture is the turned page, white where erased, black where the erase was undone.
-                using (Bitmap bm = Read(Path.Combine(m.m_szSavePath, r.GetString(3))))
+                using (Bitmap bm = App.Read(Path.Combine(m.m_szSavePath, r.GetString(3))))
                 {
                     Assert.True(bm.Width > bm.Height);
                     Assert.True(bm.GetPixel(bm.Width * 8 / 10, bm.Height / 4).R > 180);
@@ -156,17 +155,5 @@ public class WizardTests
         App.Run(m => App.Call(w, "btnNewWQGoMain_Click", null, EventArgs.Empty));
         App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") == null);
         Assert.False(App.Run(m => App.Get<bool>(m, "m_bWizardDlg")));
-    }
-
-    static Bitmap Read(string szPath)
-    {
-        using (FileStream fs = new FileStream(szPath, FileMode.Open, FileAccess.Read))
-            return new Bitmap(fs);
-    }
-
-    static void Mouse(Control c, string szEvent, int nClicks, int x, int y)
-    {
-        typeof(Control).GetMethod(szEvent, BindingFlags.Instance | BindingFlags.NonPublic)
-            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, nClicks, x, y, 0) });
     }
 }
