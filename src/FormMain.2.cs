@@ -50,11 +50,7 @@ namespace DrariRen
             encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
             PB_Main.Image.Save(paths.Count()==1? paths[0] : paths[1], GetEncoder(ImageFormat.Jpeg), encoderParameters);
             if (paths.Count() > 1)
-            {
-                Image imgOrg = Image.FromStream(new MemoryStream(File.ReadAllBytes(paths[0])));
-                imgOrg.RotateFlip(System.Drawing.RotateFlipType.Rotate270FlipNone);
-                imgOrg.Save(paths[0], GetEncoder(ImageFormat.Jpeg), encoderParameters);
-            }
+                RotateOriginal(paths[0], System.Drawing.RotateFlipType.Rotate270FlipNone, encoderParameters);
             PB_Main.Refresh();
             // Zoom is captured before fitting because btnFitWin_Click resets m_nZoomRatio to 1;
             // the loop below zooms back in ratio-1 times to restore it, e.g. 4x gives three
@@ -67,6 +63,19 @@ namespace DrariRen
                 btnZoomIn_Click(null, null); 
             }
             URect.setCropButtonUnChecked();
+        }
+
+        /// <summary>
+        /// Turns a gray-removed page's original file as its shown page was turned, so a new gray
+        /// level starts from the turned page.
+        /// </summary>
+        private void RotateOriginal(string szPath, System.Drawing.RotateFlipType type, EncoderParameters encoderParameters)
+        {
+            using (Image imgOrg = Image.FromStream(new MemoryStream(File.ReadAllBytes(szPath))))
+            {
+                imgOrg.RotateFlip(type);
+                imgOrg.Save(szPath, GetEncoder(ImageFormat.Jpeg), encoderParameters);
+            }
         }
 
         private void btnR90_Click(object sender, EventArgs e)
@@ -89,11 +98,7 @@ namespace DrariRen
             encoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
             PB_Main.Image.Save(paths.Count()==1 ? paths[0] : paths[1], GetEncoder(ImageFormat.Jpeg), encoderParameters);
             if (paths.Count() > 1)
-            {
-                Image imgOrg = Image.FromStream(new MemoryStream(File.ReadAllBytes(paths[0])));
-                imgOrg.RotateFlip(System.Drawing.RotateFlipType.Rotate90FlipNone);
-                imgOrg.Save(paths[0], GetEncoder(ImageFormat.Jpeg), encoderParameters);
-            }
+                RotateOriginal(paths[0], System.Drawing.RotateFlipType.Rotate90FlipNone, encoderParameters);
             PB_Main.Refresh();
             // Same restore sequence as the left rotation: fit to 1x, rebuild the list, then zoom
             // back to the saved ratio.
