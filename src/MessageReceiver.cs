@@ -8,7 +8,7 @@ namespace DrariRen
     /// <summary>
     /// Owns one hidden message-only style window registered under the class name given to the
     /// constructor; other processes can find it with FindWindow by that name and send it messages,
-    /// and Dispose destroys it.
+    /// and Dispose destroys it and unregisters its class.
     /// </summary>
     public class MessageReceiver : IDisposable
     {
@@ -54,6 +54,11 @@ namespace DrariRen
         [DllImport("user32.dll", EntryPoint = "RegisterClassW", SetLastError = true)]
         private static extern ushort RegisterClassW([In] ref WNDCLASS lpWndClass);
 
+        [DllImport("user32.dll", EntryPoint = "UnregisterClassW", SetLastError = true)]
+        private static extern bool UnregisterClassW(
+            [MarshalAs(UnmanagedType.LPWStr)] string lpClassName,
+            IntPtr hInstance);
+
         [DllImport("user32.dll", EntryPoint = "CreateWindowExW", SetLastError = true)]
         private static extern IntPtr CreateWindowExW(
             uint dwExStyle,
@@ -82,6 +87,7 @@ namespace DrariRen
 
         private bool m_disposed = false;
         private IntPtr m_hwnd;
+        private string m_class_name;
         /// <summary>
         /// Holds the delegate whose function pointer is handed to RegisterClassW; if it were
         /// collected, native code would call into a freed thunk, so it must live as long as the
@@ -113,6 +119,9 @@ namespace DrariRen
                     DestroyWindow(m_hwnd);
                     m_hwnd = IntPtr.Zero;
                 }
+                // Unregistered so that a later receiver of the same name registers its own
+                // procedure instead of this instance's, which may be collected by then.
+                UnregisterClassW(m_class_name, IntPtr.Zero);
             }
         }
 
@@ -132,6 +141,7 @@ namespace DrariRen
             // Stored in a field rather than a local so the garbage collector keeps it alive while
             // the window can still receive messages.
             m_wnd_proc_delegate = CustomWndProc;
+            m_class_name = class_name;
 
             WNDCLASS wind_class = new WNDCLASS();
             wind_class.lpszClassName = class_name;

@@ -532,12 +532,11 @@ namespace DrariRen
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
             Marshal.StructureToPtr(CDS, ptr, false);
 
-            MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
-
-            // These are reset only after SendMessage returns, so a reply that arrives during that
-            // call is overwritten and the wait runs to its timeout.
+            // Cleared before sending, as a reply can arrive while SendMessage is still running.
             m_bRecevieMsg = false;
             m_bTokenStatus = false;
+
+            MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
 
             ManualResetEvent mre = new ManualResetEvent(false);
             new Thread(() =>
@@ -584,9 +583,9 @@ namespace DrariRen
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
             Marshal.StructureToPtr(CDS, ptr, false);
 
-            MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
-
             m_bLogin = false;
+
+            MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
 
             ManualResetEvent mre = new ManualResetEvent(false);
             new Thread(() =>
@@ -633,9 +632,9 @@ namespace DrariRen
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
             Marshal.StructureToPtr(CDS, ptr, false);
 
-            MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
-
             m_bChangeAccount = false;
+
+            MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
 
             ManualResetEvent mre = new ManualResetEvent(false);
             new Thread(() =>

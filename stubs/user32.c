@@ -179,6 +179,30 @@ uint16_t RegisterClassW(const WNDCLASSW *wc)
     return (uint16_t)(0xC000 + i);
 }
 
+/* As on Windows, a class that still has a window is not unregistered. */
+int UnregisterClassW(const uint16_t *lpClassName, void *hInstance)
+{
+    char szClass[256];
+    struct sockaddr_un addr;
+    int i, j;
+    utf16_to_utf8(lpClassName, szClass, sizeof(szClass));
+    if (!class_path(szClass, &addr))
+    {
+        return 0;
+    }
+    pthread_mutex_lock(&s_lock);
+    for (i = 0; i < s_nClass && strcmp(s_class[i].szClass, szClass); i++);
+    for (j = 0; j < s_nWnd && (s_wnd[j].fd < 0 || strcmp(s_wnd[j].szPath, addr.sun_path)); j++);
+    if (i == s_nClass || j < s_nWnd)
+    {
+        pthread_mutex_unlock(&s_lock);
+        return 0;
+    }
+    s_class[i] = s_class[--s_nClass];
+    pthread_mutex_unlock(&s_lock);
+    return 1;
+}
+
 intptr_t CreateWindowExW(uint32_t dwExStyle, const uint16_t *lpClassName, const uint16_t *lpWindowName,
     uint32_t dwStyle, int x, int y, int nWidth, int nHeight, intptr_t hWndParent, intptr_t hMenu,
     intptr_t hInstance, intptr_t lpParam)

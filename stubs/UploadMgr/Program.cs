@@ -8,7 +8,6 @@
  * program ends; CLOSE_UPLOADMGR ends it.
  */
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -21,7 +20,7 @@ namespace DrariRen
     static class UploadMgr
     {
         private static MessageReceiver m_MsgRecv;
-        private static BlockingCollection<UploadParam.RequestParam> m_Requests = new BlockingCollection<UploadParam.RequestParam>();
+        private static ManualResetEvent m_Closed = new ManualResetEvent(false);
         private static bool m_bLogin;
         private static int m_nIndex;
 
@@ -30,20 +29,14 @@ namespace DrariRen
             m_MsgRecv = new MessageReceiver(UploadParam.UPLOAD_MANAGER_CLASS_NAME);
             m_MsgRecv.m_wnd_custom_delegate = MsgRecv_WndProc;
 
-            foreach (UploadParam.RequestParam req in m_Requests.GetConsumingEnumerable())
-            {
-                if (req.enReqType == UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_CLOSE_UPLOADMGR)
-                {
-                    break;
-                }
-                HandleRequest(req);
-            }
+            m_Closed.WaitOne();
             m_MsgRecv.Dispose();
         }
 
         /// <summary>
-        /// Runs on the listening thread of the window: requests are queued and handled in order on
-        /// the main thread.
+        /// Runs on the listening thread of the window: as a window procedure does, it answers each
+        /// request before it returns, so the answer arrives while the connector's SendMessage is
+        /// still running; CLOSE_UPLOADMGR ends Main.
         /// </summary>
         private static IntPtr MsgRecv_WndProc(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
         {
@@ -52,7 +45,15 @@ namespace DrariRen
                 COPYDATASTRUCT CDS = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
                 if (CDS.dwData == (IntPtr)UploadParam.UPLOAD_REQUEST)
                 {
-                    m_Requests.Add(JsonConvert.DeserializeObject<UploadParam.RequestParam>(CDS.lpData));
+                    UploadParam.RequestParam req = JsonConvert.DeserializeObject<UploadParam.RequestParam>(CDS.lpData);
+                    if (req.enReqType == UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_CLOSE_UPLOADMGR)
+                    {
+                        m_Closed.Set();
+                    }
+                    else
+                    {
+                        HandleRequest(req);
+                    }
                 }
             }
             return IntPtr.Zero;
@@ -115,9 +116,6 @@ namespace DrariRen
                     return;
             }
 
-            // The connector clears its reply flags only after its SendMessage has returned, so the
-            // answer comes a moment later, as the real manager's does after its own work.
-            Thread.Sleep(300);
             IntPtr hnd = MessageReceiver.FindWindow(req.szClassName, null);
             if (hnd == IntPtr.Zero)
             {

@@ -49,4 +49,42 @@ public class UploadTests
         }
         Assert.Equal(IntPtr.Zero, MessageReceiver.FindWindow("Belmeza Upload Manager", null));
     }
+
+    [Fact]
+    public void ChangeAccountSignsInAndTheTokenStatusThenSaysSo()
+    {
+        UploadConnector conn = App.Form.m_UploadConnector;
+        // The manager answers each request while the connector's SendMessage is still running.
+        Assert.Equal(new[] { true, true }, App.Run(f => new[] { conn.ChangeAccount("GoogleDrive"), conn.GetAccountStatus("GoogleDrive") }));
+
+        App.Run(f => conn.CloseUpload());
+        for (int i = 0; i < 50 && MessageReceiver.FindWindow("Belmeza Upload Manager", null) != IntPtr.Zero; i++)
+        {
+            Thread.Sleep(100);
+        }
+    }
+
+    static void MakeAndDispose(string szClass)
+    {
+        new MessageReceiver(szClass).Dispose();
+    }
+
+    [Fact]
+    public void AReceiverMadeAfterACollectedOneOfTheSameNameGetsItsMessages()
+    {
+        // Short, as the stand-in's window is a socket named after its class.
+        string szClass = "DrariRen test " + Guid.NewGuid().ToString("N").Substring(0, 8);
+        MakeAndDispose(szClass);
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        GC.Collect();
+
+        using (MessageReceiver recv = new MessageReceiver(szClass))
+        {
+            int nMsg = 0;
+            recv.m_wnd_custom_delegate = (hWnd, msg, wParam, lParam) => { nMsg = (int)msg; return IntPtr.Zero; };
+            MessageReceiver.SendMessage(MessageReceiver.FindWindow(szClass, null), MessageReceiver.WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
+            Assert.Equal(MessageReceiver.WM_CLOSE, nMsg);
+        }
+    }
 }
