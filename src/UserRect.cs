@@ -136,11 +136,13 @@ namespace DrariRen
                 y += MouseRect.Height;
             }
             Rectangle r = new Rectangle(new Point(x, y), new Size(Math.Abs(this.MouseRect.Width), Math.Abs(this.MouseRect.Height)));
-            g.FillRectangle(new SolidBrush(Color.FromArgb(100, 0, 178, 255)),r);
+            using (SolidBrush brBand = new SolidBrush(Color.FromArgb(100, 0, 178, 255)))
+                g.FillRectangle(brBand, r);
 
             if (fShowRect)
             {
-                g.DrawRectangle(new Pen(Color.FromArgb(255, 0, 178, 255), 1f), m_Rect);
+                using (Pen penRect = new Pen(Color.FromArgb(255, 0, 178, 255), 1f))
+                    g.DrawRectangle(penRect, m_Rect);
 
                 // The four send buttons are centred horizontally and stacked down from just inside
                 // the top edge, each btnHight (30) pixels below the previous one.
@@ -157,8 +159,9 @@ namespace DrariRen
                 // drawn for it.
                 foreach (PosSizableRect p in Enum.GetValues(typeof(PosSizableRect)).Cast<PosSizableRect>())
                 {
-                    g.FillRectangle(new SolidBrush(Color.FromArgb(255, 0, 178, 255)), GetRect(p));
-                    g.DrawRectangle(new Pen(Color.White), GetRect(p));
+                    using (SolidBrush brNode = new SolidBrush(Color.FromArgb(255, 0, 178, 255)))
+                        g.FillRectangle(brNode, GetRect(p));
+                    g.DrawRectangle(Pens.White, GetRect(p));
                 }
             }
         }
@@ -242,7 +245,8 @@ namespace DrariRen
             mRBtnClick = false;
             ShowSendButton(mRBtnClick);
             // Hides the buttons and repaints so that the box stays on screen without them.
-            Draw(mPictureBox.CreateGraphics());
+            using (Graphics g = mPictureBox.CreateGraphics())
+                Draw(g);
             mPictureBox.Refresh();            
         }
 
@@ -331,6 +335,9 @@ namespace DrariRen
             // menu and checkbox.
             ToolStripMenuItem[] tsmRtbMenuu = _F1.tsmRtbMenuu;
             CheckBox ckboxKeepColor = _F1.ckboxKeepColor;
+            // The previous crop is replaced below; SendImage2Picburebox only ever copies it.
+            if (m_CropImgTmp != null)
+                m_CropImgTmp.Dispose();
             switch (m_formType)
             {
                 case 0:
@@ -360,11 +367,11 @@ namespace DrariRen
                 encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
                 // The name is fixed, so each crop overwrites the previous one. The library reads
                 // this exact path further down.
-                FileStream fs = new FileInfo(_F1.m_szTmpPath + "KeepColorTemp.jpg").Create();
                 //不要用亂數檔名，因為_F1會用檔名來區分圖檔是來自colormode還是grayone。
-                img.Save(fs, GetEncoder(ImageFormat.Jpeg), encoderParams);
-                fs.Close();
+                using (FileStream fs = new FileInfo(_F1.m_szTmpPath + "KeepColorTemp.jpg").Create())
+                    img.Save(fs, GetEncoder(ImageFormat.Jpeg), encoderParams);
                 img.Dispose();
+                bmTmp.Dispose();
 
                 //保留彩色資訊的圖檔
                 _F1.m_stScanProperty.bAutoScan = 0;//0 after 10, maybe 3 after 172
@@ -477,6 +484,7 @@ namespace DrariRen
 
                 //這邊我決定處I/O的檔案 以fs的檔案為input 進行keep color的動作 接著將後處理(二值化 etc)的結果輸出
                 DeviceWrapper.AviSP_ReadImageAndIPProcess(_F1.m_hAviScanHnd, _F1.m_szTmpPath + "KeepColorTemp.jpg"); //define varaibles and keep software get result.
+                Marshal.FreeHGlobal(ptScanProperty);
 
                 // This runs only after ReadImageAndIPProcess has returned. Moving it earlier would
                 // let the library see rotation enabled again.
@@ -610,7 +618,8 @@ namespace DrariRen
             _F1.setBtnEnable(false);
             mRBtnClick = false;
             ShowSendButton(mRBtnClick);
-            Draw(mPictureBox.CreateGraphics());
+            using (Graphics g = mPictureBox.CreateGraphics())
+                Draw(g);
             mPictureBox.Refresh();            
             // The form's list is moved to the slot that has just received the picture.
             _F1.tabControlWQ.SelectedIndex = _F1.m_nAddPictoIdx;
@@ -674,8 +683,11 @@ namespace DrariRen
                     {
 #region//將圖片合併
                         Bitmap bmImage_Mergefile = null;
-                        IL_MergeImage(new Bitmap(pb.Image), new Bitmap(m_CropImg), 0, ref bmImage_Mergefile);
+                        using (Bitmap bmFront = new Bitmap(pb.Image))
+                        using (Bitmap bmRear = new Bitmap(m_CropImg))
+                            IL_MergeImage(bmFront, bmRear, 0, ref bmImage_Mergefile);
 
+                        pb.Image.Dispose();
                         pb.Image = (Image)bmImage_Mergefile;
 				#endregion
                     }
@@ -691,15 +703,20 @@ namespace DrariRen
                     break;
             }
 
+            // A box wholly off the image gives no crop in slots 2 and 3 either.
+            if (m_CropImg == null)
+                return;
+
             //暫時轉為通用型通向scan property
             Bitmap bmTmp = new Bitmap(m_CropImg);
             Image img = (Image)bmTmp.Clone();
             fs = new FileInfo(_F1.m_szTmpPath  + "AddImgToTempBottom.jpg").Create();
             encoderParams = new System.Drawing.Imaging.EncoderParameters(1);
             encoderParams.Param[0] = new System.Drawing.Imaging.EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
-            img.Save(fs, GetEncoder(ImageFormat.Jpeg), encoderParams);
-            fs.Close();
+            using (fs)
+                img.Save(fs, GetEncoder(ImageFormat.Jpeg), encoderParams);
             img.Dispose();
+            bmTmp.Dispose();
 
             //保留最佳彩色資訊圖檔
             _F1.m_stScanProperty.enScanMode = ENUM_AVISP_SCAN_MODE.AVISP_SCAN_MODE_AUTO;
@@ -738,6 +755,7 @@ namespace DrariRen
             Marshal.StructureToPtr(_F1.m_stScanProperty, ptScanProperty, false);//事實上在上面就執行正規化輸出
             DeviceWrapper.AviSP_SetScanProperty(_F1.m_hAviScanHnd, ptScanProperty, _F1.m_CBNotify, _F1.Handle);
             DeviceWrapper.AviSP_ReadImageAndIPProcess(_F1.m_hAviScanHnd, _F1.m_szTmpPath + "AddImgToTempBottom.jpg"); //define varaibles and keep software get result.
+            Marshal.FreeHGlobal(ptScanProperty);
 
             //從這裡開始會進到{AviSP_CBNotify當中}
         }
@@ -1165,15 +1183,17 @@ namespace DrariRen
                     m_Rect.Size = new Size(Math.Abs(m_oldX - m_startX), Math.Abs(m_oldY - m_startY));
 
                     // A box this small could not hold a send button. The user is told, and the box
-                    // is not committed. Because the method returns here, mIsClick and mMove also
-                    // stay set.
+                    // is dropped, as is the click, so no later move or right click revives it.
                     if (m_Rect.Height <= btnHight || m_Rect.Width <= btnWidth) //避免矩陣畫得很小的條件限制
                     {
                         MessageBox.Show(FormMain.m_ResLang.GetString("MAIN_ALERT19"), FormMain.m_ResLang.GetString("MAIN_GENERAL_NAME"));
+                        m_Rect.Size = new Size(0, 0);
+                        mIsClick = false;
                         return;
                     }
                     fShowRect = true;
-                    this.Draw(mPictureBox.CreateGraphics());
+                    using (Graphics g = mPictureBox.CreateGraphics())
+                        this.Draw(g);
                 }
 
                 this.ShowSendButton(true);
@@ -1326,7 +1346,8 @@ namespace DrariRen
             mRBtnClick = false; // 由滑鼠右鍵觸發
             ShowSendButton(mRBtnClick);
 
-            Draw(mPictureBox.CreateGraphics());
+            using (Graphics g = mPictureBox.CreateGraphics())
+                Draw(g);
             mPictureBox.Refresh();
         }
 

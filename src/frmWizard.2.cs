@@ -502,7 +502,8 @@ namespace DrariRen
             SQ.Parameters.Add("fWQType", DbType.String).Value = ER2.fWQType;
             SQ.Parameters.Add("fWQKind", DbType.String).Value = ER2.fWQKind;
 
-            return SQ.ExecuteNonQuery();
+            using (SQ)
+                return SQ.ExecuteNonQuery();
         }
 
         /// <summary>
@@ -708,11 +709,11 @@ namespace DrariRen
             if (!chkPicCropErase.Checked || PB_CropPreview.Image == null)
                 return;
 
-            PB_CropPreview.CreateGraphics().SmoothingMode = SmoothingMode.AntiAlias;
-            e.Graphics.FillRectangle(new SolidBrush(Color.White), m_EraseRect);
+            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            e.Graphics.FillRectangle(Brushes.White, m_EraseRect);
 
             foreach (Rectangle R2 in m_ListEraseRect_Crop)
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), R2);
+                e.Graphics.FillRectangle(Brushes.White, R2);
         }
         private void chkPicCropErase_CheckedChanged(object sender, EventArgs e)
         {
@@ -830,11 +831,11 @@ namespace DrariRen
             if (!chkPicEditErase.Checked || PB_PicEditPreview.Image == null)
                 return;
 
-            PB_PicEditPreview.CreateGraphics().SmoothingMode = SmoothingMode.AntiAlias;
-            e.Graphics.FillRectangle(new SolidBrush(Color.White), m_EraseRect);
+            e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+            e.Graphics.FillRectangle(Brushes.White, m_EraseRect);
 
             foreach (Rectangle R2 in m_ListEraseRect_Edit)
-                e.Graphics.FillRectangle(new SolidBrush(Color.White), R2);
+                e.Graphics.FillRectangle(Brushes.White, R2);
         }
         private void chkPicEditErase_CheckedChanged(object sender, EventArgs e)
         {
@@ -1014,9 +1015,9 @@ namespace DrariRen
             if (grayvline == 0)
             {
                 CB_PicCropGrayLevel.Checked = false;
-                FileStream wFileStream = new FileStream(m_szFileOrg, FileMode.Open, FileAccess.Read);
-                PB_CropPreview.Image = new Bitmap(wFileStream);
-                wFileStream.Close();
+                using (FileStream wFileStream = new FileStream(m_szFileOrg, FileMode.Open, FileAccess.Read))
+                using (Image wRead = new Bitmap(wFileStream))
+                    PB_CropPreview.Image = new Bitmap(wRead);
             }
             else
             {

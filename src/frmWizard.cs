@@ -73,10 +73,14 @@ namespace DrariRen
                     {
                         m_szPicNow = szPath;
 
-                        FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read);
-                        Image wFilter = new Bitmap(wFileStream);
+                        // The preview keeps a copy: a bitmap read from a stream needs it open while it lives.
+                        Image wFilter;
+                        using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
+                        using (Image wRead = new Bitmap(wFileStream))
+                            wFilter = new Bitmap(wRead);
+                        if (PB_CropPreview.Image != null)
+                            PB_CropPreview.Image.Dispose();
                         PB_CropPreview.Image = wFilter;
-                        wFileStream.Close();
                         PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wFilter.Size);
 
                         m_szFileOrg = szPath;
@@ -101,10 +105,14 @@ namespace DrariRen
                 {
                     m_szPicNow = szPath;
 
-                    FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read);
-                    Image wFilter = new Bitmap(wFileStream);
+                    // The preview keeps a copy: a bitmap read from a stream needs it open while it lives.
+                    Image wFilter;
+                    using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
+                    using (Image wRead = new Bitmap(wFileStream))
+                        wFilter = new Bitmap(wRead);
+                    if (PB_CropPreview.Image != null)
+                        PB_CropPreview.Image.Dispose();
                     PB_CropPreview.Image = wFilter;
-                    wFileStream.Close();
                     PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wFilter.Size);
 
                     m_szFileOrg = szPath;

@@ -267,6 +267,53 @@ public class CropTests
     }
 
     [Fact]
+    public void AddToAnswerPictureWithABoxBesideThePageAddsNothingAndEndsTheAdd()
+    {
+        FormMain f = App.Form;
+        ShowPage();
+        // A wide page for the wizard; its preview is wider than the tall main page's shape.
+        string szName = "widepage" + Guid.NewGuid().ToString("N");
+        string szFolder = App.Run(m => m.m_szScanFile).Replace('\\', '/');
+        Directory.CreateDirectory(szFolder);
+        using (Bitmap bmp = new Bitmap(1200, 500))
+        {
+            using (Graphics g = Graphics.FromImage(bmp))
+                g.Clear(Color.White);
+            bmp.Save(Path.Combine(szFolder, szName + ".jpg"), ImageFormat.Jpeg);
+        }
+        App.Run(m => App.Call(m, "btnAnswerPic1Add_Click", null, EventArgs.Empty));
+        f.BeginInvoke(new MethodInvoker(() => App.Call(f, "TSB_Wizard_Click", null, EventArgs.Empty)));
+        App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") != null && App.Get<frmWizard>(m, "m_frmWizardWindow").Visible);
+        frmWizard w = App.Run(m => App.Get<frmWizard>(m, "m_frmWizardWindow"));
+        try
+        {
+            App.Run(m =>
+            {
+                App.Call(w, "btnWQStartNext_Click", null, EventArgs.Empty);
+                ListView lv = App.Get<ListView>(w, "lvPicLoadFileList");
+                foreach (ListViewItem item in lv.Items)
+                    item.Selected = (string)item.Tag == szName + ".jpg";
+                App.Call(w, "lvPicLoadFileList_DoubleClick", lv, EventArgs.Empty);
+                // Add to picture crops the main window's tall page as if centred in this wide
+                // preview: a box in the left fifth lies beside that page.
+                int cx = w.PB_CropPreview.Width / 5, cy = w.PB_CropPreview.Height - 3;
+                App.Mouse(w.PB_CropPreview, "OnMouseDown", 1, 2, 2);
+                App.Mouse(w.PB_CropPreview, "OnMouseMove", 0, cx, cy);
+                App.Mouse(w.PB_CropPreview, "OnMouseUp", 1, cx, cy);
+                Button btnAdd = App.Get<Button>(App.Get<UserRect>(w, "URect"), "btnAddPicTo");
+                Assert.True(btnAdd.Visible);
+                App.Mouse(btnAdd, "OnMouseDown", 1, 5, 5);
+                Assert.Null(m.PB_AnswerPic.Image);
+                Assert.Equal(0, m.m_nAddtoMode);
+            });
+        }
+        finally
+        {
+            App.Run(m => { if (App.Get<frmWizard>(m, "m_frmWizardWindow") != null) w.Close(); });
+        }
+    }
+
+    [Fact]
     public void GradeSubjectCascadeListsOnlyTheChosenGradesSubjects()
     {
         FormMain f = App.Form;
