@@ -72,7 +72,8 @@ namespace DrariRen
                 }
                 sqlite_cmd.Parameters.Add((string)AddDBName[i], dbtp).Value = AddData[i];
             }
-            return sqlite_cmd.ExecuteNonQuery();
+            using (sqlite_cmd)
+            { return sqlite_cmd.ExecuteNonQuery(); }
         }
 
         /// <summary>
@@ -120,7 +121,8 @@ namespace DrariRen
                 }
                 sqlite_cmd.Parameters.Add((string)UpdateDBName[i], dbtp).Value = UpdateData[i];
             }
-            return sqlite_cmd.ExecuteNonQuery();
+            using (sqlite_cmd)
+            { return sqlite_cmd.ExecuteNonQuery(); }
         }
 
 
@@ -155,7 +157,8 @@ namespace DrariRen
                 sqlite_cmd.Parameters.Add(tmpStr[i], DbType.String).Value = DeleteData[i];
             }
 
-            return sqlite_cmd.ExecuteNonQuery();
+            using (sqlite_cmd)
+            { return sqlite_cmd.ExecuteNonQuery(); }
         }
 
         /// <summary>
@@ -181,6 +184,7 @@ namespace DrariRen
             // caller supplies any % wildcards in szLike.
             mSqlCmd.CommandText = "Select count(*) From " + szType + " Where \"" + ColumnName + "\" LIKE :Like ;";
             mSqlCmd.Parameters.AddWithValue("Like", szLike);
+            using (mSqlCmd)
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(mSqlCmd))
             { da.Fill(dt); }
             int cnt = Convert.ToInt32(dt.Rows[0][0]);
@@ -226,8 +230,8 @@ namespace DrariRen
         {
             String szLike = "";
 
-            // An array passed as par_szLike leaves szLike empty, which selects the per-column AND
-            // search further down.
+            // An array passed as par_szLike leaves szLike empty; its type selects the per-column
+            // AND search further down.
             if (par_szLike.GetType() == typeof(String))
             {
                 szLike = par_szLike.ToString();
@@ -319,7 +323,7 @@ namespace DrariRen
                     mSqlCmd.CommandText = mSqlCmd.CommandText + " Where ";
                     // With one keyword, any column may match (joined by OR); Obj2 chooses a
                     // whole-value match or a contains match.
-                    if (!String.IsNullOrEmpty(szLike))
+                    if (par_szLike is String)
                     {
                         for (int i = 0; i < ColumnStr.Count(); i++)
                         {
@@ -345,8 +349,8 @@ namespace DrariRen
                     }
                     else
                     {
-                        // With no single keyword, each column gets its own term and its own match
-                        // mode from Obj4, and all terms must match (joined by AND).
+                        // With an array of keywords, each column gets its own term and its own
+                        // match mode from Obj4, and all terms must match (joined by AND).
                         String[] szStr = (String[])par_szLike;
                         Int32[] nDB_SEARCH_DATA_TYPE = (Int32[])Obj4;
 
@@ -391,6 +395,7 @@ namespace DrariRen
 
 
             }
+            using (mSqlCmd)
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(mSqlCmd))
             using (DataTable dTable = new DataTable())
             {

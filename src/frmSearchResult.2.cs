@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Data.SQLite;
 using NPOI.XSSF.UserModel;
@@ -275,12 +276,15 @@ namespace DrariRen
 			}
 			Rectangle tabRect = this.tabControl2.GetTabRect(e.Index);
 			// 136 is the GDI charset argument passed with the font. A new Font, brush and
-			// StringFormat are created on every tab paint.
+			// StringFormat are created on every tab paint and released after it.
 			Font font = new Font("Microsoft JhengHei", 12f, FontStyle.Bold, GraphicsUnit.Point, 136);
 			StringFormat stringFormat = new StringFormat();
 			stringFormat.Alignment = StringAlignment.Center;
 			stringFormat.LineAlignment = StringAlignment.Center;
-			graphics.DrawString(tabPage.Text, font, brush, tabRect, new StringFormat(stringFormat));
+			graphics.DrawString(tabPage.Text, font, brush, tabRect, stringFormat);
+			font.Dispose();
+			brush.Dispose();
+			stringFormat.Dispose();
 		}
 
 		private void sqlSelectGradeByNation(string fNation, Control ctrl, bool bStrLimit)
@@ -718,9 +722,9 @@ namespace DrariRen
 
 		private void btnAddToOutput_Click(object sender, EventArgs e)
 		{
-			// This compares the count of highlighted grid rows, not the checked or already-output
-			// rows, against the limit.
-			if (this.dgvRecord.SelectedRows.Count >= this._F1.getMAX_OUTPUT_COUNT())
+			// The output rows plus the ticked rows not yet among them are compared against the
+			// limit, so the output list stays below it.
+			if (this.dgvOutputList.Rows.Count + this.alSelectedData.Cast<object>().Count(w => !this.dgvOutputList.Rows.Cast<DataGridViewRow>().Any(r => r.Cells["WQID"].Value.ToString() == w.ToString())) >= this._F1.getMAX_OUTPUT_COUNT())
 			{
 				string[] array = new string[5];
 				array[0] = FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_1");

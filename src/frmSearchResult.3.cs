@@ -185,6 +185,8 @@ namespace DrariRen
             SQLiteDataAdapter DB = new SQLiteDataAdapter(sqlite_cmd);
             DataTable DT = new DataTable();
 
+            using (sqlite_cmd)
+            using (DB)
             using (DT)
             {
                 // One text column is made for each result column. The row arrays below must keep
@@ -282,6 +284,8 @@ namespace DrariRen
             SQLiteDataAdapter DB = new SQLiteDataAdapter(sqlite_cmd);
             DataTable DT = new DataTable();
 
+            using (sqlite_cmd)
+            using (DB)
             using (DT)
             {
                 DB.Fill(DT);
@@ -373,6 +377,8 @@ namespace DrariRen
             SQLiteDataAdapter DB = new SQLiteDataAdapter(sqlite_cmd);
             DataTable DT = new DataTable();
 
+            using (sqlite_cmd)
+            using (DB)
             using (DT)
             {
                 DB.Fill(DT);
@@ -466,6 +472,8 @@ namespace DrariRen
             SQLiteDataAdapter DB = new SQLiteDataAdapter(sqlite_cmd);
             DataTable DT = new DataTable();
 
+            using (sqlite_cmd)
+            using (DB)
             using (DT)
             {
                 DB.Fill(DT);
@@ -555,6 +563,8 @@ namespace DrariRen
             SQLiteDataAdapter DB = new SQLiteDataAdapter(sqlite_cmd);
             DataTable DT = new DataTable();
 
+            using (sqlite_cmd)
+            using (DB)
             using (DT)
             {
                 DB.Fill(DT);
@@ -705,13 +715,12 @@ namespace DrariRen
 
             if (File.Exists(szData))
             {
-                // The picture is read through a stream that is then closed, so the file is not
-                // held open while it is shown.
-                FileStream fs = new FileStream(szData, FileMode.Open, FileAccess.Read);
+                // The picture is read into memory, so the file is not held open while it is shown
+                // and the bitmap keeps the stream it is drawn from.
+                MemoryStream fs = new MemoryStream(File.ReadAllBytes(szData));
                 Image img = new Bitmap(fs);
 
                 PB_CropPicture.Image = img;
-                fs.Close();
             }
             else
             {
@@ -730,8 +739,7 @@ namespace DrariRen
             LoadWQAttachListFromDB(szWQID);
             LoadWQAnswerListFromDB(szWQID);
             LoadWQConceptListFromDB(szWQID);
-            // Reviews are not reloaded here, so the review grid and fCurrReviewSNo keep their
-            // previous contents.
+            LoadWQReviewListFromDB(szWQID);
             LoadWQSimilarListFromDB(szWQID);
 
             // The position is shown one-based. For example, row index 4 of 10 rows shows "5 / 10".

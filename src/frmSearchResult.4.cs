@@ -53,10 +53,10 @@ namespace DrariRen
             // was.
             if (File.Exists(sImagePath))
             {
-                FileStream FsBImage = new FileStream(sImagePath, FileMode.Open, FileAccess.Read);
+                MemoryStream FsBImage = new MemoryStream(File.ReadAllBytes(sImagePath));
                 Image image = new Bitmap(FsBImage);
+                pictureBoxRecPreview.BackgroundImage?.Dispose();
                 pictureBoxRecPreview.BackgroundImage = image;
-                FsBImage.Close();
                 // The preview is shown at half the image's size in each direction, so an 800 x 600
                 // picture gives a 400 x 300 panel. Integer division drops the odd pixel, so a 801
                 // x 601 picture also gives 400 x 300.
@@ -165,9 +165,9 @@ namespace DrariRen
             if (((DataGridView)sender).SelectedRows.Count > 1) return;
             if (e.RowIndex < 0) return;
             CurrRowIndex = e.RowIndex;
-            // Double-clicking an empty cell does nothing. The row index is still stored in
-            // CurrRowIndex before this check.
-            if (dgvOutputList.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString().Length == 0)
+            // Double-clicking an empty cell does nothing; the row header opens the row. The row
+            // index is still stored in CurrRowIndex before this check.
+            if (e.ColumnIndex >= 0 && dgvOutputList.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString().Length == 0)
                 return;
 
             string tsGcheck = "";
@@ -220,10 +220,9 @@ namespace DrariRen
             tsGcheck = _F1.m_szSavePath + dgvOutputList.Rows[e.RowIndex].Cells["WQPic"].Value.ToString();
             if (File.Exists(tsGcheck))
             {
-                FileStream FsBImage = new FileStream(tsGcheck, FileMode.Open, FileAccess.Read);
+                MemoryStream FsBImage = new MemoryStream(File.ReadAllBytes(tsGcheck));
                 Image image = new Bitmap(FsBImage);
                 PB_CropPicture.Image = image;
-                FsBImage.Close();
             }
             else
             {
@@ -246,6 +245,7 @@ namespace DrariRen
 
             LoadWQAnswerListFromDB(tsID);
             LoadWQConceptListFromDB(tsID);
+            LoadWQReviewListFromDB(tsID);
             LoadWQSimilarListFromDB(tsID);
 
             // The position shown is one-based. The third row of ten shows "3 / 10".
@@ -365,10 +365,10 @@ namespace DrariRen
             // path needs a trailing separator here too.
             if (File.Exists(_F1.m_szSavePath + tsPic))
             {
-                FileStream FsBImage = new FileStream(_F1.m_szSavePath + tsPic, FileMode.Open, FileAccess.Read);
+                MemoryStream FsBImage = new MemoryStream(File.ReadAllBytes(_F1.m_szSavePath + tsPic));
                 Image image = new Bitmap(FsBImage);
+                PB_WQAttach.Image?.Dispose();
                 PB_WQAttach.Image = image;
-                FsBImage.Close();
             }
             else
             {
@@ -379,8 +379,8 @@ namespace DrariRen
         private void dgvAttachList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView dgv = (DataGridView)sender;
-            // A click on a row with an empty first cell does nothing.
-            if (dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
+            // A header click, or a click on a row with an empty first cell, does nothing.
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
 
             string tid = dgv.Rows[e.RowIndex].Cells["ATTID"].Value.ToString();   //ATTID
             string tname = dgv.Rows[e.RowIndex].Cells["AttachName"].Value.ToString();   //AttachName
@@ -531,10 +531,9 @@ namespace DrariRen
             string tsText = dgv.Rows[tsIdx].Cells["AnswerText"].Value.ToString();
             if (File.Exists(_F1.m_szSavePath + tsPic))
             {
-                FileStream FsBImage = new FileStream(_F1.m_szSavePath + tsPic, FileMode.Open, FileAccess.Read);
+                MemoryStream FsBImage = new MemoryStream(File.ReadAllBytes(_F1.m_szSavePath + tsPic));
                 Image image = new Bitmap(FsBImage);
                 PB_AnswerPic.Image = image;
-                FsBImage.Close();
             }
             else
             {
@@ -547,7 +546,7 @@ namespace DrariRen
         private void dgvAnswerList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView dgv = (DataGridView)sender;
-            if (dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
 
             string tid = dgv.Rows[e.RowIndex].Cells["ANSID"].Value.ToString();   //ANSID
             string tname = dgv.Rows[e.RowIndex].Cells["AnswerName"].Value.ToString();   //AnswerName
@@ -614,10 +613,9 @@ namespace DrariRen
             string tsText = dgv.Rows[tsIdx].Cells["ConceptText"].Value.ToString();
             if (File.Exists(_F1.m_szSavePath + tsPic))
             {
-                FileStream FsBImage = new FileStream(_F1.m_szSavePath + tsPic, FileMode.Open, FileAccess.Read);
+                MemoryStream FsBImage = new MemoryStream(File.ReadAllBytes(_F1.m_szSavePath + tsPic));
                 Image image = new Bitmap(FsBImage);
                 PB_ConceptPic.Image = image;
-                FsBImage.Close();
             }
             else
             {
@@ -630,7 +628,7 @@ namespace DrariRen
         private void dgvConceptList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView dgv = (DataGridView)sender;
-            if (dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
 
             string tid = dgv.Rows[e.RowIndex].Cells["CONID"].Value.ToString();   //CONID
             string tname = dgv.Rows[e.RowIndex].Cells["ConceptName"].Value.ToString();   //ConceptName
@@ -742,7 +740,7 @@ namespace DrariRen
         private void dgvSimilarList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             DataGridView dgv = (DataGridView)sender;
-            if (dgv.CurrentCell == null) return;
+            if (dgv.CurrentCell == null || e.RowIndex < 0 || e.ColumnIndex < 0) return;
             if (dgv.Rows[e.RowIndex].Cells[0].Value == null) return;
             // Clicks on the grid's last row are ignored. That row is not treated as a record, like
             // in the delete and update guards.

@@ -107,7 +107,7 @@ namespace DrariRen
         {
             DataGridView theDGV = (DataGridView)sender;
             // 如果未點選任何欄位則離開
-            if (theDGV.CurrentCell == null) return;
+            if (theDGV.CurrentCell == null || e.RowIndex < 0 || e.ColumnIndex < 0) return;
 
             // 沒有資料則離開
             if (theDGV.Rows[e.RowIndex].Cells[0].Value == null)

@@ -29,6 +29,7 @@ public class DBConnecterTests
             Assert.Single(found.Rows);
             Assert.Equal("fraction", found.Rows[0]["NAME"]);
             Assert.Equal(1, db.GetDataNumSearch("Card", "%erb%", "NAME"));
+            Assert.Equal(2, db.DBDataSearch("Card", "", new[] { "NAME", "NOTE" }, (int)Constants.SEARCH_DATA_TYPE.CONTAIN, "SearchAll", null).Rows.Count);
 
             Assert.Equal(2, db.DeleteDBData("Card", new ArrayList { "fraction", "verbs" }, "NAME"));
             Assert.Equal(0, db.GetDataNum("Card"));

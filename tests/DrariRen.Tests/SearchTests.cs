@@ -254,6 +254,78 @@ public class SearchTests
             .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns["Grade"].Index, nRow) });
     }
 
+    // A click or double-click on a header (-1 is the header row or column) as Windows' grid passes it to the handler the designer wires.
+    static void Raise(frmSearchResult s, string szGrid, string szEvent, int nCol, int nRow)
+    {
+        App.Call(s, szGrid + "_" + szEvent, C<DataGridView>(s, szGrid), new DataGridViewCellEventArgs(nCol, nRow));
+    }
+
+    [Fact]
+    public void OpenedRecordListsItsOwnReviews()
+    {
+        long nA = SaveWQ("srchRevA" + m_szId, false);
+        SaveWQ("srchRevB" + m_szId, false);
+        App.Run(m => App.Scalar(m, "INSERT INTO WQReview (ReviewName, ReviewImportance, ReviewMastery, CreateDate, WQID) VALUES ('rev' || @p0, 4, 2, '2026-01-02', @p0)", nA));
+        frmSearchResult s = Open(m_szId);
+        App.Run(m =>
+        {
+            DataGridView dgv = C<DataGridView>(s, "dgvReviewList");
+            OpenRow(s, 1);
+            Assert.Equal(new[] { "rev" + nA }, dgv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["ReviewName"].Value.ToString()));
+            OpenRow(s, 0);
+            Assert.Empty(dgv.Rows);
+        });
+        Close(s);
+    }
+
+    [Fact]
+    public void HeaderClicksOnTheRecordsListsDoNothing()
+    {
+        long n = SaveWQ("srchHead" + m_szId);
+        App.Run(m =>
+        {
+            App.Scalar(m, "INSERT INTO WQAnswer (AnswerName, AnswerPic, AnswerText, CreateDate, WQID) VALUES ('ans', '', 'text', '2026-01-02', @p0)", n);
+            App.Scalar(m, "INSERT INTO WQConcept (ConceptName, ConceptPic, ConceptText, CreateDate, WQID) VALUES ('con', '', 'text', '2026-01-02', @p0)", n);
+            App.Scalar(m, "INSERT INTO WQSimilar (SimilarName, SimilarWQID, CreateDate, WQID) VALUES ('sim', @p0, '2026-01-02', @p0)", n);
+            App.Scalar(m, "INSERT INTO WQReview (ReviewName, ReviewImportance, ReviewMastery, CreateDate, WQID) VALUES ('rev', 4, 2, '2026-01-02', @p0)", n);
+        });
+        frmSearchResult s = Open("srchHead" + m_szId);
+        App.Run(m =>
+        {
+            // The output list's row header opens its row.
+            ClickTick(C<DataGridView>(s, "dgvRecord"), 0);
+            Press(C<Button>(s, "btnAddToOutput"));
+            Raise(s, "dgvOutputList", "CellDoubleClick", -1, 0);
+            Assert.Equal("srchHead" + m_szId, C<RichTextBox>(s, "rtboxPictureTag").Text);
+            foreach (string szGrid in new[] { "dgvAttachList", "dgvAnswerList", "dgvConceptList", "dgvSimilarList", "dgvReviewList" })
+            {
+                DataGridView dgv = C<DataGridView>(s, szGrid);
+                dgv.CurrentCell = dgv.Rows[0].Cells[1];
+                Raise(s, szGrid, "CellClick", 1, -1);
+                Raise(s, szGrid, "CellClick", -1, 0);
+                Assert.Single(dgv.Rows);
+            }
+        });
+        Close(s);
+    }
+
+    [Fact]
+    public void OutputListStaysBelowItsLimit()
+    {
+        string szTag = "srchMax" + m_szId;
+        App.Run(m => App.Scalar(m, "WITH RECURSIVE c(x) AS (SELECT 1 UNION ALL SELECT x + 1 FROM c WHERE x < @p1) INSERT INTO WQ (Grade, Subject, WQPic, CreateDate, CreateTime, PicTag, WQImportance, WQMastery) SELECT 'Junior 1', '', '', '2026-01-02', '10:00:00', @p0 || x, 2, 2 FROM c", szTag, m.getMAX_OUTPUT_COUNT()));
+        frmSearchResult s = Open(szTag);
+        int nOut = App.Run(m =>
+        {
+            ClickSelectAll(C<DataGridView>(s, "dgvRecord"));
+            Answer(DialogResult.OK, () => Press(C<Button>(s, "btnAddToOutput")));
+            return C<DataGridView>(s, "dgvOutputList").Rows.Count;
+        });
+        Close(s);
+        App.Run(m => App.Scalar(m, "DELETE FROM WQ WHERE PicTag LIKE @p0", szTag + "%"));
+        Assert.Equal(0, nOut);
+    }
+
     static string Pic(FormMain m, string szTable, long nWQID)
     {
         SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
