@@ -322,11 +322,12 @@ namespace DrariRen
                 //  update WQAttach
                 // 先刪掉該題的 WQAttach
                 command = sqlite_conn.CreateCommand();
-                // Save rewrites the question's attachment, answer, concept and similar rows by
-                // deleting all rows for this WQID and inserting fresh ones, so any row not rebuilt
-                // below is gone after a save.
-                command.CommandText = "DELETE FROM " + _F1.TabNameAttach + " WHERE WQID = :fWQID";
+                // Save rewrites the first attachment, answer and concept row (the one shown) by
+                // deleting it and inserting it afresh under the same id, and rewrites all the
+                // similar rows the same way; the other rows stay as they are.
+                command.CommandText = "DELETE FROM " + _F1.TabNameAttach + " WHERE WQID = :fWQID AND ATTID = :fATTID";
                 command.Parameters.Add("fWQID", System.Data.DbType.String).Value = iWQID.ToString();
+                command.Parameters.Add("fATTID", System.Data.DbType.Int64).Value = (dgvAttachList.Rows.Count > 0) ? dgvAttachList.Rows[0].Cells["ATTID"].Value : DBNull.Value;
                 answer = _F1.sqlUpdateRecord(command);
 
                 //將pb_WQAttach.Image 存成檔名加 init + curr time，並給予一個AttachPic值，之後updateDB
@@ -350,10 +351,10 @@ namespace DrariRen
                 }
 
                 // 建立新的 WQAttach in DB
-                command.CommandText = "INSERT INTO " + _F1.TabNameAttach + " (AttachName, AttachPic, CreateDate, WQID) " +
-                                                                " VALUES (:fAttachName, :fAttachPic, :fCreateDate, :fWQID)";
-                // Only the first row of each attachment, answer and concept grid is written back,
-                // so a question keeps at most one row of each after a save.
+                command.CommandText = "INSERT INTO " + _F1.TabNameAttach + " (ATTID, AttachName, AttachPic, CreateDate, WQID) " +
+                                                                " VALUES (:fATTID, :fAttachName, :fAttachPic, :fCreateDate, :fWQID)";
+                // Only the first row of each attachment, answer and concept grid is written back;
+                // with no row, a new one is added.
                 command.Parameters.Add("fAttachName", System.Data.DbType.String).Value = (dgvAttachList.Rows.Count > 0) ? dgvAttachList.Rows[0].Cells["AttachName"].Value.ToString() : "";
                 // The stored name is the bare file name; the folder comes from m_szSavePath when
                 // the path is rebuilt, and an empty name means no picture.
@@ -366,8 +367,9 @@ namespace DrariRen
 
                 //  update WQAnswer
                 command = sqlite_conn.CreateCommand();
-                command.CommandText = "DELETE FROM " + _F1.TabNameAnswer + " WHERE WQID = :fWQID";
+                command.CommandText = "DELETE FROM " + _F1.TabNameAnswer + " WHERE WQID = :fWQID AND ANSID = :fANSID";
                 command.Parameters.Add("fWQID", System.Data.DbType.String).Value = iWQID.ToString();
+                command.Parameters.Add("fANSID", System.Data.DbType.Int64).Value = (dgvAnswerList.Rows.Count > 0) ? dgvAnswerList.Rows[0].Cells["ANSID"].Value : DBNull.Value;
                 answer = _F1.sqlUpdateRecord(command);
 
                 // The picture file is written after its DB rows are replaced, so if the write
@@ -400,8 +402,11 @@ namespace DrariRen
                 }
 
                 // 建立新的答案 in DB
-                command.CommandText = "INSERT INTO " + _F1.TabNameAnswer + " (AnswerPic, AnswerText, WQID) " +
-                                                    "VALUES (:fAnswerPic, :fAnswerText, :fWQID)";
+                command.CommandText = "INSERT INTO " + _F1.TabNameAnswer + " (ANSID, AnswerName, AnswerPic, AnswerText, CreateDate, WQID) " +
+                                                    "VALUES (:fANSID, :fAnswerName, :fAnswerPic, :fAnswerText, :fCreateDate, :fWQID)";
+                command.Parameters.Add("fANSID", System.Data.DbType.Int64).Value = (dgvAnswerList.Rows.Count > 0) ? dgvAnswerList.Rows[0].Cells["ANSID"].Value : DBNull.Value;
+                command.Parameters.Add("fAnswerName", System.Data.DbType.String).Value = (dgvAnswerList.Rows.Count > 0) ? dgvAnswerList.Rows[0].Cells["AnswerName"].Value.ToString() : "";
+                command.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = (dgvAnswerList.Rows.Count > 0) ? dgvAnswerList.Rows[0].Cells["CreateDate"].Value.ToString() : "";
                 command.Parameters.Add("fAnswerPic", System.Data.DbType.String).Value = (PB_AnswerPic.Image == null) ? "" : System.IO.Path.GetFileName(answername1);
                 command.Parameters.Add("fAnswerText", System.Data.DbType.String).Value = rtboxAnswerText.Text;
                 command.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = iWQID;
@@ -409,8 +414,9 @@ namespace DrariRen
 
                 // 刪除目前WQID的ConceptList
                 command = sqlite_conn.CreateCommand();
-                command.CommandText = "DELETE FROM " + _F1.TabNameConceptList + " WHERE WQID = :fWQID";
+                command.CommandText = "DELETE FROM " + _F1.TabNameConceptList + " WHERE WQID = :fWQID AND CONID = :fCONID";
                 command.Parameters.Add("fWQID", System.Data.DbType.String).Value = iWQID.ToString();
+                command.Parameters.Add("fCONID", System.Data.DbType.Int64).Value = (dgvConceptList.Rows.Count > 0) ? dgvConceptList.Rows[0].Cells["CONID"].Value : DBNull.Value;
                 answer = _F1.sqlUpdateRecord(command);
 
                 if (PB_AnswerPic.Image != null)
@@ -438,8 +444,11 @@ namespace DrariRen
                 }
 
                 // 建立新的 concept in DB
-                command.CommandText = "INSERT INTO " + _F1.TabNameConceptList + " (ConceptPic, ConceptText, WQID) " +
-                                                                " VALUES (:fConceptPic, :fConceptText, :fWQID)";
+                command.CommandText = "INSERT INTO " + _F1.TabNameConceptList + " (CONID, ConceptName, ConceptPic, ConceptText, CreateDate, WQID) " +
+                                                                " VALUES (:fCONID, :fConceptName, :fConceptPic, :fConceptText, :fCreateDate, :fWQID)";
+                command.Parameters.Add("fCONID", System.Data.DbType.Int64).Value = (dgvConceptList.Rows.Count > 0) ? dgvConceptList.Rows[0].Cells["CONID"].Value : DBNull.Value;
+                command.Parameters.Add("fConceptName", System.Data.DbType.String).Value = (dgvConceptList.Rows.Count > 0) ? dgvConceptList.Rows[0].Cells["ConceptName"].Value.ToString() : "";
+                command.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = (dgvConceptList.Rows.Count > 0) ? dgvConceptList.Rows[0].Cells["CreateDate"].Value.ToString() : "";
                 command.Parameters.Add("fConceptPic", System.Data.DbType.String).Value = (PB_ConceptPic.Image == null) ? "" : System.IO.Path.GetFileName(conceptname);
                 command.Parameters.Add("fConceptText", System.Data.DbType.String).Value = rtboxConceptText.Text;
                 command.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = iWQID;

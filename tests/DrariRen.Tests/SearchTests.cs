@@ -422,6 +422,36 @@ public class SearchTests
     }
 
     [Fact]
+    public void SavingARecordKeepsItsOtherAttachmentsAnswersAndConcepts()
+    {
+        long n = SaveWQ("srchKeep" + m_szId);
+        // Each list's names and dates, in their order.
+        Func<FormMain, string> lists = m => string.Join(" | ", new[] { "AttachName || CreateDate AS x FROM WQAttach WHERE WQID = @w ORDER BY ATTID",
+            "AnswerName || CreateDate AS x FROM WQAnswer WHERE WQID = @w ORDER BY ANSID", "ConceptName || CreateDate AS x FROM WQConcept WHERE WQID = @w ORDER BY CONID" }.Select(q =>
+        {
+            SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
+            cmd.CommandText = "SELECT group_concat(x) FROM (SELECT " + q + ")";
+            cmd.Parameters.AddWithValue("@w", n);
+            return Convert.ToString(cmd.ExecuteScalar());
+        }));
+        string szBefore = App.Run(m =>
+        {
+            App.Scalar(m, "INSERT INTO WQAttach (AttachName, AttachPic, CreateDate, WQID) VALUES ('att2', '', '2026-01-02', @p0)", n);
+            App.Scalar(m, "INSERT INTO WQAnswer (AnswerName, AnswerPic, AnswerText, CreateDate, WQID) VALUES ('ans', '', 'a', '2026-01-02', @p0), ('ans2', '', 'b', '2026-01-03', @p0)", n);
+            App.Scalar(m, "INSERT INTO WQConcept (ConceptName, ConceptPic, ConceptText, CreateDate, WQID) VALUES ('con', '', 'c', '2026-01-02', @p0), ('con2', '', 'd', '2026-01-03', @p0)", n);
+            return lists(m);
+        });
+        frmSearchResult s = Open("srchKeep" + m_szId);
+        App.Run(m =>
+        {
+            OpenRow(s, 0);
+            Answer(DialogResult.OK, () => C<Button>(s, "btnSave").PerformClick());
+        });
+        Close(s);
+        Assert.Equal(szBefore, App.Run(lists));
+    }
+
+    [Fact]
     public void SavingARecordWithoutAttachmentWorks()
     {
         long n = SaveWQ("srchBare" + m_szId, false);
