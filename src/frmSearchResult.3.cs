@@ -350,6 +350,9 @@ namespace DrariRen
             dgvAnswerList.RowsDefaultCellStyle.BackColor = System.Drawing.Color.Gainsboro;
             dgvAnswerList.AlternatingRowsDefaultCellStyle.BackColor = System.Drawing.Color.White;
             dgvAnswerList.CellBorderStyle = DataGridViewCellBorderStyle.None;
+            // A grid on a page not yet shown gets no current cell, so its first row is made
+            // current here: SelectionChanged then shows it, and Save writes back what is shown.
+            if (dgvAnswerList.CurrentCell == null && dgvAnswerList.Rows.Count > 0) dgvAnswerList.CurrentCell = dgvAnswerList.Rows[0].Cells["AnswerName"];
         }
 
         /// <summary>
@@ -444,6 +447,9 @@ namespace DrariRen
             dgvConceptList.RowsDefaultCellStyle.BackColor = System.Drawing.Color.Gainsboro;
             dgvConceptList.AlternatingRowsDefaultCellStyle.BackColor = System.Drawing.Color.White;
             dgvConceptList.CellBorderStyle = DataGridViewCellBorderStyle.None;
+            // A grid on a page not yet shown gets no current cell, so its first row is made
+            // current here: SelectionChanged then shows it, and Save writes back what is shown.
+            if (dgvConceptList.CurrentCell == null && dgvConceptList.Rows.Count > 0) dgvConceptList.CurrentCell = dgvConceptList.Rows[0].Cells["ConceptName"];
         }
 
         /// <summary>
@@ -728,8 +734,7 @@ namespace DrariRen
                 PB_CropPicture.Image = DrariRen.Properties.Resources.PasteArea3;
             }
 
-            // The previews of the previous record are cleared, since the list loads below do not
-            // touch them.
+            // The previews of the previous record are cleared before the lists below are loaded.
             PB_AnswerPic.Image = null;
             rtboxAnswerText.Text = "";
             PB_ConceptPic.Image = null;

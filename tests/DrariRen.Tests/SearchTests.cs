@@ -425,9 +425,9 @@ public class SearchTests
     public void SavingARecordKeepsItsOtherAttachmentsAnswersAndConcepts()
     {
         long n = SaveWQ("srchKeep" + m_szId);
-        // Each list's names and dates, in their order.
+        // Each list's names, texts and dates, in their order.
         Func<FormMain, string> lists = m => string.Join(" | ", new[] { "AttachName || CreateDate AS x FROM WQAttach WHERE WQID = @w ORDER BY ATTID",
-            "AnswerName || CreateDate AS x FROM WQAnswer WHERE WQID = @w ORDER BY ANSID", "ConceptName || CreateDate AS x FROM WQConcept WHERE WQID = @w ORDER BY CONID" }.Select(q =>
+            "AnswerName || AnswerText || CreateDate AS x FROM WQAnswer WHERE WQID = @w ORDER BY ANSID", "ConceptName || ConceptText || CreateDate AS x FROM WQConcept WHERE WQID = @w ORDER BY CONID" }.Select(q =>
         {
             SQLiteCommand cmd = m.sqlite_conn.CreateCommand();
             cmd.CommandText = "SELECT group_concat(x) FROM (SELECT " + q + ")";
