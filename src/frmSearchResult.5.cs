@@ -323,8 +323,8 @@ namespace DrariRen
                 // 先刪掉該題的 WQAttach
                 command = sqlite_conn.CreateCommand();
                 // Save rewrites the first attachment, answer and concept row (the one shown) by
-                // deleting it and inserting it afresh under the same id, and rewrites all the
-                // similar rows the same way; the other rows stay as they are.
+                // deleting it and inserting it afresh under the same id, and every similar row by
+                // deleting and inserting it again; the other rows stay as they are.
                 command.CommandText = "DELETE FROM " + _F1.TabNameAttach + " WHERE WQID = :fWQID AND ATTID = :fATTID";
                 command.Parameters.Add("fWQID", System.Data.DbType.String).Value = iWQID.ToString();
                 command.Parameters.Add("fATTID", System.Data.DbType.Int64).Value = (dgvAttachList.Rows.Count > 0) ? dgvAttachList.Rows[0].Cells["ATTID"].Value : DBNull.Value;
