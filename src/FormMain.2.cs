@@ -252,7 +252,8 @@ namespace DrariRen
                 }
             }
 
-            PB_Main.Image.Dispose();
+            if (PB_Main.Image != null)
+                PB_Main.Image.Dispose();
             PB_Main.Image = null;
             // The list entry is removed after its files (the page, and for a gray-removed page
             // "original,processed,level" its first two parts), keeping index j valid for the delete.
@@ -311,10 +312,10 @@ namespace DrariRen
 
             foreach (string item in DBList)
             {
-                // The version is every digit in the whole path, folder names included, so digits
-                // in a directory name take part in the comparison.
-                string szTmpVer = Regex.Replace(item, "[^0-9]", "");
-                string szTmpVer2 = Regex.Replace(szTmp_DBFileName, "[^0-9]", "");
+                // The version is every digit in the file name, as for the bundled file below; digits
+                // in a directory name take no part in the comparison.
+                string szTmpVer = Regex.Replace(Path.GetFileNameWithoutExtension(item), "[^0-9]", "");
+                string szTmpVer2 = Regex.Replace(Path.GetFileNameWithoutExtension(szTmp_DBFileName), "[^0-9]", "");
 
                 if (string.IsNullOrEmpty(szTmpVer))
                     szTmpVer = "0";
@@ -640,18 +641,22 @@ namespace DrariRen
                                     PB_AddImg = self.PB_ConceptPic;
                                     break;
                             }
-                            if (PB_AddImg.Image == null)
+                            // The picture box is read and set on the UI thread, as the branches above do.
+                            self.Invoke(new MethodInvoker(delegate ()
                             {
-                                PB_AddImg.Image = new Bitmap(ImgDoneCopy);
-                            }
-                            else
-                            {
-                                Bitmap bmp = null;
-                                // An existing picture gets the new image merged into it instead of
-                                // being replaced.
-                                UserRect.IL_MergeImage(new Bitmap(PB_AddImg.Image), new Bitmap(ImgDoneCopy), 0, ref bmp);
-                                PB_AddImg.Image = bmp;
-                            }
+                                if (PB_AddImg.Image == null)
+                                {
+                                    PB_AddImg.Image = new Bitmap(ImgDoneCopy);
+                                }
+                                else
+                                {
+                                    Bitmap bmp = null;
+                                    // An existing picture gets the new image merged into it instead of
+                                    // being replaced.
+                                    UserRect.IL_MergeImage(new Bitmap(PB_AddImg.Image), new Bitmap(ImgDoneCopy), 0, ref bmp);
+                                    PB_AddImg.Image = bmp;
+                                }
+                            }));
                         }
                     }
                     if (self.InvokeRequired)
@@ -793,17 +798,18 @@ namespace DrariRen
             IntPtr numDevices = Marshal.AllocHGlobal(4);
             Marshal.WriteInt32(numDevices, nNumDevices);
             COMBO_DEVICE_LIST.Items.Clear();
+            m_listActiveDeviceInfo.Clear();
             DeviceWrapper.AviSP_DiscoverDevices(pDeviceInfoList, ref nNumDevices);
+            Marshal.FreeHGlobal(numDevices);
             if (nNumDevices > 0)
             {
                 ST_DEVICE_INFO[] arDeviceInfo = new ST_DEVICE_INFO[nNumDevices];
 
-                pDeviceInfoList = Marshal.AllocHGlobal(nNumDevices * nDeviceInfoSize);
+                IntPtr pDeviceInfoHead = pDeviceInfoList = Marshal.AllocHGlobal(nNumDevices * nDeviceInfoSize);
 
 
                 if (DeviceWrapper.AviSP_DiscoverDevices(pDeviceInfoList, ref nNumDevices) == ENUM_AVISP_STATUS.AVISP_STATUS_OK)
                 {
-                    m_listActiveDeviceInfo.Clear();
                     for (int i = 0; i < nNumDevices; i++)
                     {
                         arDeviceInfo[i] = (ST_DEVICE_INFO)Marshal.PtrToStructure((nint)pDeviceInfoList, typeof(ST_DEVICE_INFO));
@@ -815,6 +821,7 @@ namespace DrariRen
                         pDeviceInfoList += Marshal.SizeOf(typeof(ST_DEVICE_INFO));
                     }
                 }
+                Marshal.FreeHGlobal(pDeviceInfoHead);
             }
 
             // If the previously open device is gone or differs from the first active one, it is
@@ -823,7 +830,7 @@ namespace DrariRen
             {
                 if (m_listActiveDeviceInfo.Count > 0)
                 {
-                    if (m_szCurrentDevice != m_listActiveDeviceInfo[m_nCurrentDevice].szFriendlyName && m_szCurrentDevice != "") //紀錄前一個device，關掉
+                    if (m_szCurrentDevice != m_listActiveDeviceInfo[0].szFriendlyName && m_szCurrentDevice != "") //紀錄前一個device，關掉
                     {
                         CloseDevice();
                     }

@@ -44,10 +44,11 @@ namespace DrariRen
             m_stScanProperty = ST_SCAN_PROPERTY.Create();
 
             ENUM_AVISP_STATUS enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
-            // This unmanaged copy of the device info is allocated here but is not freed in this
-            // method.
+            // This unmanaged copy of the device info is freed as soon as it is made, since nothing
+            // reads it.
             IntPtr pDevicInfo = Marshal.AllocHGlobal(Marshal.SizeOf(m_listActiveDeviceInfo[m_nCurrentDevice]));
             Marshal.StructureToPtr(m_listActiveDeviceInfo[m_nCurrentDevice], pDevicInfo, false);
+            Marshal.FreeHGlobal(pDevicInfo);
 
             // The managed struct is what goes to AviSP_OpenDevice by ref; the pointer copy above
             // is not passed.
@@ -59,14 +60,14 @@ namespace DrariRen
             enStatus = DeviceWrapper.AviSP_OpenDevice(ref m_hAviScanHnd, ref stDevice, m_CBEvent, Handle);
             if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
-                // A failed open does not return here. Execution goes on to the "[Success]" line
-                // and the capability query.
+                // A failed open returns here, before the capability query and the scan properties.
                 Console.WriteLine("AviSP_OpenDevice [Fail] : " + (int)enStatus);
+                return;
             }
             Console.WriteLine("AviSP_OpenDevice [Success]");
 
-            // These three blocks copy the current capability structs into unmanaged memory. Only
-            // the extended one is read back, after the query.
+            // These three blocks copy the current capability structs into unmanaged memory. The
+            // query fills the structs themselves, and the copies are freed right after it.
             IntPtr hDeviceCapability = Marshal.AllocHGlobal(Marshal.SizeOf(m_stDeviceCap));
             Marshal.StructureToPtr(m_stDeviceCap, hDeviceCapability, true);
             IntPtr hDeviceCapabilityEx = Marshal.AllocHGlobal(Marshal.SizeOf(m_stDeviceExtCap));
@@ -78,6 +79,9 @@ namespace DrariRen
             // Fills the three capability structs and m_enaButtonType in place. On failure the
             // method returns before any scan property is set.
             enStatus = DeviceWrapper.AviSP_GetDeviceCapability(m_hAviScanHnd, ref m_stDeviceCap, ref m_stDeviceExtCap, ref m_stTwainCap, out m_enaButtonType);
+            Marshal.FreeHGlobal(hDeviceCapability);
+            Marshal.FreeHGlobal(hDeviceCapabilityEx);
+            Marshal.FreeHGlobal(hTwainCapabilityEx);
             if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
                 Console.WriteLine("AviSP_GetDeviceCapability [Fail] : " + (int)enStatus);
@@ -87,10 +91,6 @@ namespace DrariRen
             {
                 Console.WriteLine("AviSP_GetDeviceCapability [Success]");
             }
-
-            // m_stDeviceExtCap is replaced with the copy made before the query, so the values just
-            // filled in by AviSP_GetDeviceCapability are overwritten.
-            m_stDeviceExtCap = (ST_DEVICE_EXT_CAPABILITY)Marshal.PtrToStructure(hDeviceCapabilityEx, typeof(ST_DEVICE_EXT_CAPABILITY));
 
 
             //Init Scan Source
@@ -234,7 +234,7 @@ namespace DrariRen
             // nothing here uses the status any other way.
             m_stScanProperty.stIPProperty[2].stAdvancedConfig.Barcode.nEnable = 1;
             enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
-            // This buffer is reused by both calls and is not freed in this method.
+            // This buffer is reused by both calls and freed after the second.
             IntPtr pScanProperty = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
             Marshal.StructureToPtr(m_stScanProperty, pScanProperty, false);
             // m_CBNotify and the form Handle are registered for scan notifications along with the
@@ -252,6 +252,7 @@ namespace DrariRen
             enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
             Marshal.StructureToPtr(m_stScanProperty, pScanProperty, false);
             enStatus = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pScanProperty, m_CBNotify, Handle);
+            Marshal.FreeHGlobal(pScanProperty);
             if ((int)enStatus != (int)ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
                 Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)enStatus);
