@@ -227,18 +227,18 @@ namespace DrariRen
 						{
 							// Beyond exact name matches, two old column spellings are mapped onto
 							// new ones: PersionalNo fills PersonalNo and Militaty fills Military.
-							// The column list still writes the old name.
+							// The column list writes the new name.
 							if (newColumns[k].Equals(oldColumns[j]) || (newColumns[k].Equals("PersonalNo") && oldColumns[j].Equals("PersionalNo")) || (newColumns[k].Equals("Military") && oldColumns[j].Equals("Militaty")))
 							{
 								// The last old column closes the column list with ")"; earlier
 								// ones add a trailing comma.
 								if (j != oldColumns.Length - 1)
 								{
-									columnPart = columnPart + oldColumns[j] + ",";
+									columnPart = columnPart + newColumns[k] + ",";
 								}
 								else
 								{
-									columnPart = columnPart + oldColumns[j] + ")";
+									columnPart = columnPart + newColumns[k] + ")";
 								}
 								if (j != oldColumns.Length - 1)
 								{
@@ -279,12 +279,13 @@ namespace DrariRen
 							}
 						}
 					}
-					// Drops the comma left after the last value when the last old column had no
-					// match in the new table.
+					// Drops the comma left after the last value and the last column name when the
+					// last old column had no match in the new table, and closes the column list.
 					valuePart = valuePart.TrimEnd(new char[]
 					{
 						','
 					});
+					columnPart = columnPart.EndsWith(")") ? columnPart : columnPart.TrimEnd(',') + ")";
 					valuePart += ");";
 					insertSql = columnPart + valuePart;
 					// Each row runs in its own connection and transaction, so rows inserted before
@@ -311,7 +312,15 @@ namespace DrariRen
 			SQLiteDataAdapter adapter = new SQLiteDataAdapter(SQLiteString, connection);
 			DataSet dataSet = new DataSet();
 			dataSet.Clear();
-			adapter.Fill(dataSet);
+			try
+			{
+				adapter.Fill(dataSet);
+			}
+			catch (Exception)
+			{
+				connection.Close();
+				throw;
+			}
 			DataTable table = dataSet.Tables[0];
 			if (connection.State == ConnectionState.Open)
 			{
@@ -347,6 +356,7 @@ namespace DrariRen
 			catch (Exception ex)
 			{
 				transaction.Rollback();
+				connection.Close();
 				throw ex;
 			}
 			if (connection.State == ConnectionState.Open)
@@ -378,6 +388,11 @@ namespace DrariRen
 			openFileDialog.InitialDirectory = Application.StartupPath + "\\images\\";
 			if (openFileDialog.ShowDialog() == DialogResult.OK && lvScanList.Items.Count <= 0)
 			{
+				// The chosen file is copied into the temporary folder and listed, as the toolbar's
+				// load does, so the scan list works on a copy.
+				string szTmpPath = Path.Combine(this.m_szTmpPath, Path.GetFileNameWithoutExtension(openFileDialog.FileName) + "_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-sss") + ".jpg");
+				File.Copy(openFileDialog.FileName, szTmpPath);
+				this.m_arScanList.Add(szTmpPath);
 				this.RefreshScanList(false, false);
 			}
 		}
@@ -432,10 +447,11 @@ namespace DrariRen
 						});
 						// Each image is read through a stream that is closed right after, so the
 						// file is not left locked.
-						FileStream stream = new FileStream((parts.Count<string>() == 1) ? parts[0] : parts[1], FileMode.Open, FileAccess.Read);
-						Image image = new Bitmap(stream);
-						this.imageList1.Images.Add(image);
-						stream.Close();
+						using (FileStream stream = new FileStream((parts.Count<string>() == 1) ? parts[0] : parts[1], FileMode.Open, FileAccess.Read))
+						{
+							Image image = new Bitmap(stream);
+							this.imageList1.Images.Add(image);
+						}
 					}
 					this.lvScanList.LargeImageList = this.imageList1;
 					for (int i = 0; i < this.imageList1.Images.Count; i++)
@@ -469,10 +485,11 @@ namespace DrariRen
 				{
 					','
 				});
-				FileStream stream = new FileStream((parts.Count<string>() == 1) ? parts[0] : parts[1], FileMode.Open, FileAccess.Read);
-				Image image = new Bitmap(stream);
-				this.imageList1.Images.Add(image);
-				stream.Close();
+				using (FileStream stream = new FileStream((parts.Count<string>() == 1) ? parts[0] : parts[1], FileMode.Open, FileAccess.Read))
+				{
+					Image image = new Bitmap(stream);
+					this.imageList1.Images.Add(image);
+				}
 			}
 			this.lvScanList.LargeImageList = this.imageList1;
 			for (int j = 0; j < this.imageList1.Images.Count; j++)
@@ -530,11 +547,19 @@ namespace DrariRen
 				}
 				if (File.Exists(path))
 				{
+					// The shown picture is a copy of the one read, so it needs no open stream after
+					// the file is closed; the picture it replaces is released.
 					FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-					Image image = new Bitmap(stream);
+					Image imgRead = new Bitmap(stream);
+					Image image = new Bitmap(imgRead);
+					if (this.PB_Main.Image != null)
+					{
+						this.PB_Main.Image.Dispose();
+					}
 					this.PB_Main.Image = image;
 					this.PB_Main.Size = this.getGoodSize(this.panMain.Size, image.Size);
 					stream.Close();
+					imgRead.Dispose();
 					if (!this.fSetPicturebox)
 					{
 						this.URect.SetPictureBox(this, this.PB_Main);
@@ -647,7 +672,7 @@ namespace DrariRen
 				}
 				else
 				{
-					rect.Location = this.startpoint;
+					rect.Location = new Point(Math.Min(this.startpoint.X, this.endpoint.X), Math.Min(this.startpoint.Y, this.endpoint.Y));
 				}
 				rect.Width = Math.Abs(this.startpoint.X - this.endpoint.X);
 				rect.Height = Math.Abs(this.startpoint.Y - this.endpoint.Y);

@@ -689,10 +689,10 @@ namespace DrariRen
             {
                 // Each imported file is copied into the temporary folder with a timestamp added,
                 // so the scan list works on copies and the user's originals are never changed. The
-                // "sss" format gives seconds padded to three digits. Two files with the same base
-                // name imported within the same second produce the same target path, and File.Copy
-                // throws in that case.
-                String sTmpPath = Path.Combine(m_szTmpPath, Path.GetFileNameWithoutExtension(files[i]) + "_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-sss") + ".jpg");
+                // "sss" format gives seconds padded to three digits. The file's place in this import
+                // follows, so two files with the same base name from different folders get different
+                // target paths.
+                String sTmpPath = Path.Combine(m_szTmpPath, Path.GetFileNameWithoutExtension(files[i]) + "_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-sss") + "_" + i + ".jpg");
                 File.Copy(files[i], sTmpPath);
                 m_arScanList.Add(sTmpPath);
             }
@@ -777,16 +777,21 @@ namespace DrariRen
             var nPointer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(ST_SCAN_PROPERTY)));
             Marshal.StructureToPtr(m_stScanProperty, nPointer, false);
             ENUM_AVISP_STATUS status = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, nPointer, m_CBNotify, this.Handle);
-            // The result of AviSP_SetScanProperty is overwritten here, so only a failure from
-            // AviSP_StartScan stops the method. Images arrive later through m_CBStatus and
-            // m_CBNotify, and those delegates must stay referenced in fields for the whole scan.
-            status = DeviceWrapper.AviSP_StartScan(m_hAviScanHnd, m_CBStatus, this.Handle);
+            Marshal.FreeHGlobal(nPointer);
+            // The scan starts only when AviSP_SetScanProperty succeeded; a failure of either call
+            // stops the method. Images arrive later through m_CBStatus and m_CBNotify, and those
+            // delegates must stay referenced in fields for the whole scan.
+            if ((int)status == 0)
+                status = DeviceWrapper.AviSP_StartScan(m_hAviScanHnd, m_CBStatus, this.Handle);
 
-            // On this failure path the toolbar button, PB_Main and the wait cursor stay as they
-            // were set after the save prompt above.
+            // On this failure path no scan runs, so the toolbar button, PB_Main and the cursor are
+            // given back as set before the scan.
             if ((int)status != 0)
             {
                 Console.WriteLine("AviSP_StartScan [Fail] : " + (int)status);
+                TSB_Scan.Enabled = true;
+                PB_Main.Enabled = true;
+                this.Cursor = Cursors.Default;
                 return;
             }
 

@@ -120,6 +120,39 @@ public class ScanTests
     }
 
     [Fact]
+    public void OpenFileListsTheChosenPictureInAnEmptyScanList()
+    {
+        string szPicture = Page(Path.Combine(App.Root, "openfile"), 240, 330);
+        App.Run(f =>
+        {
+            while (ScanList(f).Count > 0)
+            {
+                Click(f, "TSB_Delete");
+            }
+        });
+
+        // The open file dialog is filled in and accepted as a user does.
+        App.Form.BeginInvoke(new MethodInvoker(() => App.Call(App.Form, "btnOpenFile_Click", null, EventArgs.Empty)));
+        Form dlg = null;
+        App.WaitFor(f => (dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && x.GetType().Namespace == "System.Windows.Forms")) != null);
+        App.Run(f =>
+        {
+            ComboBox cbName = dlg.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First();
+            cbName.Text = szPicture;
+            ((Button)dlg.AcceptButton).PerformClick();
+        });
+        App.WaitFor(f => App.Get<ListView>(f, "lvScanList").Items.Count == 1);
+
+        App.Run(f =>
+        {
+            Assert.Single(ScanList(f));
+            Assert.StartsWith(f.m_szTmpPath, ScanList(f)[0]);
+            Assert.Equal(File.ReadAllBytes(szPicture), File.ReadAllBytes(ScanList(f)[0]));
+            Assert.Equal(new Size(240, 330), f.PB_Main.Image.Size);
+        });
+    }
+
+    [Fact]
     public void ScanAddsEachPageOfTheScannerToTheListAndTheScanFolder()
     {
         int nBefore = App.Run(f => ScanList(f).Count);
