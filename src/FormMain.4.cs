@@ -547,11 +547,13 @@ namespace DrariRen
 				}
 				if (File.Exists(path))
 				{
-					// The shown picture is a copy of the one read, so it needs no open stream after
-					// the file is closed; the picture it replaces is released.
+					// The shown picture reads from a copy of the file in memory, which it keeps, so
+					// it needs no open file after the stream is closed; the one it replaces is released.
 					FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-					Image imgRead = new Bitmap(stream);
-					Image image = new Bitmap(imgRead);
+					MemoryStream msImage = new MemoryStream();
+					stream.CopyTo(msImage);
+					msImage.Position = 0;
+					Image image = new Bitmap(msImage);
 					if (this.PB_Main.Image != null)
 					{
 						this.PB_Main.Image.Dispose();
@@ -559,7 +561,6 @@ namespace DrariRen
 					this.PB_Main.Image = image;
 					this.PB_Main.Size = this.getGoodSize(this.panMain.Size, image.Size);
 					stream.Close();
-					imgRead.Dispose();
 					if (!this.fSetPicturebox)
 					{
 						this.URect.SetPictureBox(this, this.PB_Main);
