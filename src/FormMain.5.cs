@@ -460,9 +460,9 @@ namespace DrariRen
             IniManager cf = new IniManager(m_szINIPath);
             string szPath = cf.ReadIniFile("ExportCommon", "OutputPath", m_szDocPath);
             string szLayout = cf.ReadIniFile("ExportCommon", "Layout", "0");
-            // There is no padding here. The default 3 gives "11", where output[0] is the picture
-            // and output[1] is the WQID line.
-            char[] output = Convert.ToString(Convert.ToInt32(cf.ReadIniFile("ExportEO", "OutputField", "3")), 2).ToCharArray();
+            // PadLeft keeps two digits, so output[0] is the 2 bit (picture) and output[1] the 1 bit
+            // (WQID line): the default 3 gives "11" and 1 gives "01".
+            char[] output = Convert.ToString(Convert.ToInt32(cf.ReadIniFile("ExportEO", "OutputField", "3")), 2).PadLeft(2, '0').ToCharArray();
             int nPicPercent = Convert.ToInt32(cf.ReadIniFile("ExportEO", "PicPercent", "50"));
             int nBlankLine = Convert.ToInt32(cf.ReadIniFile("ExportEO", "BlankLine", "1"));
             string szFName1 = cf.ReadIniFile("ExportEO", "OutputFName1", "WQ");
@@ -637,7 +637,7 @@ namespace DrariRen
         {
             IniManager cf = new IniManager(m_szINIPath);
             string szLayout = cf.ReadIniFile("ExportCommon", "Layout", "0");
-            char[] output = Convert.ToString(Convert.ToInt32(cf.ReadIniFile("ExportEO", "OutputField", "3")), 2).ToCharArray();
+            char[] output = Convert.ToString(Convert.ToInt32(cf.ReadIniFile("ExportEO", "OutputField", "3")), 2).PadLeft(2, '0').ToCharArray();
             int nPicPercent = Convert.ToInt32(cf.ReadIniFile("ExportEO", "PicPercent", "50"));
             int nBlankLine = Convert.ToInt32(cf.ReadIniFile("ExportEO", "BlankLine", "1"));
             string szFName1 = cf.ReadIniFile("ExportEO", "OutputFName1", "WQ");

@@ -176,6 +176,7 @@ namespace DrariRen
                 imgEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
                 imgOutput.Save(fileoStream, GetEncoder(ImageFormat.Jpeg), imgEncoderParameters);
                 fileoStream.Close();
+                imgOutput.Dispose();
             }
 
             return nCount;
@@ -320,6 +321,7 @@ namespace DrariRen
 
                 cmd.CommandText = "INSERT INTO " + TabNameAttach + " (" + "AttachName, AttachPic, CreateDate, WQID) " +
                               " VALUES (:fAttachName, :fAttachPic,:fCreateDate,:fWQID)";
+                cmd.Parameters.Clear();
                 cmd.Parameters.Add("fAttachName", System.Data.DbType.String).Value = wqa.fAttachName;
                 cmd.Parameters.Add("fAttachPic", System.Data.DbType.String).Value = wqa.fAttachPic;
                 cmd.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = wqa.fCreateDate;
@@ -357,6 +359,7 @@ namespace DrariRen
 
                 cmd.CommandText = "INSERT INTO " + TabNameAnswer + " (" + "AnswerName, AnswerPic, AnswerText, CreateDate, WQID) " +
                               " VALUES (:fAnswerName, :fAnswerPic, :fAnswerText, :fCreateDate, :fWQID)";
+                cmd.Parameters.Clear();
                 cmd.Parameters.Add("fAnswerName", System.Data.DbType.String).Value = wqa.fAnswerName;
                 cmd.Parameters.Add("fAnswerPic", System.Data.DbType.String).Value = wqa.fAnswerPic;
                 cmd.Parameters.Add("fAnswerText", System.Data.DbType.String).Value = wqa.fAnswerText;
@@ -394,6 +397,7 @@ namespace DrariRen
 
                 cmd.CommandText = "INSERT INTO " + TabNameConceptList + " (" + "ConceptName, ConceptPic, ConceptText, CreateDate, WQID) " +
                               " VALUES (:fConceptName, :fConceptPic, :fConceptText, :fCreateDate, :fWQID)";
+                cmd.Parameters.Clear();
                 cmd.Parameters.Add("fConceptName", System.Data.DbType.String).Value = wqa.fConceptName;
                 cmd.Parameters.Add("fConceptPic", System.Data.DbType.String).Value = wqa.fConceptPic;
                 cmd.Parameters.Add("fConceptText", System.Data.DbType.String).Value = wqa.fConceptText;
@@ -424,6 +428,7 @@ namespace DrariRen
 
                 cmd.CommandText = "INSERT INTO " + TabNameSimilar + " (" + "SimilarName, SimilarWQID, CreateDate, WQID) " +
                               " VALUES (:fSimilarName, :fSimilarWQID, :fCreateDate, :fWQID)";
+                cmd.Parameters.Clear();
                 cmd.Parameters.Add("fSimilarName", System.Data.DbType.String).Value = wqa.fSimilarName;
                 cmd.Parameters.Add("fSimilarWQID", System.Data.DbType.Int32).Value = wqa.fSimilarWQID;
                 cmd.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = wqa.fCreateDate;
@@ -601,10 +606,11 @@ namespace DrariRen
 
                     }
 
-                    // Pictures are moved into the save folder only when no file of that name
+                    // A backup made with no saved pictures has no imgs folder, so an empty one is
+                    // made. Pictures are moved into the save folder only when no file of that name
                     // exists there. An existing picture with the same name is kept, and the
                     // archived copy is dropped with the folder.
-                    DirectoryInfo info3 = new DirectoryInfo(Path.Combine(Path.GetDirectoryName(m_szDBPath), "imgs"));
+                    DirectoryInfo info3 = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(m_szDBPath), "imgs"));
                     foreach (FileInfo fi2 in info3.GetFiles())
                     {
                         if (!File.Exists(Path.Combine(m_szSavePath, fi2.Name)))

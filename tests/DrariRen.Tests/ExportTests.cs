@@ -158,6 +158,26 @@ public class ExportTests
     }
 
     [Fact]
+    public void ExamOnlyOfTheWQIDLineAloneWritesTheWordFileAndThePdf()
+    {
+        long n = SaveWQ("expEO1" + m_szId);
+        string szTmp = App.Run(m => m.m_szTmpPath);
+        string[] before = Directory.GetFiles(szTmp, "WQ_*.pdf");
+        string szDir = null;
+        // OutputField 1 asks for the WQID line without the picture.
+        WithIni("[ExportEO]", "OutputField=1", () => szDir = WithSettings(true, () => Export(1, n)));
+        App.Run(m => m.m_UploadConnector.CloseUpload());
+
+        using (FileStream fs = new FileStream(Directory.GetFiles(szDir, "WQ_*.docx").Single(), FileMode.Open, FileAccess.Read))
+        {
+            XWPFDocument doc = new XWPFDocument(fs);
+            Assert.Equal("WQID：" + n, doc.Tables.Single().Text.Trim());
+            Assert.Empty(doc.AllPictures);
+        }
+        Assert.StartsWith("%PDF", File.ReadAllText(Directory.GetFiles(szTmp, "WQ_*.pdf").Except(before).Single()));
+    }
+
+    [Fact]
     public void BlankExamOfAScannedPageWritesItsWordFile()
     {
         // One page, scanned by the stand-in scanner from its pages folder.
@@ -216,6 +236,34 @@ public class ExportTests
             App.Run(m => Answer(szBak, () => App.Get<ToolStripMenuItem>(m, "Search_TSMI_Import").PerformClick()));
             Assert.Equal(3L, App.Run(m => Query(m, szCount, n, "expBak" + m_szId)[0]));
             Assert.All(pics, p => Assert.True(File.Exists(p)));
+        }
+        finally
+        {
+            File.Delete(szBak);
+        }
+    }
+
+    [Fact]
+    public void BackupMadeWithNoSavedPicturesRestoresItsRecords()
+    {
+        long n = SaveWQ("expBak0" + m_szId);
+        string szDesktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+        string[] before = Directory.Exists(szDesktop) ? Directory.GetFiles(szDesktop, "MyeCoachData-*.bak") : new string[0];
+        // The backup is made while the picture save folder is empty.
+        string szEmpty = Directory.CreateDirectory(Path.Combine(App.Root, "nopics-" + m_szId)).FullName + Path.DirectorySeparatorChar;
+        App.Run(m =>
+        {
+            string szSave = m.m_szSavePath;
+            m.m_szSavePath = szEmpty;
+            try { Answer(null, () => App.Get<ToolStripMenuItem>(m, "Search_TSMI_Export").PerformClick()); }
+            finally { m.m_szSavePath = szSave; }
+        });
+        string szBak = Directory.GetFiles(szDesktop, "MyeCoachData-*.bak").Except(before).Single();
+        try
+        {
+            App.Run(m => Query(m, "DELETE FROM WQ WHERE WQID = @p0", n));
+            App.Run(m => Answer(szBak, () => App.Get<ToolStripMenuItem>(m, "Search_TSMI_Import").PerformClick()));
+            Assert.Equal(1L, App.Run(m => App.Scalar(m, "SELECT count(*) FROM WQ WHERE WQID = @p0", n)));
         }
         finally
         {
