@@ -334,7 +334,9 @@ namespace DrariRen
                 if (File.Exists(m_szSavePath + dtConcept.Rows[nRow][1].ToString()))
                 {
                     FileStream fs = new FileStream(m_szSavePath + dtConcept.Rows[nRow][1].ToString(), FileMode.Open, FileAccess.Read);
-                    Image iTmp = new Bitmap(fs);
+                    // The picture keeps a copy of the file in memory, as it still reads its stream
+                    // after fs is closed.
+                    Image iTmp = new Bitmap(new MemoryStream(new BinaryReader(fs).ReadBytes((int)fs.Length)));
                     this.PB_ConceptPic.Image = iTmp;
                     fs.Close(); 
                 }
@@ -656,6 +658,7 @@ namespace DrariRen
             {  
                 expPicfile = chooseFileDialog.FileName;
             }
+            chooseFileDialog.Dispose();
             return expPicfile;
         }
         /// <summary>

@@ -119,6 +119,8 @@ namespace DrariRen
             DataTable dt = new DataTable();
             dt.Clear();
             sqldata.Fill(dt);
+            sqldata.Dispose();
+            cmd.Dispose();
             // If no row matches, the empty string is returned, and callers check its length to
             // detect that. If several SubjectIDs match, the first row returned wins.
             if (dt.Rows.Count > 0)
@@ -175,7 +177,7 @@ namespace DrariRen
 
             // Only the selected tab gets a solid white fill; the others are filled transparent,
             // which leaves the existing background showing.
-            if (e.State == DrawItemState.Selected)
+            if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
             {
                 // Draw a different background color, and don't paint a focus
                 // rectangle.
@@ -194,7 +196,10 @@ namespace DrariRen
             System.Drawing.StringFormat _stringFlags = new System.Drawing.StringFormat();
             _stringFlags.Alignment = StringAlignment.Center;
             _stringFlags.LineAlignment = StringAlignment.Center;
-            g.DrawString(_tabPage.Text, _tabFont, _textBrush, _tabBounds, new System.Drawing.StringFormat(_stringFlags));
+            g.DrawString(_tabPage.Text, _tabFont, _textBrush, _tabBounds, _stringFlags);
+            _stringFlags.Dispose();
+            _tabFont.Dispose();
+            _textBrush.Dispose();
         }
 
         private void btnChart_Click(object sender, EventArgs e)
@@ -219,8 +224,8 @@ namespace DrariRen
 
         private void dgvAttachList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            // -1 is the header row.
-            if (e.RowIndex == -1)
+            // -1 is the header row, or the row header column.
+            if (e.RowIndex == -1 || e.ColumnIndex == -1)
             {
                 return;
             }
@@ -272,7 +277,9 @@ namespace DrariRen
             {
                 // UI刷新
                 FileStream fs = new FileStream(attachpiccell, FileMode.Open, FileAccess.Read);
-                System.Drawing.Image currentpic = new System.Drawing.Bitmap(fs);
+                // The picture keeps a copy of the file in memory, as it still reads its stream
+                // after fs is closed.
+                System.Drawing.Image currentpic = new System.Drawing.Bitmap(new MemoryStream(new BinaryReader(fs).ReadBytes((int)fs.Length)));
                 PB_WQAttach.Image = currentpic;
                 fs.Close();
             }
@@ -312,7 +319,7 @@ namespace DrariRen
 
         private void dgvAnswerList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex == -1)
+            if (e.RowIndex == -1 || e.ColumnIndex == -1)
             {
                 return;
             }
@@ -372,7 +379,9 @@ namespace DrariRen
             {
                 // UI刷新
                 FileStream fs = new FileStream(answerpiccell, FileMode.Open, FileAccess.Read);
-                System.Drawing.Image currentpic = new System.Drawing.Bitmap(fs);
+                // The picture keeps a copy of the file in memory, as it still reads its stream
+                // after fs is closed.
+                System.Drawing.Image currentpic = new System.Drawing.Bitmap(new MemoryStream(new BinaryReader(fs).ReadBytes((int)fs.Length)));
                 PB_AnswerPic.Image = currentpic;
                 fs.Close();
             }
@@ -448,7 +457,7 @@ namespace DrariRen
 
         private void dgvConceptList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex == -1)
+            if (e.RowIndex == -1 || e.ColumnIndex == -1)
             {
                 return;
             }
@@ -478,13 +487,12 @@ namespace DrariRen
                         copyfilename = Path.Combine(Path.GetDirectoryName(conceptpiccell), Path.GetFileNameWithoutExtension(conceptpiccell) + "-copy-" + icopyidx++ + Path.GetExtension(conceptpiccell));
                     }
                     File.Copy(conceptpiccell, copyfilename);
-                    // Copied concept rows are always flagged as picture yes and text no, whatever
-                    // the source row's flags were.
-                    dgvConceptList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT_ABBREV") + Convert.ToString(fCurrConceptSNo++), true, false, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, copyfilename, conceptnotecell);
+                    // Copied concept rows keep the source row's picture and text flags.
+                    dgvConceptList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT_ABBREV") + Convert.ToString(fCurrConceptSNo++), bConceptImg, bConceptTxt, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, copyfilename, conceptnotecell);
                 }
                 else
                 {
-                    dgvConceptList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT_ABBREV") + Convert.ToString(fCurrConceptSNo++), true, false, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, "", conceptnotecell);
+                    dgvConceptList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT_ABBREV") + Convert.ToString(fCurrConceptSNo++), bConceptImg, bConceptTxt, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, "", conceptnotecell);
                 }
 
 
@@ -508,7 +516,9 @@ namespace DrariRen
             {
                 // UI刷新
                 FileStream fs = new FileStream(conceptpiccell, FileMode.Open, FileAccess.Read);
-                System.Drawing.Image currentpic = new System.Drawing.Bitmap(fs);
+                // The picture keeps a copy of the file in memory, as it still reads its stream
+                // after fs is closed.
+                System.Drawing.Image currentpic = new System.Drawing.Bitmap(new MemoryStream(new BinaryReader(fs).ReadBytes((int)fs.Length)));
                 PB_ConceptPic.Image = currentpic;
                 fs.Close();
             }
@@ -545,7 +555,7 @@ namespace DrariRen
 
         private void dgvSimilarList_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex == -1)
+            if (e.RowIndex == -1 || e.ColumnIndex == -1)
             {
                 return;
             }
@@ -610,7 +620,7 @@ namespace DrariRen
                         TSB_FitWin.Enabled = true;
                         TSB_Delete.Enabled = true;
                         TSCB_Crop.Enabled = true;
-                        LSB_ZoomRatio.Visible = true;
+                        LSB_ZoomRatio.Enabled = true;
                     }
                     else
                     {
@@ -634,7 +644,7 @@ namespace DrariRen
                         TSB_FitWin.Enabled = false;
                         TSB_Delete.Enabled = false;
                         TSCB_Crop.Enabled = false;
-                        LSB_ZoomRatio.Visible = false;
+                        LSB_ZoomRatio.Enabled = false;
                     }
                 }
                 ));
@@ -660,8 +670,7 @@ namespace DrariRen
                     TSB_FitWin.Enabled = true;
                     TSB_Delete.Enabled = true;
                     TSCB_Crop.Enabled = true;
-                    // On this direct path the zoom label's Enabled is toggled, while the invoked
-                    // path toggles Visible, so the two paths leave the label in different states.
+                    // The zoom label is enabled and disabled like the buttons, on both paths.
                     LSB_ZoomRatio.Enabled = true;
                 }
                 else

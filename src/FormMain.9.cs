@@ -164,9 +164,11 @@ namespace DrariRen
                     // the attachment instead.
                     Bitmap imgCrp = new Bitmap(URect.m_CropImgTmp);
                     PB_CropPicture.Image = (Image)imgCrp.Clone();
+                    imgCrp.Dispose();
                     // Add Attachment image  
                     Bitmap imgAtt = new Bitmap(imgtmp);
                     PB_WQAttach.Image = (Image)imgAtt.Clone();
+                    imgAtt.Dispose();
                     //
                     tabControlWQ.SelectedIndex = 1;     // force to change to attachment image panel
                     // Calling the handler directly opens the editor. It does nothing if

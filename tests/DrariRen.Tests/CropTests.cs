@@ -228,6 +228,22 @@ public class CropTests
     }
 
     [Fact]
+    public void ClickOnAnAttachmentRowsHeaderKeepsTheRow()
+    {
+        FormMain f = App.Form;
+        ShowPage();
+        Crop();
+        App.Run(m =>
+        {
+            DataGridView dgv = App.Get<DataGridView>(m, "dgvAttachList");
+            App.Get<Button>(m, "btnAddWQAttach").PerformClick();
+            // A click on a row's header comes to the grid's CellClick handler as column -1.
+            App.Call(m, "dgvAttachList_CellClick", dgv, new DataGridViewCellEventArgs(-1, 0));
+            Assert.Equal(1, dgv.Rows.Count);
+        });
+    }
+
+    [Fact]
     public void KeepColourRedKeepsRedStrokesAndWhitensBlackOnes()
     {
         FormMain f = App.Form;
