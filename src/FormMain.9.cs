@@ -779,8 +779,8 @@ namespace DrariRen
                 Int32 nWQQID = sqlGetNewWQID();
                 if (!String.IsNullOrEmpty(m_arGeniePath[1]))
                 {
-                    // The same command object is reused, and new parameters are added to those
-                    // already present.
+                    // The same command object is reused, with its earlier parameters cleared.
+                    sqlCommand.Parameters.Clear();
                     sqlCommand.CommandText = "INSERT INTO " + TabNameAttach + " (AttachName, AttachPic, CreateDate, WQID)  VALUES (:fAttachName,:fAttachPic,:fCreateDate,:fWQID)";
                     sqlCommand.Parameters.Add("fAttachName", DbType.String).Value = "附图1";
                     sqlCommand.Parameters.Add("fAttachPic", DbType.String).Value = Path.GetFileName(m_arGeniePath[1]);
@@ -791,6 +791,7 @@ namespace DrariRen
 
                 if (!String.IsNullOrEmpty(m_arGeniePath[2]))
                 {
+                    sqlCommand.Parameters.Clear();
                     sqlCommand.CommandText = "INSERT INTO " + TabNameAnswer + " (AnswerName, AnswerPic, AnswerText, CreateDate, WQID)  VALUES (:fAnswerName, :fAnswerPic, :fAnswerText, :fCreateDate, :fWQID)";
                     sqlCommand.Parameters.Add("fAnswerName", DbType.String).Value = "正解1";
                     sqlCommand.Parameters.Add("fAnswerPic", DbType.String).Value = Path.GetFileName(m_arGeniePath[2]);
