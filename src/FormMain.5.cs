@@ -700,6 +700,8 @@ namespace DrariRen
                 {
                     // Open the Document for writing
                     document.Open();
+                    // With no field chosen (OutputField 0) the file still gets its one blank page.
+                    wr.PageEmpty = false;
 
                     BaseFont bfChinese = iTextSharp.text.pdf.BaseFont.CreateFont(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Fonts), "mingliu.ttc") + ",1", iTextSharp.text.pdf.BaseFont.IDENTITY_H, iTextSharp.text.pdf.BaseFont.NOT_EMBEDDED);
                     iTextSharp.text.Font font12 = new iTextSharp.text.Font(bfChinese, 12, iTextSharp.text.Font.NORMAL);
