@@ -240,6 +240,9 @@ public class CropTests
             // A click on a row's header comes to the grid's CellClick handler as column -1.
             App.Call(m, "dgvAttachList_CellClick", dgv, new DataGridViewCellEventArgs(-1, 0));
             Assert.Equal(1, dgv.Rows.Count);
+            // The unsaved question is dropped, so a later scan or load asks nothing.
+            m.PB_CropPicture.Image = null;
+            App.Get<Button>(m, "btnRecordReset").PerformClick();
         });
     }
 
@@ -325,7 +328,8 @@ public class CropTests
         }
         finally
         {
-            App.Run(m => { if (App.Get<frmWizard>(m, "m_frmWizardWindow") != null) w.Close(); });
+            // The refused add leaves the toolbar off (no scanner callback turns it on): later tests need it on.
+            App.Run(m => { if (App.Get<frmWizard>(m, "m_frmWizardWindow") != null) w.Close(); m.setBtnEnable(true); });
         }
     }
 
