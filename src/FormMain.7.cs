@@ -138,6 +138,7 @@ namespace DrariRen
             m_nReadImgCnt++;
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;  
             DeviceWrapper.AviSP_ReadImageAndIPProcess(m_hAviScanHnd, path);
+            Marshal.FreeHGlobal(ptr);
             m_stScanProperty.stIPProperty[2].stAdvancedConfig.Rotate.nEnable = 1;
         }
         private void rtboxPictureTag_Leave(object sender, EventArgs e)

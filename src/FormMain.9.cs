@@ -122,6 +122,7 @@ namespace DrariRen
 
             // 開始進行去背          
             int nRet = DeviceWrapper.AviSP_ReadImageAndIPProcess(m_hAviScanHnd, szImgPath);
+            Marshal.FreeHGlobal(ptrScanProperty);
 
             // Rotation is restored only in the managed copy, after processing, so later scans see
             // it enabled again.
