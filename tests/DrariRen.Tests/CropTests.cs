@@ -288,31 +288,16 @@ public class CropTests
     [Fact]
     public void AddToAnswerPictureWithABoxBesideThePageAddsNothingAndEndsTheAdd()
     {
-        FormMain f = App.Form;
         ShowPage();
         // A wide page for the wizard; its preview is wider than the tall main page's shape.
-        string szName = "widepage" + Guid.NewGuid().ToString("N");
-        string szFolder = App.Run(m => m.m_szScanFile).Replace('\\', '/');
-        Directory.CreateDirectory(szFolder);
-        using (Bitmap bmp = new Bitmap(1200, 500))
-        {
-            using (Graphics g = Graphics.FromImage(bmp))
-                g.Clear(Color.White);
-            bmp.Save(Path.Combine(szFolder, szName + ".jpg"), ImageFormat.Jpeg);
-        }
+        string szName = WizardTests.ScanFolderPage("widepage", 1200, 500, g => { });
         App.Run(m => App.Call(m, "btnAnswerPic1Add_Click", null, EventArgs.Empty));
-        f.BeginInvoke(new MethodInvoker(() => App.Call(f, "TSB_Wizard_Click", null, EventArgs.Empty)));
-        App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") != null && App.Get<frmWizard>(m, "m_frmWizardWindow").Visible);
-        frmWizard w = App.Run(m => App.Get<frmWizard>(m, "m_frmWizardWindow"));
+        frmWizard w = WizardTests.Open();
         try
         {
+            WizardTests.LoadPage(w, szName);
             App.Run(m =>
             {
-                App.Call(w, "btnWQStartNext_Click", null, EventArgs.Empty);
-                ListView lv = App.Get<ListView>(w, "lvPicLoadFileList");
-                foreach (ListViewItem item in lv.Items)
-                    item.Selected = (string)item.Tag == szName + ".jpg";
-                App.Call(w, "lvPicLoadFileList_DoubleClick", lv, EventArgs.Empty);
                 // Add to picture crops the main window's tall page as if centred in this wide
                 // preview: a box in the left fifth lies beside that page.
                 int cx = w.PB_CropPreview.Width / 5, cy = w.PB_CropPreview.Height - 3;

@@ -13,26 +13,13 @@ public class WizardTests
     [Fact]
     public void ToolbarWizardLoadsTurnsCropsErasesAndSavesRatedWQ()
     {
-        FormMain f = App.Form;
-        string szName = "wizpage" + Guid.NewGuid().ToString("N");
-        string szFolder = App.Run(m => m.m_szScanFile).Replace('\\', '/');
-        Directory.CreateDirectory(szFolder);
-        using (Bitmap bmp = new Bitmap(800, 1000))
+        // A colour page: a black block at the top left and a red band below it.
+        string szName = ScanFolderPage("wizpage", 800, 1000, g =>
         {
-            using (Graphics g = Graphics.FromImage(bmp))
-            {
-                // A colour page: a black block at the top left and a red band below it.
-                g.Clear(Color.White);
-                g.FillRectangle(Brushes.Black, 100, 100, 400, 200);
-                g.FillRectangle(Brushes.Red, 100, 700, 600, 100);
-            }
-            bmp.Save(Path.Combine(szFolder, szName + ".jpg"), ImageFormat.Jpeg);
-        }
-
-        // ShowDialog keeps the UI thread in the wizard's loop, which still runs App.Run's calls.
-        f.BeginInvoke(new MethodInvoker(() => App.Call(f, "TSB_Wizard_Click", null, EventArgs.Empty)));
-        App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") != null && App.Get<frmWizard>(m, "m_frmWizardWindow").Visible);
-        frmWizard w = App.Run(m => App.Get<frmWizard>(m, "m_frmWizardWindow"));
+            g.FillRectangle(Brushes.Black, 100, 100, 400, 200);
+            g.FillRectangle(Brushes.Red, 100, 700, 600, 100);
+        });
+        frmWizard w = Open();
         try
         {
             Steps(w, szName);
@@ -43,10 +30,37 @@ public class WizardTests
         }
     }
 
-    static void Steps(frmWizard w, string szName)
+    /// <summary>Writes a white page, drawn on by draw, into the scan folder the wizard lists; returns its name.</summary>
+    internal static string ScanFolderPage(string szPrefix, int nWidth, int nHeight, Action<Graphics> draw)
     {
-        Assert.True(App.Run(m => App.Get<bool>(m, "m_bWizardDlg")));
+        string szName = szPrefix + Guid.NewGuid().ToString("N");
+        string szFolder = App.Run(m => m.m_szScanFile).Replace('\\', '/');
+        Directory.CreateDirectory(szFolder);
+        using (Bitmap bmp = new Bitmap(nWidth, nHeight))
+        {
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                draw(g);
+            }
+            bmp.Save(Path.Combine(szFolder, szName + ".jpg"), ImageFormat.Jpeg);
+        }
+        return szName;
+    }
 
+    /// <summary>Opens the wizard from the toolbar and returns it once shown.</summary>
+    internal static frmWizard Open()
+    {
+        FormMain f = App.Form;
+        // ShowDialog keeps the UI thread in the wizard's loop, which still runs App.Run's calls.
+        f.BeginInvoke(new MethodInvoker(() => App.Call(f, "TSB_Wizard_Click", null, EventArgs.Empty)));
+        App.WaitFor(m => App.Get<frmWizard>(m, "m_frmWizardWindow") != null && App.Get<frmWizard>(m, "m_frmWizardWindow").Visible);
+        return App.Run(m => App.Get<frmWizard>(m, "m_frmWizardWindow"));
+    }
+
+    /// <summary>Start's Next, then a double-click on the named page in the file list.</summary>
+    internal static void LoadPage(frmWizard w, string szName)
+    {
         App.Run(m =>
         {
             App.Call(w, "btnWQStartNext_Click", null, EventArgs.Empty);
@@ -55,6 +69,13 @@ public class WizardTests
                 item.Selected = (string)item.Tag == szName + ".jpg";
             App.Call(w, "lvPicLoadFileList_DoubleClick", lv, EventArgs.Empty);
         });
+    }
+
+    static void Steps(frmWizard w, string szName)
+    {
+        Assert.True(App.Run(m => App.Get<bool>(m, "m_bWizardDlg")));
+
+        LoadPage(w, szName);
         Assert.Equal("tpWQPicCrop", App.Run(m => App.Get<TabControl>(w, "tabControl1").SelectedTab.Name));
 
         // Turned right, the page on disk is turned too (1000x800, the block now at the top right).
