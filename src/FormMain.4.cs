@@ -550,10 +550,7 @@ namespace DrariRen
 					// The shown picture reads from a copy of the file in memory, which it keeps, so
 					// it needs no open file after the stream is closed; the one it replaces is released.
 					FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read);
-					MemoryStream msImage = new MemoryStream();
-					stream.CopyTo(msImage);
-					msImage.Position = 0;
-					Image image = new Bitmap(msImage);
+					Image image = new Bitmap(new MemoryStream(new BinaryReader(stream).ReadBytes((int)stream.Length)));
 					if (this.PB_Main.Image != null)
 					{
 						this.PB_Main.Image.Dispose();
