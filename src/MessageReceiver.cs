@@ -69,7 +69,7 @@ namespace DrariRen
             int y,
             int nWidth,
             int nHeight,
-            IntPtr hWndPaBorrow,  // <-- IntPtr.Zero を渡す
+            IntPtr hWndParent,  // <-- IntPtr.Zero を渡す
             IntPtr hMenu,
             IntPtr hInstance,
             IntPtr lpParam);
