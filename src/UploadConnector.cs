@@ -78,9 +78,9 @@ namespace DrariRen
             {
                 COPYDATASTRUCT CDS = (COPYDATASTRUCT)Marshal.PtrToStructure(lParam, typeof(COPYDATASTRUCT));
 
-                // Both sides are cast to IntPtr because dwData is pointer-sized, so this compares
+                // The tag is cast to IntPtr because dwData is pointer-sized, so this compares
                 // numbers and not pointers.
-                if ((IntPtr)CDS.dwData == (IntPtr)UploadParam.UPLOAD_RESPONSE)
+                if (CDS.dwData == (IntPtr)UploadParam.UPLOAD_RESPONSE)
                 {
                     // A null or unparsable payload leaves responseParam null or throws, and the
                     // lines below assume it is not null.
