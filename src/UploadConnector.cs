@@ -194,7 +194,7 @@ namespace DrariRen
         /// </summary>
         private UploadParam.RequestParam createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE type)
         {
-            UploadParam.RequestParam param = new UploadParam.RequestParam()
+            return new UploadParam.RequestParam()
             {
                 szClassName = UploadConnector.MY_CLASS_NAME,
                 enReqType = type,
@@ -202,8 +202,6 @@ namespace DrariRen
                 szConfiguration = "",
                 szFilePathName = null
             };
-
-            return param;
         }
 
         /// <summary>
@@ -226,8 +224,7 @@ namespace DrariRen
 
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_CATEGORY_LIST);
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             // cbData counts characters plus one for the terminator, not bytes; the receiver has to
             // read it with the same convention.
             CDS.cbData = CDS.lpData.Length + 1;
@@ -282,8 +279,7 @@ namespace DrariRen
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_CONFIGURATION_LIST);
             param.szCategory = szCategoryIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -330,8 +326,7 @@ namespace DrariRen
             param.szCategory = szCategoryIn;
             param.szConfiguration = szConfigIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -355,8 +350,7 @@ namespace DrariRen
 
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_START_PROCESS);
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -380,8 +374,7 @@ namespace DrariRen
 
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_STOP_PROCESS);
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -411,8 +404,7 @@ namespace DrariRen
 
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_PAUSE_PROCESS);
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -436,8 +428,7 @@ namespace DrariRen
 
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_RESUME_PROCESS);
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -466,8 +457,7 @@ namespace DrariRen
             param.szCategory = szCategoryIn;
             param.szConfiguration = szConfigIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -495,8 +485,7 @@ namespace DrariRen
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_NOTIFY_LAST);
             param.szCategory = szCategoryIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -525,8 +514,7 @@ namespace DrariRen
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_TOKEN_STATUS);
             param.szCategory = szCategoryIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -576,8 +564,7 @@ namespace DrariRen
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_LOGIN_ACCOUNT);
             param.szCategory = szCategoryIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -625,8 +612,7 @@ namespace DrariRen
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_CHANGE_ACCOUNT);
             param.szCategory = szCategoryIn;
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
@@ -671,8 +657,7 @@ namespace DrariRen
 
             UploadParam.RequestParam param = createRequestParam(UploadParam.ENUM_UPLOAD_REQ_TYPE.UPLOAD_REQ_CLOSE_UPLOADMGR);
 
-            String json = JsonConvert.SerializeObject(param, Formatting.Indented);
-            CDS.lpData = json;
+            CDS.lpData = JsonConvert.SerializeObject(param, Formatting.Indented);
             CDS.cbData = CDS.lpData.Length + 1;
 
             IntPtr ptr = Marshal.AllocCoTaskMem(Marshal.SizeOf(CDS));
