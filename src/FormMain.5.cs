@@ -931,15 +931,15 @@ namespace DrariRen
         /// </summary>
         private void CreateKeepColorMenu()
         {
-            // tsmRtbMenuu needs three slots. Black starts checked, while red and blue start
+            // tsmRtbMenu needs three slots. Black starts checked, while red and blue start
             // unchecked.
-            this.tsmRtbMenuu[0] = new System.Windows.Forms.ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_KEEPCOLOR_BLK"), null, new System.EventHandler(this.tsmKeepBlack_Click));
-            this.tsmRtbMenuu[0].Checked = true;
-            this.tsmRtbMenuu[1] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_KEEPCOLOR_RED"), null, new System.EventHandler(this.tsmKeepRed_Click));
-            this.tsmRtbMenuu[2] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_KEEPCOLOR_BLUE"), null, new System.EventHandler(this.tsmKeepBlue_Click));
+            this.tsmRtbMenu[0] = new System.Windows.Forms.ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_KEEPCOLOR_BLK"), null, new System.EventHandler(this.tsmKeepBlack_Click));
+            this.tsmRtbMenu[0].Checked = true;
+            this.tsmRtbMenu[1] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_KEEPCOLOR_RED"), null, new System.EventHandler(this.tsmKeepRed_Click));
+            this.tsmRtbMenu[2] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_KEEPCOLOR_BLUE"), null, new System.EventHandler(this.tsmKeepBlue_Click));
 
             ctmsRtbMenu = new ContextMenuStrip();
-            ctmsRtbMenu.Items.AddRange(tsmRtbMenuu);
+            ctmsRtbMenu.Items.AddRange(tsmRtbMenu);
         }
         /// <summary>
         /// 按下滑鼠才會拉出選單列

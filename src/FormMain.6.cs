@@ -69,12 +69,12 @@ namespace DrariRen
 
         private void CreateUserMenu()
         {
-            tsmUserMenuu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_USER_SWITCH"), null, new EventHandler(tsmLogin_Click));
-            tsmUserMenuu[1] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_USER_PWD"), null, new EventHandler(tsmChangePWD_Click));
-            tsmUserMenuu[2] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_USER_MGR"), null, new EventHandler(tsmUserMgr_Click));
+            tsmUserMenu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_USER_SWITCH"), null, new EventHandler(tsmLogin_Click));
+            tsmUserMenu[1] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_USER_PWD"), null, new EventHandler(tsmChangePWD_Click));
+            tsmUserMenu[2] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_USER_MGR"), null, new EventHandler(tsmUserMgr_Click));
 
             ctmsUserMenu = new ContextMenuStrip();
-            ctmsUserMenu.Items.AddRange(tsmUserMenuu);
+            ctmsUserMenu.Items.AddRange(tsmUserMenu);
         }
 
         private void btnUser_MouseDown(object sender, MouseEventArgs e)
@@ -732,11 +732,11 @@ namespace DrariRen
 
         void CreateSaveMenu()
         {
-            tsmSaveMenuu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_SAVE_ANSWER"), null, new EventHandler(tsmSetOutputType_Click));
-            tsmSaveMenuu[0].Select();
+            tsmSaveMenu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_SAVE_ANSWER"), null, new EventHandler(tsmSetOutputType_Click));
+            tsmSaveMenu[0].Select();
 
             ctmsSaveMenu = new ContextMenuStrip();
-            ctmsSaveMenu.Items.AddRange(tsmSaveMenuu);
+            ctmsSaveMenu.Items.AddRange(tsmSaveMenu);
         }
 
         private void tsmOnlineRegister_Click(object sender, EventArgs e)

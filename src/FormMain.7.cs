@@ -22,16 +22,16 @@ namespace DrariRen
 
         private void CreateSettingMenu()
         {
-            tsmSettingMenuu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_SETTING_ABOUT"), null, tsmAbout_Click);
-            tsmSettingMenuu[1] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_SETTING_SUBJECT"), null, tsmSubjectSetting_Click);
+            tsmSettingMenu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_SETTING_ABOUT"), null, tsmAbout_Click);
+            tsmSettingMenu[1] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_SETTING_SUBJECT"), null, tsmSubjectSetting_Click);
             ctmsSettingMenu = new ContextMenuStrip();
-            ctmsSettingMenu.Items.AddRange(tsmSettingMenuu);
+            ctmsSettingMenu.Items.AddRange(tsmSettingMenu);
         }
         private void CreateScanPicMenu()
         {
-            tsmScanPicMenuu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_EXPORT_BLANKEXAM"), null, tsmExportBlankExam_Click);
+            tsmScanPicMenu[0] = new ToolStripMenuItem(m_ResLang.GetString("MAIN_MENU_EXPORT_BLANKEXAM"), null, tsmExportBlankExam_Click);
             ctmsScanPicMenu = new ContextMenuStrip();
-            ctmsScanPicMenu.Items.AddRange(tsmScanPicMenuu);
+            ctmsScanPicMenu.Items.AddRange(tsmScanPicMenu);
         }
 
         private void tsmExportBlankExam_Click(object sender, EventArgs e)
@@ -59,7 +59,7 @@ namespace DrariRen
                 // Colour keeping is enabled only when the checkbox is on and at least one colour
                 // item is checked. Otherwise it is forced off, so a stale setting from an earlier
                 // scan cannot carry over.
-                if (ckboxKeepColor.Checked == true && (tsmRtbMenuu[0].Checked == true || tsmRtbMenuu[1].Checked == true || tsmRtbMenuu[2].Checked == true ))
+                if (ckboxKeepColor.Checked == true && (tsmRtbMenu[0].Checked == true || tsmRtbMenu[1].Checked == true || tsmRtbMenu[2].Checked == true ))
                 { 
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nEnable = 1;
                 }
@@ -69,34 +69,34 @@ namespace DrariRen
                 }
                 m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nIsRemoving = 0;  
                 m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.fSensitivity = 1.0;
-                if (tsmRtbMenuu[0].Checked == true && tsmRtbMenuu[1].Checked == true && tsmRtbMenuu[2].Checked == true)
+                if (tsmRtbMenu[0].Checked == true && tsmRtbMenu[1].Checked == true && tsmRtbMenu[2].Checked == true)
                 {
                     // The three colour menu items map to bits 1, 2 and 8, and a combination is
                     // their sum. For example, items 0 and 2 give 8 + 1 = 9. If no item is checked,
                     // no branch runs and nColorFlag keeps whatever value it already held.
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 8 + 2 + 1;
                 }
-                else if (tsmRtbMenuu[0].Checked == true && tsmRtbMenuu[1].Checked == true)
+                else if (tsmRtbMenu[0].Checked == true && tsmRtbMenu[1].Checked == true)
                 {
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 2 + 1;
                 }
-                else if (tsmRtbMenuu[0].Checked == true && tsmRtbMenuu[2].Checked == true)
+                else if (tsmRtbMenu[0].Checked == true && tsmRtbMenu[2].Checked == true)
                 {
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 8 + 1;
                 }
-                else if (tsmRtbMenuu[1].Checked == true && tsmRtbMenuu[2].Checked == true)
+                else if (tsmRtbMenu[1].Checked == true && tsmRtbMenu[2].Checked == true)
                 {
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 8 + 2;
                 }
-                else if (tsmRtbMenuu[0].Checked == true)
+                else if (tsmRtbMenu[0].Checked == true)
                 {
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 1;
                 }
-                else if (tsmRtbMenuu[1].Checked == true)
+                else if (tsmRtbMenu[1].Checked == true)
                 {
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 2;
                 }
-                else if (tsmRtbMenuu[2].Checked == true)
+                else if (tsmRtbMenu[2].Checked == true)
                 {
                     m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 8;
                 }

@@ -72,11 +72,11 @@ namespace DrariRen
         private DeviceWrapper.AVISP_EVENT_NOTIFY_CALLBACK m_CBEvent;
         private DeviceWrapper.AVISP_SCAN_STATUS_CALLBACK m_CBStatus;
 
-        public ToolStripMenuItem[] tsmRtbMenuu = new ToolStripMenuItem[3];
-        private ToolStripMenuItem[] tsmUserMenuu = new ToolStripMenuItem[3];
-        private ToolStripItem[] tsmSaveMenuu = new ToolStripItem[1];
-        private ToolStripItem[] tsmSettingMenuu = new ToolStripItem[2];
-        private ToolStripItem[] tsmScanPicMenuu = new ToolStripItem[1];
+        public ToolStripMenuItem[] tsmRtbMenu = new ToolStripMenuItem[3];
+        private ToolStripMenuItem[] tsmUserMenu = new ToolStripMenuItem[3];
+        private ToolStripItem[] tsmSaveMenu = new ToolStripItem[1];
+        private ToolStripItem[] tsmSettingMenu = new ToolStripItem[2];
+        private ToolStripItem[] tsmScanPicMenu = new ToolStripItem[1];
 
         public int m_nCurrentDevice;
         public string m_szCurrentDevice;

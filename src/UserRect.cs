@@ -318,7 +318,7 @@ namespace DrariRen
         /// <summary>
         /// Crops the selection, writes it to a fixed temp JPEG and hands that file to the scanner
         /// library for processing. The result arrives later through the form's notify callback.
-        /// When bKeepColor is checked, marker colours chosen in tsmRtbMenuu are kept.
+        /// When bKeepColor is checked, marker colours chosen in tsmRtbMenu are kept.
         /// </summary>
         public void getCropImg(bool bKeepColor)
         {
@@ -333,7 +333,7 @@ namespace DrariRen
             string szCropName = "";
             // Defaults come from the main form. Type 1 swaps both of them for the wizard's own
             // menu and checkbox.
-            ToolStripMenuItem[] tsmRtbMenuu = _F1.tsmRtbMenuu;
+            ToolStripMenuItem[] tsmRtbMenu = _F1.tsmRtbMenu;
             CheckBox ckboxKeepColor = _F1.ckboxKeepColor;
             // The previous crop is replaced below; SendImage2Picburebox only ever copies it.
             if (m_CropImgTmp != null)
@@ -345,7 +345,7 @@ namespace DrariRen
                     szCropName = "KeepColorTemp_Done_";
                     break;
                 case 1:
-                    tsmRtbMenuu = _FW.tsmRtbMenuu;
+                    tsmRtbMenu = _FW.tsmRtbMenu;
                     ckboxKeepColor = _FW.chkPicCropKeepColor;
                     m_CropImgTmp = this.CopyImage(_FW.PB_CropPreview.Image, new Point(m_Rect.X, m_Rect.Y), new Point(m_Rect.X + m_Rect.Width, m_Rect.Y + m_Rect.Height));
                     szCropName = "KeepColorTemp_Wizard_";
@@ -397,7 +397,7 @@ namespace DrariRen
                     {
                         // Colour keeping only makes sense when at least one marker colour is
                         // ticked. With none ticked it is switched off even if the checkbox is set.
-                        if (tsmRtbMenuu[0].Checked || tsmRtbMenuu[1].Checked || tsmRtbMenuu[2].Checked)//改用hilight tool或是underline tool來決定需要幾組顏色
+                        if (tsmRtbMenu[0].Checked || tsmRtbMenu[1].Checked || tsmRtbMenu[2].Checked)//改用hilight tool或是underline tool來決定需要幾組顏色
                         {
                             _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nEnable = 1;
                         }
@@ -420,31 +420,31 @@ namespace DrariRen
                     // are tested first because
                     // the single-colour tests would also match them. When nothing is ticked,
                     // nColorFlag keeps whatever it held before.
-                    if ((tsmRtbMenuu[0].Checked) && (tsmRtbMenuu[1].Checked) && (tsmRtbMenuu[2].Checked))
+                    if ((tsmRtbMenu[0].Checked) && (tsmRtbMenu[1].Checked) && (tsmRtbMenu[2].Checked))
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 11;
                     }
-                    else if ((tsmRtbMenuu[0].Checked) && (tsmRtbMenuu[1].Checked))
+                    else if ((tsmRtbMenu[0].Checked) && (tsmRtbMenu[1].Checked))
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 3;
                     }
-                    else if ((tsmRtbMenuu[0].Checked) && (tsmRtbMenuu[2].Checked))
+                    else if ((tsmRtbMenu[0].Checked) && (tsmRtbMenu[2].Checked))
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 9;
                     }
-                    else if ((tsmRtbMenuu[1].Checked) && (tsmRtbMenuu[2].Checked))
+                    else if ((tsmRtbMenu[1].Checked) && (tsmRtbMenu[2].Checked))
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 10;
                     }
-                    else if (tsmRtbMenuu[0].Checked) //black scankeycolor_mod
+                    else if (tsmRtbMenu[0].Checked) //black scankeycolor_mod
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 1;
                     }
-                    else if (tsmRtbMenuu[1].Checked) //red
+                    else if (tsmRtbMenu[1].Checked) //red
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 2;
                     }
-                    else if (tsmRtbMenuu[2].Checked) //blue
+                    else if (tsmRtbMenu[2].Checked) //blue
                     {
                         _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = 8;
                     }

@@ -190,19 +190,19 @@ namespace DrariRen
         }
 
         /// <summary>
-        /// The three items are stored in tsmRtbMenuu, whose length of 3 matches them. Only black
+        /// The three items are stored in tsmRtbMenu, whose length of 3 matches them. Only black
         /// starts checked. Each item toggles on its own, so any combination of colors can be
         /// checked, including none.
         /// </summary>
         void CreateKeepColorMenu()
         {
-            tsmRtbMenuu[0] = new ToolStripMenuItem("保留黑色", null, tsmKeepBlack_Click);
-            tsmRtbMenuu[0].Checked = true;
-            tsmRtbMenuu[1] = new ToolStripMenuItem("保留红色", null, tsmKeepRed_Click);
-            tsmRtbMenuu[2] = new ToolStripMenuItem("保留蓝色", null, tsmKeepBlue_Click);
+            tsmRtbMenu[0] = new ToolStripMenuItem("保留黑色", null, tsmKeepBlack_Click);
+            tsmRtbMenu[0].Checked = true;
+            tsmRtbMenu[1] = new ToolStripMenuItem("保留红色", null, tsmKeepRed_Click);
+            tsmRtbMenu[2] = new ToolStripMenuItem("保留蓝色", null, tsmKeepBlue_Click);
 
             ctmsRtbMenu = new ContextMenuStrip();
-            ctmsRtbMenu.Items.AddRange(tsmRtbMenuu);
+            ctmsRtbMenu.Items.AddRange(tsmRtbMenu);
         }
 
         void tsmKeepBlack_Click(object sender, EventArgs e)
@@ -706,7 +706,7 @@ namespace DrariRen
         #endregion
         bool fSetPicturebox=false;
         ContextMenuStrip ctmsRtbMenu;
-        public ToolStripMenuItem[] tsmRtbMenuu = new ToolStripMenuItem[3];
+        public ToolStripMenuItem[] tsmRtbMenu = new ToolStripMenuItem[3];
 
         string m_szFileOrg = "";
 

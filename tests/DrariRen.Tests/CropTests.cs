@@ -257,8 +257,8 @@ public class CropTests
             Assert.True(App.Get<Button>(m, "btnKeepColor").Enabled);
             m.ckboxKeepColor.Checked = true;
             for (int i = 0; i < 3; i++)
-                if (m.tsmRtbMenuu[i].Checked != (i == 1))
-                    m.tsmRtbMenuu[i].PerformClick();
+                if (m.tsmRtbMenu[i].Checked != (i == 1))
+                    m.tsmRtbMenu[i].PerformClick();
         });
         Bitmap[] bmps;
         try
@@ -272,8 +272,8 @@ public class CropTests
             {
                 m.ckboxKeepColor.Checked = false;
                 for (int i = 0; i < 3; i++)
-                    if (m.tsmRtbMenuu[i].Checked != (i == 0))
-                        m.tsmRtbMenuu[i].PerformClick();
+                    if (m.tsmRtbMenu[i].Checked != (i == 0))
+                        m.tsmRtbMenu[i].PerformClick();
                 m.PB_CropPicture.Image = null;
                 App.Get<Button>(m, "btnRecordReset").PerformClick();
             });

@@ -49,9 +49,9 @@ public class EditorGenieTests
             m.PB_AnswerPic.Image = b;
             App.Call(m, "btnAnswerPic1Edit_Click", null, EventArgs.Empty);
             // Keep black only.
-            m.tsmRtbMenuu[0].Checked = true;
-            m.tsmRtbMenuu[1].Checked = false;
-            m.tsmRtbMenuu[2].Checked = false;
+            m.tsmRtbMenu[0].Checked = true;
+            m.tsmRtbMenu[1].Checked = false;
+            m.tsmRtbMenu[2].Checked = false;
             App.Call(m.m_frmImageEditorWindow, "btnKeepColor_Click", null, EventArgs.Empty);
             return m.m_frmImageEditorWindow;
         });
