@@ -156,7 +156,7 @@ namespace DrariRen
         }
 
         // Send image to Picture box
-        public void SendImage2Picburebox(int imgid, Image imgtmp)
+        public void SendImage2Picturebox(int imgid, Image imgtmp)
         {
             switch (imgid)
             {

@@ -504,7 +504,7 @@ namespace DrariRen
                                 {
                                     self.Invoke(new MethodInvoker(delegate ()
                                     {
-                                        self.SendImage2Picburebox(self.URect.m_picid, ImgDoneCopy);
+                                        self.SendImage2Picturebox(self.URect.m_picid, ImgDoneCopy);
                                         self.setBtnEnable(false);
                                         self.SwitchUIProportionByOutside();
                                     }
@@ -513,7 +513,7 @@ namespace DrariRen
                                 }
                                 else
                                 {
-                                    self.SendImage2Picburebox(self.URect.m_picid, ImgDoneCopy);
+                                    self.SendImage2Picturebox(self.URect.m_picid, ImgDoneCopy);
                                     self.setBtnEnable(false);
                                     self.SwitchUIProportionByOutside();
                                 }

@@ -46,9 +46,9 @@ namespace DrariRen
             ENUM_AVISP_STATUS enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
             // This unmanaged copy of the device info is freed as soon as it is made, since nothing
             // reads it.
-            IntPtr pDevicInfo = Marshal.AllocHGlobal(Marshal.SizeOf(m_listActiveDeviceInfo[m_nCurrentDevice]));
-            Marshal.StructureToPtr(m_listActiveDeviceInfo[m_nCurrentDevice], pDevicInfo, false);
-            Marshal.FreeHGlobal(pDevicInfo);
+            IntPtr pDeviceInfo = Marshal.AllocHGlobal(Marshal.SizeOf(m_listActiveDeviceInfo[m_nCurrentDevice]));
+            Marshal.StructureToPtr(m_listActiveDeviceInfo[m_nCurrentDevice], pDeviceInfo, false);
+            Marshal.FreeHGlobal(pDeviceInfo);
 
             // The managed struct is what goes to AviSP_OpenDevice by ref; the pointer copy above
             // is not passed.

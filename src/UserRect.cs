@@ -335,7 +335,7 @@ namespace DrariRen
             // menu and checkbox.
             ToolStripMenuItem[] tsmRtbMenu = _F1.tsmRtbMenu;
             CheckBox ckboxKeepColor = _F1.ckboxKeepColor;
-            // The previous crop is replaced below; SendImage2Picburebox only ever copies it.
+            // The previous crop is replaced below; SendImage2Picturebox only ever copies it.
             if (m_CropImgTmp != null)
                 m_CropImgTmp.Dispose();
             switch (m_formType)
