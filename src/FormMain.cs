@@ -144,7 +144,7 @@ namespace DrariRen
 
         public String[] CurrOutputWQID = new String[MAX_OUTPUT_COUNT];
 
-        private int fCtrlKeyDown = 0;
+        private int fZKeyDown = 0;
 
         public int fUIStyle = 0;
         public UserRect URect;
@@ -615,14 +615,14 @@ namespace DrariRen
         }
 
         /// <summary>
-        /// fCtrlKeyDown tracks only whether the Z key is held, not the Ctrl key. It is 1 while Z is
+        /// fZKeyDown tracks only whether the Z key is held, not the Ctrl key. It is 1 while Z is
         /// down and goes back to 0 on key-up.
         /// </summary>
         private void FormMain_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Z)
             {
-                fCtrlKeyDown = 1;
+                fZKeyDown = 1;
             }
         }
 
@@ -630,7 +630,7 @@ namespace DrariRen
         {
             if (e.KeyCode == Keys.Z)
             {
-                fCtrlKeyDown = 0;
+                fZKeyDown = 0;
             }
         }
 
