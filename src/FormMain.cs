@@ -482,9 +482,7 @@ namespace DrariRen
 
                 if (dlgResult == DialogResult.Yes)
                 {
-                    int nRsns = CropPictureSave();
-
-                    if (nRsns == 0)
+                    if (CropPictureSave() == 0)
                     {
                         e.Cancel = true;
                         return;
@@ -650,9 +648,7 @@ namespace DrariRen
                                                             , MessageBoxButtons.YesNoCancel);
                     if ( dlgResult == DialogResult.Yes)
                     {
-                        int nRsns = CropPictureSave();
-
-                        if (nRsns == 0)
+                        if (CropPictureSave() == 0)
                         {
                             return;
                         }
@@ -716,9 +712,7 @@ namespace DrariRen
                                                             , MessageBoxButtons.YesNoCancel);
                     if ( dlgResult == DialogResult.Yes)
                     {
-                        int nRsns = CropPictureSave();
-
-                        if (nRsns == 0)
+                        if (CropPictureSave() == 0)
                         {
                             return;
                         }
