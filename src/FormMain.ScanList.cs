@@ -600,10 +600,10 @@ namespace DrariRen
 		/// </summary>
 		private Size getGoodSize(Size sizeUI, Size sizeImg)
 		{
-			float ratioH = (float)sizeImg.Height / (float)sizeUI.Height;
-			float ratioW = (float)sizeImg.Width / (float)sizeUI.Width;
+			float ratioH = (float)sizeImg.Height / sizeUI.Height;
+			float ratioW = (float)sizeImg.Width / sizeUI.Width;
 			float ratio = (ratioH > ratioW) ? ratioH : ratioW;
-			return new Size((int)((float)sizeImg.Width / ratio) - 2, (int)((float)sizeImg.Height / ratio) - 2);
+			return new Size((int)(sizeImg.Width / ratio) - 2, (int)(sizeImg.Height / ratio) - 2);
 		}
 
 		private void chkboxCrop_CheckedChanged(object sender, EventArgs e)
@@ -630,11 +630,11 @@ namespace DrariRen
 				return null;
 			}
 			Point origin = new Point(Math.Min(pt1.X, pt2.X), Math.Min(pt1.Y, pt2.Y));
-			origin.X = Convert.ToInt32((double)origin.X * this.ImgRatioW);
-			origin.Y = Convert.ToInt32((double)origin.Y * this.ImgRatioH);
+			origin.X = Convert.ToInt32(origin.X * this.ImgRatioW);
+			origin.Y = Convert.ToInt32(origin.Y * this.ImgRatioH);
 			Size size = new Size(Math.Abs(pt1.X - pt2.X) + 1, Math.Abs(pt1.Y - pt2.Y) + 1);
-			size.Width = Convert.ToInt32((double)size.Width * this.ImgRatioW);
-			size.Height = Convert.ToInt32((double)size.Height * this.ImgRatioH);
+			size.Width = Convert.ToInt32(size.Width * this.ImgRatioW);
+			size.Height = Convert.ToInt32(size.Height * this.ImgRatioH);
 			using (Bitmap bitmap = new Bitmap(source))
 			{
 				return bitmap.Clone(new Rectangle(origin, size), bitmap.PixelFormat);

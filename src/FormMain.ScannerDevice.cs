@@ -133,8 +133,8 @@ namespace DrariRen
             }
             else
             {
-                PB_Main.Width = Convert.ToInt32(PB_Main.Width * 2);
-                PB_Main.Height = Convert.ToInt32(PB_Main.Height * 2);
+                PB_Main.Width = PB_Main.Width * 2;
+                PB_Main.Height = PB_Main.Height * 2;
             }
 
             if (m_nZoomRatio == 4)
@@ -192,8 +192,8 @@ namespace DrariRen
             }
             else
             {
-                PB_Main.Width = Convert.ToInt32(PB_Main.Width / 2);
-                PB_Main.Height = Convert.ToInt32(PB_Main.Height / 2);
+                PB_Main.Width = PB_Main.Width / 2;
+                PB_Main.Height = PB_Main.Height / 2;
                 if(m_nZoomRatio == 1)
                 {
                     btnZoomOut.Enabled = false;
@@ -812,7 +812,7 @@ namespace DrariRen
                 {
                     for (int i = 0; i < nNumDevices; i++)
                     {
-                        arDeviceInfo[i] = (ST_DEVICE_INFO)Marshal.PtrToStructure((nint)pDeviceInfoList, typeof(ST_DEVICE_INFO));
+                        arDeviceInfo[i] = (ST_DEVICE_INFO)Marshal.PtrToStructure(pDeviceInfoList, typeof(ST_DEVICE_INFO));
                         if (arDeviceInfo[i].fActive)
                         {
                             m_listActiveDeviceInfo.Add(arDeviceInfo[i]);

@@ -52,7 +52,7 @@ namespace DrariRen
 
             // The managed struct is what goes to AviSP_OpenDevice by ref; the pointer copy above
             // is not passed.
-            var stDevice = (ST_DEVICE_INFO)m_listActiveDeviceInfo[m_nCurrentDevice];
+            var stDevice = m_listActiveDeviceInfo[m_nCurrentDevice];
 
             enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
             // m_hAviScanHnd receives the open handle. m_CBEvent and the form Handle are handed to
@@ -240,7 +240,7 @@ namespace DrariRen
             // m_CBNotify and the form Handle are registered for scan notifications along with the
             // property buffer.
             enStatus = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pScanProperty, m_CBNotify, Handle);
-            if ((int)enStatus != (int)ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
+            if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
                 m_bSerialNum = true;
             }
@@ -253,7 +253,7 @@ namespace DrariRen
             Marshal.StructureToPtr(m_stScanProperty, pScanProperty, false);
             enStatus = DeviceWrapper.AviSP_SetScanProperty(m_hAviScanHnd, pScanProperty, m_CBNotify, Handle);
             Marshal.FreeHGlobal(pScanProperty);
-            if ((int)enStatus != (int)ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
+            if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
                 Console.WriteLine("AviSP_SetScanProperty [Fail] : " + (int)enStatus);
                 return;

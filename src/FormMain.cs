@@ -775,12 +775,12 @@ namespace DrariRen
             // The scan starts only when AviSP_SetScanProperty succeeded; a failure of either call
             // stops the method. Images arrive later through m_CBStatus and m_CBNotify, and those
             // delegates must stay referenced in fields for the whole scan.
-            if ((int)status == 0)
+            if (status == ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
                 status = DeviceWrapper.AviSP_StartScan(m_hAviScanHnd, m_CBStatus, this.Handle);
 
             // On this failure path no scan runs, so the toolbar button, PB_Main and the cursor are
             // given back as set before the scan.
-            if ((int)status != 0)
+            if (status != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
                 Console.WriteLine("AviSP_StartScan [Fail] : " + (int)status);
                 TSB_Scan.Enabled = true;
