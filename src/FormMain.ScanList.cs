@@ -191,19 +191,16 @@ namespace DrariRen
 		private void InsertCmd_Values(string OldDbName, string NewDbName, string TABLE)
 		{
 			string retStr = "";
-			string retStr2 = "SELECT * FROM ";
 			string columnPart = "";
 			string valuePart = "";
 			string insertSql = "";
 			string[] oldColumns = null;
 			string[] newColumns = null;
-			string oldDb = OldDbName;
-			string newDb = NewDbName;
 			// The table name is double-quoted so names with spaces or reserved words still parse.
 			// Both files are read whole into memory.
-			retStr = retStr2 + "\"" + TABLE + "\"";
-			DataTable newTable = this.GetDataTable(newDb, retStr);
-			DataTable oldTable = this.GetDataTable(oldDb, retStr);
+			retStr = "SELECT * FROM \"" + TABLE + "\"";
+			DataTable newTable = this.GetDataTable(NewDbName, retStr);
+			DataTable oldTable = this.GetDataTable(OldDbName, retStr);
 			oldTable.Select(null, null, DataViewRowState.CurrentRows);
 			oldColumns = oldTable.Columns.Cast<DataColumn>().Select(delegate(DataColumn column)
 			{
@@ -427,8 +424,7 @@ namespace DrariRen
 			}
 			if (bDelete && nSelectedOrg != 0)
 			{
-				int previousIndex = nSelectedOrg - 1;
-				nSelectedOrg = previousIndex;
+				nSelectedOrg--;
 			}
 			// ListView and ImageList may only be touched on the UI thread. A call from another
 			// thread is marshalled, and the work below is done there.
@@ -700,7 +696,6 @@ namespace DrariRen
 		private void AddMarkBlockByLocation(int x, int y, int w, int h)
 		{
 			int index = 0;
-			index = 0;
 			while (index < 20 && this.tmask[index] != null)
 			{
 				index++;

@@ -532,8 +532,7 @@ namespace DrariRen
         /// </summary>
         private void InitINI()
         {
-            string strPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            string szPath = Path.GetDirectoryName(strPath);
+            string szPath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
             szPath = Path.Combine(szPath, "Setting.ini");
             if (!File.Exists(m_szINIPath) && File.Exists(szPath))
             {
