@@ -795,12 +795,9 @@ namespace DrariRen
             int nDeviceInfoSize = Marshal.SizeOf(typeof(ST_DEVICE_INFO));
             IntPtr pDeviceInfoList = System.IntPtr.Zero;
 
-            IntPtr numDevices = Marshal.AllocHGlobal(4);
-            Marshal.WriteInt32(numDevices, nNumDevices);
             COMBO_DEVICE_LIST.Items.Clear();
             m_listActiveDeviceInfo.Clear();
             DeviceWrapper.AviSP_DiscoverDevices(pDeviceInfoList, ref nNumDevices);
-            Marshal.FreeHGlobal(numDevices);
             if (nNumDevices > 0)
             {
                 ST_DEVICE_INFO[] arDeviceInfo = new ST_DEVICE_INFO[nNumDevices];
