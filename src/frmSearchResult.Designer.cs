@@ -288,7 +288,7 @@ namespace DrariRen
             this.dgvOutputList.CellMouseLeave += this.dgv_CellMouseLeave;
             this.btnOutputDelRec.Click += this.btnOutputDelRec_Click;
             this.btn_outputWQonly.Click += this.btn_outputWQonly_Click;
-            this.btn_OutputExamAnswer.Click += this.button2_Click;
+            this.btn_OutputExamAnswer.Click += this.btn_OutputExamAnswer_Click;
             this.btnFirst.Click += this.btnFirst_Click;
             this.btnPrevious.Click += this.btnPrevious_Click;
             this.btnNext.Click += this.btnNext_Click;

@@ -448,7 +448,7 @@ namespace DrariRen
         /// This works like the attachment copy-insert, and also stores the answer text. If the
         /// source picture is missing, nothing is inserted and 0 is returned.
         /// </summary>
-        private int sqCopyInsertWQAnswerByWQID(string tname, string tpic, string ttxt, string wqid)
+        private int sqlCopyInsertWQAnswerByWQID(string tname, string tpic, string ttxt, string wqid)
         {
             int tResult = 0;
             string searchFile = Path.Combine(_F1.m_szSavePath, tpic);

@@ -55,7 +55,7 @@ namespace DrariRen
 
             // The grid is rebuilt from the search box text so the deleted questions drop out of
             // the result list.
-            sqlSelectReocrdByKeyWord(tboxSearch.Text);
+            sqlSelectRecordByKeyWord(tboxSearch.Text);
         }
 
         /// <summary>

@@ -177,7 +177,7 @@ namespace DrariRen
             }
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btn_OutputExamAnswer_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
 
@@ -777,7 +777,7 @@ namespace DrariRen
             // Searching waits until the DB setup has set fDBInitDone to 1, so filling the combo
             // boxes at start-up does not trigger queries.
             if (fDBInitDone == 1)
-                sqlSelectReocrdByKeyWord(tboxSearch.Text);
+                sqlSelectRecordByKeyWord(tboxSearch.Text);
         }
         private void btnWQAttachEdit_Click(object sender, EventArgs e)
         {

@@ -21,7 +21,7 @@ namespace DrariRen
 		/// kword argument is the term actually searched; tboxSearch.Text only decides whether a
 		/// keyword clause is used at all.
 		/// </summary>
-		private void sqlSelectReocrdByKeyWord(string kword)
+		private void sqlSelectRecordByKeyWord(string kword)
 		{
 			string text = tboxSearch.Text;
 			// An empty search box is treated as "*", which selects every row still subject to the
@@ -229,7 +229,7 @@ namespace DrariRen
 			// ready.
 			if (fDBInitDone == 1)
 			{
-				sqlSelectReocrdByKeyWord(this.tboxSearch.Text);
+				sqlSelectRecordByKeyWord(this.tboxSearch.Text);
 			}
 		}
 
@@ -492,7 +492,7 @@ namespace DrariRen
 
 		private void btnSearch_Click(object sender, EventArgs e)
 		{
-			this.sqlSelectReocrdByKeyWord(this.tboxSearch.Text);
+			this.sqlSelectRecordByKeyWord(this.tboxSearch.Text);
 		}
 
 		private void tboxSearch_KeyUp(object sender, KeyEventArgs e)
@@ -678,7 +678,7 @@ namespace DrariRen
 			// The flag is set before Close so the caller can tell a deletion happened and refresh.
 			this.m_bJustDelete = true;
 			this.Close();
-			this.sqlSelectReocrdByKeyWord(this.tboxSearch.Text);
+			this.sqlSelectRecordByKeyWord(this.tboxSearch.Text);
 		}
 
 		private void deleteDataByWQID(string wqid, string type, string keyword)

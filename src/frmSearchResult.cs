@@ -284,7 +284,7 @@ namespace DrariRen
 
         private void frmSearchResult_Load(object sender, EventArgs e)
         {
-            sqlSelectReocrdByKeyWord(tboxSearch.Text);
+            sqlSelectRecordByKeyWord(tboxSearch.Text);
             InitialOutputView();
             WindowState = FormWindowState.Maximized;
             // The similar-questions page is removed from its tab control the same way.
