@@ -786,7 +786,7 @@ namespace DrariRen
                 )
                 return;
 
-            String nWQID = dgv.CurrentRow.Cells["WQID"].Value.ToString();
+            String szWQID = dgv.CurrentRow.Cells["WQID"].Value.ToString();
 
             if ((bool)dgv.CurrentRow.Cells["IsSelected"].Value)        //如chkBox為true  
             {
@@ -795,7 +795,7 @@ namespace DrariRen
                 bool bHas = false;
                 foreach (Object obj in alSelectedData)
                 {
-                    if (obj.ToString() == nWQID)
+                    if (obj.ToString() == szWQID)
                     {
                         bHas = true;
                         break;
@@ -804,12 +804,12 @@ namespace DrariRen
 
                 if (!bHas)
                 {
-                    alSelectedData.Add(nWQID); 
+                    alSelectedData.Add(szWQID); 
                 }
             }
             else   //false就去除
             {
-                alSelectedData.Remove(nWQID);
+                alSelectedData.Remove(szWQID);
             }
 
             // The header checkbox is checked only when every row is checked. A null cell counts as

@@ -735,17 +735,17 @@ namespace DrariRen
                 alOutputList.Remove(WQID);
 
             // set dgvOutputList headerCell
-            bool isCheckAll = false;
+            bool bHasNotChecked = false;
 
             for (int i = 0; i < dgvOutputList.RowCount; i++)
             {
                 if (!bool.Parse(dgvOutputList.Rows[i].Cells["IsSelected"].Value.ToString()))
                 {
-                    isCheckAll = true;
+                    bHasNotChecked = true;
                 }
             }
 
-            cbHeaderOutputlist.Checked = !isCheckAll;
+            cbHeaderOutputlist.Checked = !bHasNotChecked;
         }
         private void rtboxPictureTag_MouseClick(object sender, MouseEventArgs e)
         {

@@ -531,7 +531,7 @@ namespace DrariRen
 
 		private void MoveRecordIndex(int act)
 		{
-			int num = -1;
+			int nRow = -1;
 			switch (act)
 			{
 			case 1:
@@ -542,39 +542,39 @@ namespace DrariRen
 				{
 					return;
 				}
-				num = 0;
+				nRow = 0;
 				break;
 			case 2:
 				if (this.CurrRowIndex <= 0)
 				{
 					return;
 				}
-				num = this.CurrRowIndex - 1;
+				nRow = this.CurrRowIndex - 1;
 				break;
 			case 3:
 				if (this.CurrRowIndex >= this.dgvRecord.RowCount - 1)
 				{
 					return;
 				}
-				num = this.CurrRowIndex + 1;
+				nRow = this.CurrRowIndex + 1;
 				break;
 			case 4:
 				if (this.CurrRowIndex >= this.dgvRecord.RowCount - 1)
 				{
 					return;
 				}
-				num = this.dgvRecord.RowCount - 1;
+				nRow = this.dgvRecord.RowCount - 1;
 				break;
 			}
 			// The move is shown by running the double-click handler, so it must work with a
 			// synthetic event on the Grade column.
-			this.dgvRecord.CurrentCell = this.dgvRecord.Rows[num].Cells["Grade"];
-			this.dgvRecord_CellDoubleClick(this.dgvRecord, new DataGridViewCellEventArgs(this.dgvRecord.Columns["Grade"].Index, num));
+			this.dgvRecord.CurrentCell = this.dgvRecord.Rows[nRow].Cells["Grade"];
+			this.dgvRecord_CellDoubleClick(this.dgvRecord, new DataGridViewCellEventArgs(this.dgvRecord.Columns["Grade"].Index, nRow));
 		}
 
 		private void MoveOutputIndex(int act)
 		{
-			int num = -1;
+			int nRow = -1;
 			switch (act)
 			{
 			case 1:
@@ -582,34 +582,34 @@ namespace DrariRen
 				{
 					return;
 				}
-				num = 0;
+				nRow = 0;
 				break;
 			case 2:
 				if (this.CurrRowIndex <= 0)
 				{
 					return;
 				}
-				num = this.CurrRowIndex - 1;
+				nRow = this.CurrRowIndex - 1;
 				break;
 			case 3:
 				if (this.CurrRowIndex >= this.dgvOutputList.RowCount - 1)
 				{
 					return;
 				}
-				num = this.CurrRowIndex + 1;
+				nRow = this.CurrRowIndex + 1;
 				break;
 			case 4:
 				if (this.CurrRowIndex >= this.dgvOutputList.RowCount - 1)
 				{
 					return;
 				}
-				num = this.dgvOutputList.RowCount - 1;
+				nRow = this.dgvOutputList.RowCount - 1;
 				break;
 			}
 			// CurrRowIndex is shared with MoveRecordIndex. This assumes it was last set from
 			// dgvOutputList when m_nRecordType is not 0.
-			this.dgvOutputList.CurrentCell = this.dgvOutputList.Rows[num].Cells["Grade"];
-			this.dgvOutputList_CellDoubleClick(this.dgvOutputList, new DataGridViewCellEventArgs(this.dgvOutputList.Columns["Grade"].Index, num));
+			this.dgvOutputList.CurrentCell = this.dgvOutputList.Rows[nRow].Cells["Grade"];
+			this.dgvOutputList_CellDoubleClick(this.dgvOutputList, new DataGridViewCellEventArgs(this.dgvOutputList.Columns["Grade"].Index, nRow));
 		}
 
 		private void btnFirst_Click(object sender, EventArgs e)
@@ -681,17 +681,17 @@ namespace DrariRen
 			this.sqlSelectRecordByKeyWord(this.tboxSearch.Text);
 		}
 
-		private void deleteDataByWQID(string wqid, string type, string keyword)
+		private void deleteDataByWQID(string wqid, string table, string picColumn)
 		{
 			SQLiteCommand sqliteCommand = this.sqlite_conn.CreateCommand();
 			DataTable dataTable = new DataTable();
 			ArrayList arrayList = new ArrayList();
 			sqliteCommand.Parameters.AddWithValue("@wqid", wqid);
-			if (!string.IsNullOrEmpty(keyword))
+			if (!string.IsNullOrEmpty(picColumn))
 			{
 				// The column and table names are joined into the SQL text, since names cannot be
 				// bound as parameters. Only wqid is a parameter.
-				sqliteCommand.CommandText = "SELECT " + keyword + " From " + type + " Where WQID=@wqid";
+				sqliteCommand.CommandText = "SELECT " + picColumn + " From " + table + " Where WQID=@wqid";
 				SQLiteDataAdapter sqliteDataAdapter = new SQLiteDataAdapter(sqliteCommand);
 				sqliteCommand.ExecuteNonQuery();
 				using (dataTable)
@@ -703,7 +703,7 @@ namespace DrariRen
 					arrayList.Add(dataTable.Rows[i][0].ToString());
 				}
 			}
-			sqliteCommand.CommandText = "DELETE From " + type + " Where WQID=@wqid";
+			sqliteCommand.CommandText = "DELETE From " + table + " Where WQID=@wqid";
 			// Picture files are deleted only when at least one row was actually removed. Each
 			// listed name is joined to m_szSavePath, and files that are already missing are
 			// skipped.
@@ -739,7 +739,7 @@ namespace DrariRen
 			{
 				return;
 			}
-			string[] array2 = new string[this.dgvRecord.ColumnCount];
+			string[] szCells = new string[this.dgvRecord.ColumnCount];
 			IEnumerator enumerator = ((IEnumerable)this.dgvRecord.Rows).GetEnumerator();
 			{
 				while (enumerator.MoveNext())
@@ -748,67 +748,67 @@ namespace DrariRen
 					DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
 					// Only rows whose WQID appears in alSelectedData are copied. Other rows in the
 					// grid are ignored.
-					string a = dataGridViewRow.Cells["WQID"].Value.ToString();
-					bool flag = false;
+					string szWQID = dataGridViewRow.Cells["WQID"].Value.ToString();
+					bool bSelected = false;
 					foreach (object obj2 in this.alSelectedData)
 					{
-						if (a == obj2.ToString())
+						if (szWQID == obj2.ToString())
 						{
-							flag = true;
+							bSelected = true;
 							break;
 						}
 					}
-					if (flag)
+					if (bSelected)
 					{
-						array2[0] = "true";
+						szCells[0] = "true";
 						for (int i = 0; i < this.dgvRecord.ColumnCount; i++)
 						{
 							// Every cell is copied in column order, including the IsSelected
 							// checkbox in column 0, and this overwrites the "true" set just above.
 							// dgvOutputList is assumed to have the same column layout.
-							array2[i] = ((dataGridViewRow.Cells[i].Value == null) ? "" : dataGridViewRow.Cells[i].Value.ToString());
+							szCells[i] = ((dataGridViewRow.Cells[i].Value == null) ? "" : dataGridViewRow.Cells[i].Value.ToString());
 						}
-						bool flag2 = false;
+						bool bInOutput = false;
 						IEnumerator enumerator2 = ((IEnumerable)this.dgvOutputList.Rows).GetEnumerator();
 						{
 							while (enumerator2.MoveNext())
 							{
-								// array2[1] is the WQID because the checkbox column is at index 0.
+								// szCells[1] is the WQID because the checkbox column is at index 0.
 								// Rows already in the output list are skipped, so adding twice
 								// does not create duplicates.
-								if (((DataGridViewRow)enumerator2.Current).Cells["WQID"].Value.ToString() == array2[1])
+								if (((DataGridViewRow)enumerator2.Current).Cells["WQID"].Value.ToString() == szCells[1])
 								{
-									flag2 = true;
+									bInOutput = true;
 									break;
 								}
 							}
 						}
-						if (!flag2)
+						if (!bInOutput)
 						{
 							// The row is filled before it is added, so RowsAdded already sees its WQID (Mono's Rows.Add(values) adds first, then fills).
 							DataGridViewRow row = new DataGridViewRow();
-							row.CreateCells(this.dgvOutputList, array2);
+							row.CreateCells(this.dgvOutputList, szCells);
 							// The tick goes in as a bool: the check-box cell toggles only a bool (a string stays ticked).
-							row.Cells[0].Value = bool.Parse(array2[0]);
+							row.Cells[0].Value = bool.Parse(szCells[0]);
 							this.dgvOutputList.Rows.Add(row);
-							this.alOutputList.Add(array2[1]);
+							this.alOutputList.Add(szCells[1]);
 						}
 					}
 				}
 			}
 			if (this.cbHeaderOutputlist != null)
 			{
-				bool flag3 = false;
+				bool bHasNotChecked = false;
 				for (int j = 0; j < this.dgvOutputList.RowCount; j++)
 				{
 					// The header checkbox is checked only when every output row is ticked. A null
 					// IsSelected value throws here.
 					if (!bool.Parse(this.dgvOutputList.Rows[j].Cells["IsSelected"].Value.ToString()))
 					{
-						flag3 = true;
+						bHasNotChecked = true;
 					}
 				}
-				this.cbHeaderOutputlist.Checked = !flag3;
+				this.cbHeaderOutputlist.Checked = !bHasNotChecked;
 			}
 			this.labTotalOutput.Text = FormMain.m_ResLang.GetString("GENERAL_TC_SEARCH_1");
 		}
@@ -834,17 +834,17 @@ namespace DrariRen
 				{
 					object obj = enumerator.Current;
 					DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
-					string b = dataGridViewRow.Cells["WQID"].Value.ToString();
+					string szWQID = dataGridViewRow.Cells["WQID"].Value.ToString();
 					foreach (object obj2 in this.alOutputList)
 					{
-						if (obj2.ToString() == b)
+						if (obj2.ToString() == szWQID)
 						{
 							// The rows are collected first and removed afterwards, because
 							// removing rows while enumerating dgvOutputList.Rows would break the
 							// enumerator. The break leaves the inner foreach right after
 							// alOutputList.Remove, before the next MoveNext.
 							arrayList.Add(dataGridViewRow);
-							this.alOutputList.Remove(b);
+							this.alOutputList.Remove(szWQID);
 							break;
 						}
 					}
