@@ -319,7 +319,7 @@ namespace DrariRen
             // The row count includes the grid's last row, which is not counted as a record. With
             // one row or none, nothing is touched and 0 is returned.
             if (iC - 1 <= 0) return tResult;
-            SQLiteCommand sql_cmd = (SQLiteCommand)sqlite_conn.CreateCommand();
+            SQLiteCommand sql_cmd = sqlite_conn.CreateCommand();
             sql_cmd.CommandText = "DELETE From " + DBTableWQAttach + " Where ATTID=:fATTID";
             sql_cmd.Parameters.Add("fATTID", DbType.String).Value = tid;
             tResult = sql_cmd.ExecuteNonQuery();  //delete record 的隔數 
@@ -488,7 +488,7 @@ namespace DrariRen
             int iC = dgvAnswerList.Rows.Count;
             // With one row or none in the answer grid, nothing is deleted.
             if (iC - 1 <= 0) return tResult;
-            SQLiteCommand sql_cmd = (SQLiteCommand)sqlite_conn.CreateCommand();
+            SQLiteCommand sql_cmd = sqlite_conn.CreateCommand();
             sql_cmd.CommandText = "DELETE From " + DBTableWQAnswer + " Where ANSID=:fANSID";
             sql_cmd.Parameters.Add("fANSID", DbType.String).Value = tid;
             tResult = sql_cmd.ExecuteNonQuery();  //delete record 的隔數 
@@ -711,7 +711,7 @@ namespace DrariRen
             int iC = dgvSimilarList.Rows.Count;
             // With one row or none in the similar grid, nothing is deleted.
             if (iC - 1 <= 0) return tResult;
-            SQLiteCommand sql_cmd = (SQLiteCommand)sqlite_conn.CreateCommand();
+            SQLiteCommand sql_cmd = sqlite_conn.CreateCommand();
             sql_cmd.CommandText = "DELETE From " + DBTableWQSimilar + " Where SIMID=:fSIMID";
             sql_cmd.Parameters.Add("fSIMID", DbType.String).Value = tid;
             tResult = sql_cmd.ExecuteNonQuery();  //delete record 的隔數 

@@ -114,8 +114,7 @@ namespace DrariRen
 			dataGridViewColumn.Name = "ShowImportance";
 			dataGridViewColumn.HeaderText = FormMain.m_ResLang.GetString("MAIN_GENERAL_IMPORTANCE");
 			dataGridViewColumn.Width = 100;
-			DataGridViewCell dataGridViewCell = new DataGridViewTextBoxCell();
-			dataGridViewColumn.CellTemplate = dataGridViewCell;
+			dataGridViewColumn.CellTemplate = new DataGridViewTextBoxCell();
 			// Both display columns are inserted at PicTag's current index, so each insert pushes
 			// PicTag one place right. The result is ShowImportance, ShowMastery, PicTag in that
 			// order.
@@ -124,8 +123,7 @@ namespace DrariRen
 			dataGridViewColumn2.Name = "ShowMastery";
 			dataGridViewColumn2.HeaderText = FormMain.m_ResLang.GetString("MAIN_GENERAL_MASTERY");
 			dataGridViewColumn2.Width = 100;
-			DataGridViewCell dataGridViewCell2 = new DataGridViewTextBoxCell();
-			dataGridViewColumn2.CellTemplate = dataGridViewCell2;
+			dataGridViewColumn2.CellTemplate = new DataGridViewTextBoxCell();
 			dataGridView.Columns.Insert(dataGridView.Columns["PicTag"].Index, dataGridViewColumn2);
 			// This must run after both Show columns exist, because it writes into them by name.
 			this.ConvertImpoMastShowValue(dataGridView);
@@ -145,8 +143,7 @@ namespace DrariRen
 			dataGridViewCheckBoxColumn.Width = 100;
 			dataGridViewCheckBoxColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
 			dataGridViewCheckBoxColumn.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
-			DataGridViewCell dataGridViewCell3 = new DataGridViewCheckBoxCell();
-			dataGridViewCheckBoxColumn.CellTemplate = dataGridViewCell3;
+			dataGridViewCheckBoxColumn.CellTemplate = new DataGridViewCheckBoxCell();
 			// Inserted at index 0, this column shifts every later column by one. Code that copies
 			// rows by position, such as btnAddToOutput_Click, assumes WQID then sits at index 1.
 			dataGridView.Columns.Insert(0, dataGridViewCheckBoxColumn);
@@ -185,13 +182,13 @@ namespace DrariRen
 				// unchanged.
 				if (dgv == dgvRecord)
 				{
-					dgv.Rows[i].Cells["ShowImportance"].Value = (double)Convert.ToInt32(dgv.Rows[i].Cells["WQImportance"].Value.ToString()) * 0.5;
-					dgv.Rows[i].Cells["ShowMastery"].Value = (double)Convert.ToInt32(dgv.Rows[i].Cells["WQMastery"].Value.ToString()) * 0.5;
+					dgv.Rows[i].Cells["ShowImportance"].Value = Convert.ToInt32(dgv.Rows[i].Cells["WQImportance"].Value.ToString()) * 0.5;
+					dgv.Rows[i].Cells["ShowMastery"].Value = Convert.ToInt32(dgv.Rows[i].Cells["WQMastery"].Value.ToString()) * 0.5;
 				}
 				else if (dgv == this.dgvReviewList)
 				{
-					dgv.Rows[i].Cells["ShowImportance"].Value = (double)Convert.ToInt32(dgv.Rows[i].Cells["ReviewImportance"].Value.ToString()) * 0.5;
-					dgv.Rows[i].Cells["ShowMastery"].Value = (double)Convert.ToInt32(dgv.Rows[i].Cells["ReviewMastery"].Value.ToString()) * 0.5;
+					dgv.Rows[i].Cells["ShowImportance"].Value = Convert.ToInt32(dgv.Rows[i].Cells["ReviewImportance"].Value.ToString()) * 0.5;
+					dgv.Rows[i].Cells["ShowMastery"].Value = Convert.ToInt32(dgv.Rows[i].Cells["ReviewMastery"].Value.ToString()) * 0.5;
 				}
 			}
 		}
@@ -726,13 +723,7 @@ namespace DrariRen
 			// limit, so the output list stays below it.
 			if (this.dgvOutputList.Rows.Count + this.alSelectedData.Cast<object>().Count(w => !this.dgvOutputList.Rows.Cast<DataGridViewRow>().Any(r => r.Cells["WQID"].Value.ToString() == w.ToString())) >= this._F1.getMAX_OUTPUT_COUNT())
 			{
-				string[] array = new string[5];
-				array[0] = FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_1");
-				array[1] = " ";
-				array[2] = this._F1.getMAX_OUTPUT_COUNT().ToString();
-				array[3] = " ";
-				array[4] = FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_2");
-				MessageBox.Show(string.Concat(array));
+				MessageBox.Show(FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_1") + " " + this._F1.getMAX_OUTPUT_COUNT().ToString() + " " + FormMain.m_ResLang.GetString("MAIN_ALERT_LIMIT_2"));
 				return;
 			}
 			if (this.dgvRecord.CurrentCell == null || !this.dgvRecord.Columns.Contains("IsSelected"))
@@ -744,8 +735,7 @@ namespace DrariRen
 			{
 				while (enumerator.MoveNext())
 				{
-					object obj = enumerator.Current;
-					DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
+					DataGridViewRow dataGridViewRow = (DataGridViewRow)enumerator.Current;
 					// Only rows whose WQID appears in alSelectedData are copied. Other rows in the
 					// grid are ignored.
 					string szWQID = dataGridViewRow.Cells["WQID"].Value.ToString();
@@ -832,8 +822,7 @@ namespace DrariRen
 			{
 				while (enumerator.MoveNext())
 				{
-					object obj = enumerator.Current;
-					DataGridViewRow dataGridViewRow = (DataGridViewRow)obj;
+					DataGridViewRow dataGridViewRow = (DataGridViewRow)enumerator.Current;
 					string szWQID = dataGridViewRow.Cells["WQID"].Value.ToString();
 					foreach (object obj2 in this.alOutputList)
 					{
@@ -850,9 +839,8 @@ namespace DrariRen
 					}
 				}
 			}
-			foreach (object obj3 in arrayList)
+			foreach (DataGridViewRow row in arrayList)
 			{
-				DataGridViewRow row = (DataGridViewRow)obj3;
 				this.dgvOutputList.Rows.Remove(row);
 			}
 		}
