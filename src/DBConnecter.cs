@@ -30,11 +30,11 @@ namespace DrariRen
         /// The name, value and type lists are matched by index and must have the same length; each
         /// column name is reused as its parameter name.
         /// </summary>
-        public Int32 AddDBData(String szType, ArrayList AddDBName, ArrayList AddData, ArrayList InsDTP)
+        public Int32 AddDBData(String szTable, ArrayList AddDBName, ArrayList AddData, ArrayList InsDTP)
         {
             SQLiteCommand sqlite_cmd;
             sqlite_cmd = this.sqlite_conn.CreateCommand();
-            sqlite_cmd.CommandText = "INSERT INTO " + szType + " (";
+            sqlite_cmd.CommandText = "INSERT INTO " + szTable + " (";
             foreach (String item in AddDBName)
             {
                 sqlite_cmd.CommandText = sqlite_cmd.CommandText + item + ",";
@@ -80,13 +80,13 @@ namespace DrariRen
         /// The key column is left out of SET but still bound, so its value selects the row; every
         /// other listed column is overwritten.
         /// </summary>
-        public Int32 UpdateDBData(String szType, ArrayList UpdateDBName, ArrayList UpdateData, ArrayList UpdateDTP, String UpdateColumnName)
+        public Int32 UpdateDBData(String szTable, ArrayList UpdateDBName, ArrayList UpdateData, ArrayList UpdateDTP, String UpdateColumnName)
         {
             SQLiteCommand sqlite_cmd;
             //UPDATE TBL_CARD SET NAME = :NAME , LONGTITUDE = :LONGTITUDE, LATITUDE = :LATITUDE WHERE NAME = :NAME
 
             sqlite_cmd = this.sqlite_conn.CreateCommand();
-            sqlite_cmd.CommandText = "Update " + szType + " SET  ";
+            sqlite_cmd.CommandText = "Update " + szTable + " SET  ";
             foreach (String item in UpdateDBName)
             {
                 if (item != UpdateColumnName)
@@ -130,7 +130,7 @@ namespace DrariRen
         /// Deletes rows whose column equals any listed value, e.g. column NAME with two values
         /// binds NAME0 and NAME1 in "NAME = :NAME0 OR NAME = :NAME1".
         /// </summary>
-        public Int32 DeleteDBData(String szType, ArrayList DeleteData, String DeleteColumnName)
+        public Int32 DeleteDBData(String szTable, ArrayList DeleteData, String DeleteColumnName)
         {
             SQLiteCommand sqlite_cmd;
             String[] tmpStr = new string[DeleteData.Count];
@@ -142,7 +142,7 @@ namespace DrariRen
 
             //DELETE FROM TBL_CARD WHERE NAME = :NAME1 OR NAME = :NAME2 OR NAME = : NAME3
             sqlite_cmd = this.sqlite_conn.CreateCommand();
-            sqlite_cmd.CommandText = "DELETE FROM " + szType + " WHERE ";
+            sqlite_cmd.CommandText = "DELETE FROM " + szTable + " WHERE ";
 
             foreach (String i in tmpStr)
             {
@@ -164,11 +164,11 @@ namespace DrariRen
         /// <summary>
         /// count(*) always returns a single row, so Rows[0] exists even for an empty table.
         /// </summary>
-        public int GetDataNum(String szType)
+        public int GetDataNum(String szTable)
         {
             DataTable dt = new DataTable();
             DbCommand mSqlCmd = this.sqlite_conn.CreateCommand();
-            string sql = "Select count(*) From " + szType + " ;";
+            string sql = "Select count(*) From " + szTable + " ;";
             mSqlCmd.CommandText = sql;
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(mSqlCmd.CommandText, sqlite_conn))
             { da.Fill(dt); }
@@ -176,13 +176,13 @@ namespace DrariRen
             return cnt;
         }
 
-        public int GetDataNumSearch(String szType, String szLike, String ColumnName)
+        public int GetDataNumSearch(String szTable, String szLike, String ColumnName)
         {
             DataTable dt = new DataTable();
             SQLiteCommand mSqlCmd = this.sqlite_conn.CreateCommand();
             // The column name is double quoted so names with spaces or keywords still work; the
             // caller supplies any % wildcards in szLike.
-            mSqlCmd.CommandText = "Select count(*) From " + szType + " Where \"" + ColumnName + "\" LIKE :Like ;";
+            mSqlCmd.CommandText = "Select count(*) From " + szTable + " Where \"" + ColumnName + "\" LIKE :Like ;";
             mSqlCmd.Parameters.AddWithValue("Like", szLike);
             using (mSqlCmd)
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(mSqlCmd))
@@ -195,10 +195,10 @@ namespace DrariRen
         /// Pages the table in storage order with no ORDER BY; e.g. a limit of 20 and an offset of
         /// 40 returns the third page.
         /// </summary>
-        public DataTable DBDataShow(string szType, Int32 nLimit, Int32 nOffset)
+        public DataTable DBDataShow(string szTable, Int32 nLimit, Int32 nOffset)
         {
             SQLiteCommand mSqlCmd = this.sqlite_conn.CreateCommand();
-            mSqlCmd.CommandText = "Select * From " + szType;
+            mSqlCmd.CommandText = "Select * From " + szTable;
             mSqlCmd.CommandText = mSqlCmd.CommandText + " Limit " + nLimit.ToString() + " Offset " + nOffset.ToString() + ";";
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(mSqlCmd.CommandText, sqlite_conn))
             using (DataTable dTable = new DataTable())
@@ -208,10 +208,10 @@ namespace DrariRen
             }
         }
 
-        public DataTable DBDataAll(string szType)
+        public DataTable DBDataAll(string szTable)
         {
             DbCommand mSqlCmd = this.sqlite_conn.CreateCommand();
-            mSqlCmd.CommandText = "Select * From " + szType;
+            mSqlCmd.CommandText = "Select * From " + szTable;
 
             using (SQLiteDataAdapter da = new SQLiteDataAdapter(mSqlCmd.CommandText, sqlite_conn))
             using (DataTable dTable = new DataTable())
@@ -226,7 +226,7 @@ namespace DrariRen
         /// Overloaded search: the meaning of Obj1 to Obj4 depends on which are null and on whether
         /// par_szLike names a date column, as the branches below show.
         /// </summary>
-        public DataTable DBDataSearch(string szType, Object par_szLike, Object Obj1, Object Obj2, Object Obj3, Object Obj4)
+        public DataTable DBDataSearch(string szTable, Object par_szLike, Object Obj1, Object Obj2, Object Obj3, Object Obj4)
         {
             String szLike = "";
 
@@ -241,7 +241,7 @@ namespace DrariRen
             if (Obj2 == null)
             {
                 // Obj1 is pasted in after ORDER BY ImagePath as the sort direction.
-                mSqlCmd.CommandText = "Select * From " + szType + " where ImagePath LIKE :Like " + "ORDER BY ImagePath " + ((String)Obj1) + " ;";
+                mSqlCmd.CommandText = "Select * From " + szTable + " where ImagePath LIKE :Like " + "ORDER BY ImagePath " + ((String)Obj1) + " ;";
                 mSqlCmd.Parameters.AddWithValue("Like", szLike);
             }
             else
@@ -255,11 +255,11 @@ namespace DrariRen
                     // one-cell table.
                     if (Obj3 == null)
                     {
-                        mSqlCmd.CommandText = "Select count(*) From " + szType;
+                        mSqlCmd.CommandText = "Select count(*) From " + szTable;
                     }
                     else
                     {
-                        mSqlCmd.CommandText = "Select * From " + szType;
+                        mSqlCmd.CommandText = "Select * From " + szTable;
                     }
 
                     mSqlCmd.CommandText = mSqlCmd.CommandText + " Where ";
@@ -312,11 +312,11 @@ namespace DrariRen
 
                     if (Obj3 == null)
                     {
-                        mSqlCmd.CommandText = "Select count(*) From " + szType;
+                        mSqlCmd.CommandText = "Select count(*) From " + szTable;
                     }
                     else
                     {
-                        mSqlCmd.CommandText = "Select * From " + szType;
+                        mSqlCmd.CommandText = "Select * From " + szTable;
                     }
 
 
@@ -376,7 +376,7 @@ namespace DrariRen
                         // in one of them would also lose characters.
                         mSqlCmd.CommandText = mSqlCmd.CommandText.TrimEnd(' ', 'A', 'N', 'D', ' ');
 
-                        if(szType == "SearchHistory")
+                        if(szTable == "SearchHistory")
                         {
                             mSqlCmd.CommandText = mSqlCmd.CommandText + " ORDER BY SearchDateTime DESC";
                         }
