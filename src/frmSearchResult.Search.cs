@@ -294,16 +294,16 @@ namespace DrariRen
 			this.dtGrade.Clear();
 			sqliteDataAdapter.Fill(this.dtGrade);
 			comboBox.Items.Clear();
-			string text;
+			string szPrefix;
 			if (bStrLimit)
 			{
-				text = FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED");
+				szPrefix = FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED");
 			}
 			else
 			{
-				text = "";
+				szPrefix = "";
 			}
-			comboBox.Items.Add(text + FormMain.m_ResLang.GetString("MAIN_CB_GRADE"));
+			comboBox.Items.Add(szPrefix + FormMain.m_ResLang.GetString("MAIN_CB_GRADE"));
 			if (this.dtGrade.Rows.Count > 0)
 			{
 				for (int i = 0; i < this.dtGrade.Rows.Count; i++)
@@ -329,16 +329,16 @@ namespace DrariRen
 			this.dtSubject.Clear();
 			sqliteDataAdapter.Fill(this.dtSubject);
 			comboBox.Items.Clear();
-			string text;
+			string szPrefix;
 			if (bStrLimit)
 			{
-				text = FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED");
+				szPrefix = FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED");
 			}
 			else
 			{
-				text = "";
+				szPrefix = "";
 			}
-			comboBox.Items.Add(text + FormMain.m_ResLang.GetString("MAIN_CB_SUBJECT"));
+			comboBox.Items.Add(szPrefix + FormMain.m_ResLang.GetString("MAIN_CB_SUBJECT"));
 			if (this.dtSubject.Rows.Count > 0)
 			{
 				for (int i = 0; i < this.dtSubject.Rows.Count; i++)
@@ -366,26 +366,26 @@ namespace DrariRen
 			{
 				// Only the first matching SubjectID is used. If one grade and subject pair has
 				// several IDs, topics under the others are not listed.
-				string text = this.dtSubjectID.Rows[0][0].ToString();
+				string szSubjectID = this.dtSubjectID.Rows[0][0].ToString();
 				SQLiteCommand sqliteCommand2 = this.sqlite_conn.CreateCommand();
 				sqliteCommand2.CommandText = "Select DISTINCT Topic From " + DBTableConcept + " where  SubjectID=@subjectID ORDER BY Topic ;";
-				sqliteCommand2.Parameters.AddWithValue("@subjectID", text);
+				sqliteCommand2.Parameters.AddWithValue("@subjectID", szSubjectID);
 				SQLiteDataAdapter sqliteDataAdapter2 = new SQLiteDataAdapter(sqliteCommand2);
 				this.dtTopic.Clear();
 				sqliteDataAdapter2.Fill(this.dtTopic);
 				// The list is cleared and the placeholder is added again, so the placeholder from
 				// just above is not doubled.
 				comboBox.Items.Clear();
-				string text2;
+				string szPrefix;
 				if (bStrLimit)
 				{
-					text2 = FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED");
+					szPrefix = FormMain.m_ResLang.GetString("MAIN_TXT_NOTLIMITED");
 				}
 				else
 				{
-					text2 = "";
+					szPrefix = "";
 				}
-				comboBox.Items.Add(text2 + FormMain.m_ResLang.GetString("MAIN_CB_TOPIC"));
+				comboBox.Items.Add(szPrefix + FormMain.m_ResLang.GetString("MAIN_CB_TOPIC"));
 				if (this.dtTopic.Rows.Count > 0)
 				{
 					for (int i = 0; i < this.dtTopic.Rows.Count; i++)
@@ -663,15 +663,15 @@ namespace DrariRen
 			{
 				return;
 			}
-			string text = this.dgvRecord.CurrentRow.Cells["WQID"].Value.ToString();
+			string szWQID = this.dgvRecord.CurrentRow.Cells["WQID"].Value.ToString();
 			// Child tables are cleared before the main WQ row, and each listed picture column
 			// names the image files that are removed with the rows.
-			this.deleteDataByWQID(text, DBTableWQAttach, "AttachPic");
-			this.deleteDataByWQID(text, DBTableWQAnswer, "AnswerPic");
-			this.deleteDataByWQID(text, DBTableWQConcept, "ConceptPic");
-			this.deleteDataByWQID(text, DBTableWQSimilar, "");
-			this.deleteDataByWQID(text, DBTableWQReview, "");
-			this.deleteDataByWQID(text, DBTableWQ, "WQPic");
+			this.deleteDataByWQID(szWQID, DBTableWQAttach, "AttachPic");
+			this.deleteDataByWQID(szWQID, DBTableWQAnswer, "AnswerPic");
+			this.deleteDataByWQID(szWQID, DBTableWQConcept, "ConceptPic");
+			this.deleteDataByWQID(szWQID, DBTableWQSimilar, "");
+			this.deleteDataByWQID(szWQID, DBTableWQReview, "");
+			this.deleteDataByWQID(szWQID, DBTableWQ, "WQPic");
 			// The flag is set before Close so the caller can tell a deletion happened and refresh.
 			this.m_bJustDelete = true;
 			this.Close();
@@ -682,7 +682,7 @@ namespace DrariRen
 		{
 			SQLiteCommand sqliteCommand = this.sqlite_conn.CreateCommand();
 			DataTable dataTable = new DataTable();
-			ArrayList arrayList = new ArrayList();
+			ArrayList alPicFiles = new ArrayList();
 			sqliteCommand.Parameters.AddWithValue("@wqid", wqid);
 			if (!string.IsNullOrEmpty(picColumn))
 			{
@@ -697,7 +697,7 @@ namespace DrariRen
 				}
 				for (int i = 0; i < dataTable.Rows.Count; i++)
 				{
-					arrayList.Add(dataTable.Rows[i][0].ToString());
+					alPicFiles.Add(dataTable.Rows[i][0].ToString());
 				}
 			}
 			sqliteCommand.CommandText = "DELETE From " + table + " Where WQID=@wqid";
@@ -706,12 +706,12 @@ namespace DrariRen
 			// skipped.
 			if (sqliteCommand.ExecuteNonQuery() != 0)
 			{
-				foreach (object obj in arrayList)
+				foreach (object obj in alPicFiles)
 				{
-					string text = Path.Combine(this._F1.m_szSavePath, obj.ToString());
-					if (File.Exists(text))
+					string szPicPath = Path.Combine(this._F1.m_szSavePath, obj.ToString());
+					if (File.Exists(szPicPath))
 					{
-						File.Delete(text);
+						File.Delete(szPicPath);
 					}
 				}
 			}
@@ -817,7 +817,7 @@ namespace DrariRen
 			{
 				return;
 			}
-			ArrayList arrayList = new ArrayList();
+			ArrayList alRemoveRows = new ArrayList();
 			IEnumerator enumerator = ((IEnumerable)this.dgvOutputList.Rows).GetEnumerator();
 			{
 				while (enumerator.MoveNext())
@@ -832,14 +832,14 @@ namespace DrariRen
 							// removing rows while enumerating dgvOutputList.Rows would break the
 							// enumerator. The break leaves the inner foreach right after
 							// alOutputList.Remove, before the next MoveNext.
-							arrayList.Add(dataGridViewRow);
+							alRemoveRows.Add(dataGridViewRow);
 							this.alOutputList.Remove(szWQID);
 							break;
 						}
 					}
 				}
 			}
-			foreach (DataGridViewRow row in arrayList)
+			foreach (DataGridViewRow row in alRemoveRows)
 			{
 				this.dgvOutputList.Rows.Remove(row);
 			}
