@@ -351,7 +351,7 @@ namespace DrariRen
         }
         private void btnRecordSaveReset_Click(object sender, EventArgs e)
         {
-            ResetCurrentRecord(0); 
+            ResetCurrentRecord((int)OPMODE.IDLE_MODE); 
         }
         private void sqlSelectGradeByNation( string fNation)
         { 

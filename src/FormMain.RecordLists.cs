@@ -214,10 +214,10 @@ namespace DrariRen
             {
                 return;
             }
-            ExportWQPicByType(1);  // 导出图片
+            ExportWQPicByType((int)PartType.PA_WQATTACH_PIC);  // 导出图片
             // ExportWQPicByType(1) is expected to leave the exported path in m_expfiles[1]. The
             // serial counter only increases, so deleting rows leaves gaps in the names.
-            dgvAttachList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQATTACH") + Convert.ToString(fCurrAttachSNo++), DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[1]);
+            dgvAttachList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQATTACH") + Convert.ToString(fCurrAttachSNo++), DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[(int)EXPID.EXP_WQAttachment]);
             dgvAttachList.Tag = PB_WQAttach.Image;
         }
 
@@ -303,16 +303,16 @@ namespace DrariRen
             }
             if (PB_AnswerPic.Image != null)
             {
-                ExportWQPicByType(2);  // 导出图片
+                ExportWQPicByType((int)PartType.PA_ANSPIC1_PIC);  // 导出图片
             }
-            else { m_expfiles[2] = ""; }
+            else { m_expfiles[(int)EXPID.EXP_AnswerPic] = ""; }
 
             bool bImage, bText;
             // Without a picture the path is cleared above, so a text-only answer gets no picture.
-            bImage = (String.IsNullOrEmpty(m_expfiles[2])) ? false : true;
+            bImage = (String.IsNullOrEmpty(m_expfiles[(int)EXPID.EXP_AnswerPic])) ? false : true;
             bText = (rtboxAnswerText1.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) ? false : true;
             string answertxt = (rtboxAnswerText1.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQANSWER")) ? "" : rtboxAnswerText1.Text;
-            dgvAnswerList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQANSWER") + Convert.ToString(fCurrAnswerSNo++), bImage, bText, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[2], answertxt);
+            dgvAnswerList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQANSWER") + Convert.ToString(fCurrAnswerSNo++), bImage, bText, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[(int)EXPID.EXP_AnswerPic], answertxt);
             dgvAnswerList.Tag = Tuple.Create(PB_AnswerPic.Image, rtboxAnswerText1.Text);
 
         }
@@ -443,14 +443,14 @@ namespace DrariRen
             }
             if (PB_ConceptPic.Image != null)
             {
-                ExportWQPicByType(3);  // 导出图片
+                ExportWQPicByType((int)PartType.PA_CONCEPTPIC_PIC);  // 导出图片
             }
-            else { m_expfiles[3] = ""; }
+            else { m_expfiles[(int)EXPID.EXP_ConceptPic] = ""; }
             bool bImage, bText;
-            bImage = (String.IsNullOrEmpty(m_expfiles[3])) ? false : true;
+            bImage = (String.IsNullOrEmpty(m_expfiles[(int)EXPID.EXP_ConceptPic])) ? false : true;
             bText = (rtboxConceptText.Text == m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT")) ? false : true;
             dgvConceptList.Rows.Add(m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT_ABBREV") + Convert.ToString(fCurrConceptSNo++),
-                                        bImage, bText, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[3],
+                                        bImage, bText, DateTime.Now.ToString("yyyy-MM-dd"), null, null, null, m_expfiles[(int)EXPID.EXP_ConceptPic],
                                         rtboxConceptText.Text == (m_ResLang.GetString("MAIN_TXT_KEYIN") + m_ResLang.GetString("MAIN_GENERAL_WQCONCEPT")) ? "" : rtboxConceptText.Text);
             dgvConceptList.Tag = Tuple.Create(PB_ConceptPic.Image, rtboxConceptText.Text);
         }

@@ -95,8 +95,8 @@ namespace DrariRen
 
             // store the quality setting in the imagecodecinfo class with a parameter value
             Bitmap BmpDate = new Bitmap(PB_CropPicture.Image);
-            m_expfiles[0] = m_szSavePath + "WQ_" + m_SavePicDT.ToString("yyyy-MM-dd-HH-mm-sss") + ".jpg";
-            FileInfo oFileInfo = new FileInfo(m_expfiles[0]);
+            m_expfiles[(int)EXPID.EXP_CropExplanationPic] = m_szSavePath + "WQ_" + m_SavePicDT.ToString("yyyy-MM-dd-HH-mm-sss") + ".jpg";
+            FileInfo oFileInfo = new FileInfo(m_expfiles[(int)EXPID.EXP_CropExplanationPic]);
             fileoStream = oFileInfo.Create();
 
             // The encoder quality ranges from 0 to 100. At 100 the image is saved with the least
@@ -195,7 +195,7 @@ namespace DrariRen
             ei2.fSubject = (cboxSubject.Items.Count > 0) ? cboxSubject.Text : "";
             // Only the file name is stored. Pictures are looked up in the save folder by that
             // name.
-            ei2.fWQPic = Path.GetFileName(m_expfiles[0]);
+            ei2.fWQPic = Path.GetFileName(m_expfiles[(int)EXPID.EXP_CropExplanationPic]);
             ei2.fCreateDate = dateTimePicker1.Value.ToString("yyyy-MM-dd");
             ei2.fCreateTime = dateTimePicker1.Value.ToString("HH:mm:ss");
             ei2.fPicTag = rtboxPictureTag.Text;
