@@ -467,7 +467,7 @@ namespace DrariRen
         }
         private void sqlSelectKind( )
         {
-            DbCommand command = (DbCommand)sqlite_conn.CreateCommand();
+            DbCommand command = sqlite_conn.CreateCommand();
             command.CommandText = "Select Name From " + TabNameKind + " ;";
             SQLiteDataAdapter reader = new SQLiteDataAdapter(command.CommandText, sqlite_conn);
             dtKind.Clear();
@@ -487,7 +487,7 @@ namespace DrariRen
         }
         private void sqlSelectReason( )
         {
-            DbCommand command = (DbCommand)sqlite_conn.CreateCommand();
+            DbCommand command = sqlite_conn.CreateCommand();
             command.CommandText = "Select Name From " + TabNameReason + " ;";
             SQLiteDataAdapter reader = new SQLiteDataAdapter(command.CommandText, sqlite_conn);
             dtReason.Clear();
@@ -764,7 +764,7 @@ namespace DrariRen
             }
             else
             {
-                panMain.Size = new System.Drawing.Size((int)((float)this.ClientSize.Width * tmpratio / 100.0), this.Height - toolStrip1.Height - label1.Height - panScanPreview.Height - SystemInformation.CaptionHeight);
+                panMain.Size = new System.Drawing.Size((int)(this.ClientSize.Width * tmpratio / 100.0), this.Height - toolStrip1.Height - label1.Height - panScanPreview.Height - SystemInformation.CaptionHeight);
                 btnPullWQMenu.BackgroundImage = null;
                 btnPullWQMenu.Enabled = false;
             }

@@ -104,17 +104,17 @@ namespace DrariRen
             //設定排版
             if (szLayout == "0") //直式 A4
             {
-                srcPr.pgSz.w = ((ulong)11906);
-                srcPr.pgSz.h = ((ulong)16838);
+                srcPr.pgSz.w = 11906;
+                srcPr.pgSz.h = 16838;
             }
             else  //橫式 A4
             {
-                srcPr.pgSz.w = ((ulong)16838);
-                srcPr.pgSz.h = ((ulong)11906);
+                srcPr.pgSz.w = 16838;
+                srcPr.pgSz.h = 11906;
             }
             //ST_TwipsMeasure
-            srcPr.pgMar.left = ((ulong)400);
-            srcPr.pgMar.right = ((ulong)400);
+            srcPr.pgMar.left = 400;
+            srcPr.pgMar.right = 400;
             srcPr.pgMar.top = "500";
             srcPr.pgMar.bottom = "500";
 
@@ -513,17 +513,17 @@ namespace DrariRen
             //設定排版
             if (szLayout == "0") //直式 A4
             {
-                srcPr.pgSz.w = ((ulong)11906);
-                srcPr.pgSz.h = ((ulong)16838);
+                srcPr.pgSz.w = 11906;
+                srcPr.pgSz.h = 16838;
             }
             else  //橫式 A4
             {
-                srcPr.pgSz.w = ((ulong)16838);
-                srcPr.pgSz.h = ((ulong)11906);
+                srcPr.pgSz.w = 16838;
+                srcPr.pgSz.h = 11906;
             }
             //ST_TwipsMeasure
-            srcPr.pgMar.left = ((ulong)400);
-            srcPr.pgMar.right = ((ulong)400);
+            srcPr.pgMar.left = 400;
+            srcPr.pgMar.right = 400;
             srcPr.pgMar.top = "500";
             srcPr.pgMar.bottom = "500";
 
@@ -602,8 +602,8 @@ namespace DrariRen
             CT_SectPr srcPr = xdoc.Document.body.sectPr;
             srcPr.pgSz.w = nPageW;
             srcPr.pgSz.h = nPageH;
-            srcPr.pgMar.left = ((ulong)400);
-            srcPr.pgMar.right = ((ulong)400);
+            srcPr.pgMar.left = 400;
+            srcPr.pgMar.right = 400;
             srcPr.pgMar.top = "500";
             srcPr.pgMar.bottom = "500";
 

@@ -155,7 +155,7 @@ namespace DrariRen
                 // Only the left button starts tracking a star drag; the MouseUp handler records
                 // the end point.
                 StarMousedown = true;
-                StarStartpoint = (System.Drawing.Point)e.Location;
+                StarStartpoint = e.Location;
             }
         }
         private void pboxFilterMastery_MouseDown(object sender, MouseEventArgs e)
@@ -163,7 +163,7 @@ namespace DrariRen
             if (e.Button == MouseButtons.Left)
             {
                 StarMousedown = true;
-                StarStartpoint = (System.Drawing.Point)e.Location;
+                StarStartpoint = e.Location;
             }
         }
         private void tabControl2_DrawItem(object sender, DrawItemEventArgs e)
@@ -171,7 +171,7 @@ namespace DrariRen
             System.Drawing.Graphics g = e.Graphics;
             System.Drawing.Brush _textBrush;
             // Get the item from the collection.
-            TabPage _tabPage = (TabPage)tabControlWQ.TabPages[e.Index];
+            TabPage _tabPage = tabControlWQ.TabPages[e.Index];
             // Get the real bounds for the tab rectangle.
             System.Drawing.Rectangle _tabBounds = tabControlWQ.GetTabRect(e.Index);
 
@@ -759,7 +759,7 @@ namespace DrariRen
             // with no matching press is ignored.
             if (StarMousedown)
             {
-                StarEndpoint = (System.Drawing.Point)e.Location;
+                StarEndpoint = e.Location;
                 StarMousedown = false;
             }
         }

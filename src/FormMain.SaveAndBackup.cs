@@ -31,11 +31,11 @@ namespace DrariRen
         int ResetDB()
         {
             int Result = 0;
-            DbCommand cmd = (DbCommand)sqlite_conn.CreateCommand();
+            DbCommand cmd = sqlite_conn.CreateCommand();
             // This removes every row of the main table only. The attachment, answer, concept and
             // similar tables are left as they are.
             cmd.CommandText = "DELETE  FROM " + TableNameWQ;
-            Result = (int)cmd.ExecuteNonQuery();
+            Result = cmd.ExecuteNonQuery();
 
 
             string szOutJpgPath = Application.StartupPath + "\\output\\";
@@ -230,7 +230,7 @@ namespace DrariRen
             cmd.Parameters.Add("fWQMastery", System.Data.DbType.Int32).Value = ei2.fWQMastery;
             cmd.Parameters.Add("fWQType", System.Data.DbType.String).Value = ei2.fWQType;
             cmd.Parameters.Add("fWQKind", System.Data.DbType.String).Value = ei2.fWQKind;
-            int intResult = (int)cmd.ExecuteNonQuery();
+            int intResult = cmd.ExecuteNonQuery();
 
             return intResult;
         }
@@ -326,7 +326,7 @@ namespace DrariRen
                 cmd.Parameters.Add("fAttachPic", System.Data.DbType.String).Value = wqa.fAttachPic;
                 cmd.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = wqa.fCreateDate;
                 cmd.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = wqa.fWQID;
-                Result += (int)cmd.ExecuteNonQuery();
+                Result += cmd.ExecuteNonQuery();
 
             }
             return Result;
@@ -365,7 +365,7 @@ namespace DrariRen
                 cmd.Parameters.Add("fAnswerText", System.Data.DbType.String).Value = wqa.fAnswerText;
                 cmd.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = wqa.fCreateDate;
                 cmd.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = wqa.fWQID;
-                Result += (int)cmd.ExecuteNonQuery();
+                Result += cmd.ExecuteNonQuery();
             }
             return Result;
         }
@@ -403,7 +403,7 @@ namespace DrariRen
                 cmd.Parameters.Add("fConceptText", System.Data.DbType.String).Value = wqa.fConceptText;
                 cmd.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = wqa.fCreateDate;
                 cmd.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = wqa.fWQID;
-                Result += (int)cmd.ExecuteNonQuery();
+                Result += cmd.ExecuteNonQuery();
             }
             return Result;
         }
@@ -433,7 +433,7 @@ namespace DrariRen
                 cmd.Parameters.Add("fSimilarWQID", System.Data.DbType.Int32).Value = wqa.fSimilarWQID;
                 cmd.Parameters.Add("fCreateDate", System.Data.DbType.String).Value = wqa.fCreateDate;
                 cmd.Parameters.Add("fWQID", System.Data.DbType.Int32).Value = wqa.fWQID;
-                Result += (int)cmd.ExecuteNonQuery();
+                Result += cmd.ExecuteNonQuery();
 
             }
             return Result;
