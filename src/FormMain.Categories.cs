@@ -211,7 +211,7 @@ namespace DrariRen
             if (tboxSearch.Text.Length <= 0) return;
             if (e.KeyCode == Keys.Return)
             {
-                string szSearchRecord = TSTB_Search.Text = tboxSearch.Text;
+                TSTB_Search.Text = tboxSearch.Text;
                 btnSearch_Click(null, null);
                 cboxSearchList.DroppedDown = false;
             }

@@ -230,16 +230,13 @@ namespace DrariRen
             cmd.Parameters.Add("fWQMastery", System.Data.DbType.Int32).Value = ei2.fWQMastery;
             cmd.Parameters.Add("fWQType", System.Data.DbType.String).Value = ei2.fWQType;
             cmd.Parameters.Add("fWQKind", System.Data.DbType.String).Value = ei2.fWQKind;
-            int intResult = cmd.ExecuteNonQuery();
-
-            return intResult;
+            return cmd.ExecuteNonQuery();
         }
 
         //更新資料
-        public int sqlUpdateRecord(SQLiteCommand sqlite_cmd5)
+        public int sqlUpdateRecord(SQLiteCommand cmd)
         {
-            int intResult = (int)sqlite_cmd5.ExecuteNonQuery();
-            return intResult;
+            return cmd.ExecuteNonQuery();
         }
 
 

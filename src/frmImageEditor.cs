@@ -127,7 +127,6 @@ namespace DrariRen
             string szInput = _F1.m_szTmpPath + szName.TrimEnd('_') + ".jpg";
             SaveJpeg(m_ImgEdit, szInput);
 
-            ToolStripMenuItem[] tsmRtbMenu = _F1.tsmRtbMenu;
             _F1.m_stScanProperty.bAutoScan = 0;
             _F1.m_stScanProperty.enScanMode = ENUM_AVISP_SCAN_MODE.AVISP_SCAN_MODE_AUTO;
             for (int i = 0; i < 3; i++)
@@ -152,7 +151,7 @@ namespace DrariRen
                 else
                 {
                     // Black 1, red 2, blue 8, summed as in the main window.
-                    int nColorFlag = (tsmRtbMenu[0].Checked ? 1 : 0) + (tsmRtbMenu[1].Checked ? 2 : 0) + (tsmRtbMenu[2].Checked ? 8 : 0);
+                    int nColorFlag = (_F1.tsmRtbMenu[0].Checked ? 1 : 0) + (_F1.tsmRtbMenu[1].Checked ? 2 : 0) + (_F1.tsmRtbMenu[2].Checked ? 8 : 0);
                     _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nEnable = (nColorFlag > 0) ? 1 : 0;
                     _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nIsRemoving = 0;
                     _F1.m_stScanProperty.stIPProperty[i].stAdvancedConfig.ColorRemoveRemain.nColorFlag = nColorFlag;
