@@ -777,7 +777,7 @@ namespace DrariRen
             {
                 // Attachment and answer rows are inserted only after the main row succeeds, and
                 // they are linked through the WQID read here.
-                Int32 nWQQID = sqlGetNewWQID();
+                Int32 nWQID = sqlGetNewWQID();
                 if (!String.IsNullOrEmpty(m_arGeniePath[1]))
                 {
                     // The same command object is reused, with its earlier parameters cleared.
@@ -786,7 +786,7 @@ namespace DrariRen
                     sqlCommand.Parameters.Add("fAttachName", DbType.String).Value = "附图1";
                     sqlCommand.Parameters.Add("fAttachPic", DbType.String).Value = Path.GetFileName(m_arGeniePath[1]);
                     sqlCommand.Parameters.Add("fCreateDate", DbType.String).Value = ccDate;
-                    sqlCommand.Parameters.Add("fWQID", DbType.Int32).Value = nWQQID;
+                    sqlCommand.Parameters.Add("fWQID", DbType.Int32).Value = nWQID;
                     nRecordAdded += sqlCommand.ExecuteNonQuery();
                 }
 
@@ -798,7 +798,7 @@ namespace DrariRen
                     sqlCommand.Parameters.Add("fAnswerPic", DbType.String).Value = Path.GetFileName(m_arGeniePath[2]);
                     sqlCommand.Parameters.Add("fAnswerText", DbType.String).Value = "";
                     sqlCommand.Parameters.Add("fCreateDate", DbType.String).Value = ccDate;
-                    sqlCommand.Parameters.Add("fWQID", DbType.Int32).Value = nWQQID;
+                    sqlCommand.Parameters.Add("fWQID", DbType.Int32).Value = nWQID;
                     nRecordAdded += sqlCommand.ExecuteNonQuery();
                 }
             }
