@@ -123,7 +123,7 @@ namespace DrariRen
             for (int i = 0; CurrOutputWQID[i].Length > 0; i++)
             {
                 string szAttachPicPath = "";
-                string szAnserPicPath = "";
+                string szAnswerPicPath = "";
                 string szConceptPicPath = "";
 
                 ArrayList alAttachPicPath = findDataByWQID(CurrOutputWQID[i], "WQAttach", "AttachPic");
@@ -135,7 +135,7 @@ namespace DrariRen
                 }
                 if ((alAnswerPicPath.Count != 0) && (alAnswerPicPath[0] != null) && !string.IsNullOrEmpty(alAnswerPicPath[0].ToString()))
                 {
-                    szAnserPicPath = m_szSavePath + alAnswerPicPath[0].ToString();
+                    szAnswerPicPath = m_szSavePath + alAnswerPicPath[0].ToString();
                 }
                 ArrayList alAnswerText = findDataByWQID(CurrOutputWQID[i], "WQAnswer", "AnswerText");
 
@@ -157,7 +157,7 @@ namespace DrariRen
                 {
                     nCellRow++;
                 }
-                if (output[1] == '1' && File.Exists(szAnserPicPath))
+                if (output[1] == '1' && File.Exists(szAnswerPicPath))
                 {
                     nCellRow++;
                 }
@@ -197,9 +197,9 @@ namespace DrariRen
                     InsertCellPic(szAttachPicPath, xwpftable, xwpftable.GetRow(nCurrOutput++).GetCell(0), true, nPicPercent);
                 }
 
-                if (output[1] == '1' && File.Exists(szAnserPicPath))
+                if (output[1] == '1' && File.Exists(szAnswerPicPath))
                 {
-                    InsertCellPic(szAnserPicPath, xwpftable, xwpftable.GetRow(nCurrOutput++).GetCell(0), false, nPicPercent);
+                    InsertCellPic(szAnswerPicPath, xwpftable, xwpftable.GetRow(nCurrOutput++).GetCell(0), false, nPicPercent);
                 }
                 if (output[1] == '1' && alAnswerText.Count > 0 && alAnswerText[0] != null && !string.IsNullOrEmpty(alAnswerText[0].ToString()))
                 {
@@ -319,7 +319,7 @@ namespace DrariRen
                     for (int i = 0; CurrOutputWQID[i].Length > 0; i++)
                     {
                         string szAttachPicPath = "";
-                        string szAnserPicPath = "";
+                        string szAnswerPicPath = "";
                         string szConceptPicPath = "";
 
                         ArrayList alAttachPicPath = findDataByWQID(CurrOutputWQID[i], "WQAttach", "AttachPic");
@@ -331,7 +331,7 @@ namespace DrariRen
                         }
                         if ((alAnswerPicPath.Count != 0) && (alAnswerPicPath[0] != null) && !string.IsNullOrEmpty(alAnswerPicPath[0].ToString()))
                         {
-                            szAnserPicPath = m_szSavePath + alAnswerPicPath[0].ToString();
+                            szAnswerPicPath = m_szSavePath + alAnswerPicPath[0].ToString();
                         }
                         ArrayList alAnswerText = findDataByWQID(CurrOutputWQID[i], "WQAnswer", "AnswerText");
 
@@ -363,9 +363,9 @@ namespace DrariRen
 
                         if (output[1] == '1')
                         {
-                            if (File.Exists(szAnserPicPath))
+                            if (File.Exists(szAnswerPicPath))
                             {
-                                iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(szAnserPicPath);
+                                iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(szAnswerPicPath);
                                 img.ScaleAbsolute(percentage, (img.Height * percentage) / img.Width);
                                 document.Add(img);
                             }

@@ -708,11 +708,11 @@ namespace DrariRen
                 return;
             }
 
-            int grayvline = tbarPicCropGrayLevel.Value;
+            int nGrayLevel = tbarPicCropGrayLevel.Value;
 
             // Zero turns the gray filter off: the selected scan entry is reset to its original
             // file, the first comma-separated part of the entry.
-            if (grayvline == 0)
+            if (nGrayLevel == 0)
             {
                 CB_PicCropGrayLevel.Checked = false; // 调节值为0时，不使用灰度值调整功能
                 // 从文件目录中还原图片，取消灰度效果
@@ -740,7 +740,7 @@ namespace DrariRen
                 // Each adjustment is written to the same temp file, so only the latest result is
                 // kept.
                 string outputfilenametmp = Path.Combine(m_szTmpPath, "RemoveGrayTemp.jpg");
-                RemoveGray(grayvline, 0, outputfilenametmp);
+                RemoveGray(nGrayLevel, 0, outputfilenametmp);
             }
 
 

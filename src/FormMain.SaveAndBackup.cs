@@ -94,7 +94,7 @@ namespace DrariRen
             FileStream fileoStream = null;
 
             // store the quality setting in the imagecodecinfo class with a parameter value
-            Bitmap BmpDate = new Bitmap(PB_CropPicture.Image);
+            Bitmap BmpCrop = new Bitmap(PB_CropPicture.Image);
             m_expfiles[(int)EXPID.EXP_CropExplanationPic] = m_szSavePath + "WQ_" + m_SavePicDT.ToString("yyyy-MM-dd-HH-mm-sss") + ".jpg";
             FileInfo oFileInfo = new FileInfo(m_expfiles[(int)EXPID.EXP_CropExplanationPic]);
             fileoStream = oFileInfo.Create();
@@ -104,10 +104,10 @@ namespace DrariRen
             EncoderParameters imgEncoderParameters = new EncoderParameters(1);
             imgEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(100));
 
-            BmpDate.Save(fileoStream, GetEncoder(ImageFormat.Jpeg), imgEncoderParameters);
+            BmpCrop.Save(fileoStream, GetEncoder(ImageFormat.Jpeg), imgEncoderParameters);
 
             fileoStream.Close();
-            BmpDate.Dispose();
+            BmpCrop.Dispose();
             fileoStream = null;
         }
 
@@ -814,21 +814,21 @@ namespace DrariRen
         {
             string IniFile = "C:\\Windows\\B85U.ini";
             string p_VersionTxt = System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).FileVersion;
-            string p_VisonTxt = "";
+            string p_PackageTxt = "";
             if (File.Exists(IniFile))
             {
                 IniManager ini = new IniManager(IniFile);
-                string Outstr = ini.ReadIniFile("ScanfxSystem", "Package_Version", "");
+                string Versionstr = ini.ReadIniFile("ScanfxSystem", "Package_Version", "");
                 string Buildstr = ini.ReadIniFile("ScanfxSystem", "Package_Build", "");
                 // The package version suffix is shown only when both version and build are present
                 // in the ini file.
-                if (!string.IsNullOrEmpty(Outstr)  && !string.IsNullOrEmpty(Buildstr))
+                if (!string.IsNullOrEmpty(Versionstr)  && !string.IsNullOrEmpty(Buildstr))
                 {                    
-                    p_VisonTxt = " V." + Outstr + " build " + Buildstr;
+                    p_PackageTxt = " V." + Versionstr + " build " + Buildstr;
                 }            
             }
 
-            MessageBox.Show(m_ResLang.GetString("MAIN_GENERAL_NAME") + p_VisonTxt + "\n(" + p_VersionTxt + ")", m_ResLang.GetString("MAIN_GENERAL_ABOUT"), MessageBoxButtons.OK);
+            MessageBox.Show(m_ResLang.GetString("MAIN_GENERAL_NAME") + p_PackageTxt + "\n(" + p_VersionTxt + ")", m_ResLang.GetString("MAIN_GENERAL_ABOUT"), MessageBoxButtons.OK);
         }
 
         #endregion
