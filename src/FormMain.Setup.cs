@@ -504,7 +504,7 @@ namespace DrariRen
             CreateDefaultSearchList();
 
             ShowWQPanel();
-            ResetCurrentRecord(0);
+            ResetCurrentRecord((int)OPMODE.IDLE_MODE);
             SwitchUIProportion();
 
             // A zero-size rectangle at 10,10 is the starting selection.
