@@ -669,8 +669,8 @@ namespace DrariRen
             // In slots 0 and 1, a null crop leaves before anything is written.
             switch (_F1.m_nAddPictoIdx) //被user選到的addtopi ctureindex指向pingyin area or keyin area
             {
-                case 0:
-                case 1:
+                case (int)EXPID.EXP_CropExplanationPic:
+                case (int)EXPID.EXP_WQAttachment:
                     pb = _F1.PB_CropPicture;
                     if (m_CropImg == null)
                         return;
@@ -695,10 +695,10 @@ namespace DrariRen
                     // pb is reassigned here but not read again in this method.
                     pb = _F1.PB_WQAttach; //plus setting to attacched area
                     break;
-                case 2:
+                case (int)EXPID.EXP_AnswerPic:
                     pb = _F1.PB_AnswerPic;
                     break;
-                case 3:
+                case (int)EXPID.EXP_ConceptPic:
                     pb = _F1.PB_ConceptPic;
                     break;
             }
