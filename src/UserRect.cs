@@ -688,7 +688,7 @@ namespace DrariRen
                             IL_MergeImage(bmFront, bmRear, 0, ref bmImage_Mergefile);
 
                         pb.Image.Dispose();
-                        pb.Image = (Image)bmImage_Mergefile;
+                        pb.Image = bmImage_Mergefile;
 				#endregion
                     }
 

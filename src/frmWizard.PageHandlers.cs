@@ -554,8 +554,8 @@ namespace DrariRen
                 m_zoomRatio_Crop--;
                 return;
             }
-            PB_CropPreview.Width = Convert.ToInt32(PB_CropPreview.Width * 2);
-            PB_CropPreview.Height = Convert.ToInt32(PB_CropPreview.Height * 2);
+            PB_CropPreview.Width = PB_CropPreview.Width * 2;
+            PB_CropPreview.Height = PB_CropPreview.Height * 2;
 
             if (m_zoomRatio_Crop == 4)
                 btnPicCropZoomIn.Enabled = false;
@@ -581,8 +581,8 @@ namespace DrariRen
                 m_zoomRatio_Crop++;
                 return;
             }
-            PB_CropPreview.Width = Convert.ToInt32(PB_CropPreview.Width / 2);
-            PB_CropPreview.Height = Convert.ToInt32(PB_CropPreview.Height / 2);
+            PB_CropPreview.Width = PB_CropPreview.Width / 2;
+            PB_CropPreview.Height = PB_CropPreview.Height / 2;
 
             if (m_zoomRatio_Crop == 1)
                 btnPicCropZoomOut.Enabled = false;
@@ -889,8 +889,8 @@ namespace DrariRen
                 m_zoomRatio_Edit--;
                 return;
             }
-            PB_PicEditPreview.Width = Convert.ToInt32(PB_PicEditPreview.Width * 2);
-            PB_PicEditPreview.Height = Convert.ToInt32(PB_PicEditPreview.Height * 2);
+            PB_PicEditPreview.Width = PB_PicEditPreview.Width * 2;
+            PB_PicEditPreview.Height = PB_PicEditPreview.Height * 2;
 
             if (m_zoomRatio_Edit == 4)
                 btnPicEditZoomIn.Enabled = false;
@@ -911,8 +911,8 @@ namespace DrariRen
                 m_zoomRatio_Edit++;
                 return;
             }
-            PB_PicEditPreview.Width = Convert.ToInt32(PB_PicEditPreview.Width / 2);
-            PB_PicEditPreview.Height = Convert.ToInt32(PB_PicEditPreview.Height / 2);
+            PB_PicEditPreview.Width = PB_PicEditPreview.Width / 2;
+            PB_PicEditPreview.Height = PB_PicEditPreview.Height / 2;
 
             if (m_zoomRatio_Edit == 1)
                 btnPicEditZoomOut.Enabled = false;
