@@ -947,9 +947,9 @@ namespace DrariRen
             {
                 Draw(e.Graphics);
             }
-            catch(Exception asd)
+            catch(Exception ex)
             {
-                Console.WriteLine(asd.Message);
+                Console.WriteLine(ex.Message);
             }
         }
 

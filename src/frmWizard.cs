@@ -74,14 +74,14 @@ namespace DrariRen
                         m_szPicNow = szPath;
 
                         // The preview keeps a copy: a bitmap read from a stream needs it open while it lives.
-                        Image wFilter;
+                        Image wCopy;
                         using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
                         using (Image wRead = new Bitmap(wFileStream))
-                            wFilter = new Bitmap(wRead);
+                            wCopy = new Bitmap(wRead);
                         if (PB_CropPreview.Image != null)
                             PB_CropPreview.Image.Dispose();
-                        PB_CropPreview.Image = wFilter;
-                        PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wFilter.Size);
+                        PB_CropPreview.Image = wCopy;
+                        PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wCopy.Size);
 
                         m_szFileOrg = szPath;
 
@@ -106,14 +106,14 @@ namespace DrariRen
                     m_szPicNow = szPath;
 
                     // The preview keeps a copy: a bitmap read from a stream needs it open while it lives.
-                    Image wFilter;
+                    Image wCopy;
                     using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
                     using (Image wRead = new Bitmap(wFileStream))
-                        wFilter = new Bitmap(wRead);
+                        wCopy = new Bitmap(wRead);
                     if (PB_CropPreview.Image != null)
                         PB_CropPreview.Image.Dispose();
-                    PB_CropPreview.Image = wFilter;
-                    PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wFilter.Size);
+                    PB_CropPreview.Image = wCopy;
+                    PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wCopy.Size);
 
                     m_szFileOrg = szPath;
 
