@@ -438,7 +438,7 @@ namespace DrariRen
                             System.IO.File.Copy(szFilePath, szNewFilePath);
                             if (self.m_bWizardDlg == true)
                             {
-                                self.m_frmWizardWindow.getFilePath(szNewFilePath);
+                                self.m_frmWizardWindow.LoadPageForCrop(szNewFilePath);
                             }
                             else
                             {

@@ -339,7 +339,7 @@ namespace DrariRen
             if (lvThisListView.SelectedItems.Count <= 0)
                 return;
             string szPic = System.IO.Path.Combine(PIC_FOLDER, lvThisListView.Items[lvThisListView.SelectedIndices[0]].Tag.ToString());
-            getFilePath(szPic);
+            LoadPageForCrop(szPic);
         }
 
         /// <summary>
@@ -972,7 +972,7 @@ namespace DrariRen
 
         /// <summary>
         /// Scanning goes through the main form; while the wizard is open the main form hands each
-        /// scanned page to getFilePath.
+        /// scanned page to LoadPageForCrop.
         /// </summary>
         private void btnPicLoadScan_Click(object sender, EventArgs e)
         {

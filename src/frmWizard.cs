@@ -63,7 +63,7 @@ namespace DrariRen
         /// the main form's thread. Both branches do the same steps, but only the direct branch
         /// reports a missing file.
         /// </summary>
-        public void getFilePath(string szPath)
+        public void LoadPageForCrop(string szPath)
         {
             if (form.InvokeRequired)
             {
