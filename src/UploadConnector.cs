@@ -52,7 +52,7 @@ namespace DrariRen
         /// Cleared by GetAccountStatus and set by any token-status reply, so the wait can end on a
         /// false status instead of running the full five seconds.
         /// </summary>
-        public bool m_bRecevieMsg;
+        public bool m_bReceiveMsg;
 
         /// <summary>
         /// Prefix joined directly to the app name with no separator, so a folder path needs its
@@ -131,7 +131,7 @@ namespace DrariRen
                     {
                         // Set before the status so the poll in GetAccountStatus never reads a
                         // stale m_bTokenStatus after seeing the reply.
-                        m_bRecevieMsg = true;
+                        m_bReceiveMsg = true;
                         m_bTokenStatus = responseParam.bCheckToken;
                     }
                     else if (responseParam.enRspType == UploadParam.ENUM_UPLOAD_RSP_TYPE.UPLOAD_RSP_CHECK_ACCOUNT)
@@ -521,7 +521,7 @@ namespace DrariRen
             Marshal.StructureToPtr(CDS, ptr, false);
 
             // Cleared before sending, as a reply can arrive while SendMessage is still running.
-            m_bRecevieMsg = false;
+            m_bReceiveMsg = false;
             m_bTokenStatus = false;
 
             MessageReceiver.SendMessage(hnd, MessageReceiver.WM_COPYDATA, IntPtr.Zero, ptr);
@@ -530,7 +530,7 @@ namespace DrariRen
             new Thread(() =>
             {
                 var waitCount = 0;
-                while (!m_bTokenStatus && waitCount++ < 50 && !m_bRecevieMsg)
+                while (!m_bTokenStatus && waitCount++ < 50 && !m_bReceiveMsg)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
