@@ -56,7 +56,7 @@ namespace DrariRen
         /// </summary>
         int SendButtonCount = 4;//填充四個按鈕
         int btnWidth = 100;
-        int btnHight = 30;
+        int btnHeight = 30;
 
         /// <summary>
         /// Rubber band shown while the first box is being dragged. Its Width and Height go negative
@@ -145,11 +145,11 @@ namespace DrariRen
                     g.DrawRectangle(penRect, m_Rect);
 
                 // The four send buttons are centred horizontally and stacked down from just inside
-                // the top edge, each btnHight (30) pixels below the previous one.
+                // the top edge, each btnHeight (30) pixels below the previous one.
                 btnAddToWQ.Location = new Point(m_Rect.Location.X + (m_Rect.Width - btnAddToWQ.Width) / 2, m_Rect.Location.Y + sizeNodeRect / 2 + 1);
-                btnAddToWQAttach.Location = new Point(btnAddToWQ.Location.X, btnAddToWQ.Location.Y + btnHight);
-                btnAddToAns1.Location = new Point(btnAddToWQAttach.Location.X, btnAddToWQAttach.Location.Y + btnHight);
-                btnAddToConcept.Location = new Point(btnAddToAns1.Location.X, btnAddToAns1.Location.Y + btnHight);
+                btnAddToWQAttach.Location = new Point(btnAddToWQ.Location.X, btnAddToWQ.Location.Y + btnHeight);
+                btnAddToAns1.Location = new Point(btnAddToWQAttach.Location.X, btnAddToWQAttach.Location.Y + btnHeight);
+                btnAddToConcept.Location = new Point(btnAddToAns1.Location.X, btnAddToAns1.Location.Y + btnHeight);
 
                 // This button shares the first slot with btnAddToWQ. ShowSendButton only ever
                 // makes one of the two groups visible, depending on m_nAddtoMode.
@@ -291,7 +291,7 @@ namespace DrariRen
                 b.BackColor = Color.FromArgb(255, 0, 178, 255);
                 b.FlatAppearance.BorderColor = Color.White;
                 b.TextAlign = ContentAlignment.MiddleCenter;
-                b.Size = new System.Drawing.Size(btnWidth, btnHight);
+                b.Size = new System.Drawing.Size(btnWidth, btnHeight);
                 b.MouseDown += new MouseEventHandler(btnSendPicToPicturebox_MouseDown);
 
                 if (i == 0)
@@ -642,7 +642,7 @@ namespace DrariRen
             this.btnAddPicTo.BackColor = Color.FromArgb(255, 0, 178, 255);
             this.btnAddPicTo.FlatAppearance.BorderColor = Color.White;
             this.btnAddPicTo.TextAlign = ContentAlignment.MiddleCenter;
-            this.btnAddPicTo.Size = new System.Drawing.Size(btnWidth, btnHight);
+            this.btnAddPicTo.Size = new System.Drawing.Size(btnWidth, btnHeight);
             this.btnAddPicTo.MouseDown += new MouseEventHandler(btnSendPicTo_MouseDown);
             this.btnAddPicTo.Visible = false;
             this.btnAddPicTo.Text = FormMain.m_ResLang.GetString("MAIN_GENERAL_ADDTOPICTURE");
@@ -801,8 +801,8 @@ namespace DrariRen
 
 
             //creat target picture and buffer;
-            PixelFormat ImgFomat = PixelFormat.Format24bppRgb;
-            Bitmap bmImage_Mergefile = new Bitmap(TarWidth, TarHeight, ImgFomat);
+            PixelFormat ImgFormat = PixelFormat.Format24bppRgb;
+            Bitmap bmImage_Mergefile = new Bitmap(TarWidth, TarHeight, ImgFormat);
             Rectangle rect = new Rectangle(0, 0, TarWidth, TarHeight);
             //derive the target picture
             BitmapData bmdst = bmImage_Mergefile.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
@@ -1184,7 +1184,7 @@ namespace DrariRen
 
                     // A box this small could not hold a send button. The user is told, and the box
                     // is dropped, as is the click, so no later move or right click revives it.
-                    if (m_Rect.Height <= btnHight || m_Rect.Width <= btnWidth) //避免矩陣畫得很小的條件限制
+                    if (m_Rect.Height <= btnHeight || m_Rect.Width <= btnWidth) //避免矩陣畫得很小的條件限制
                     {
                         MessageBox.Show(FormMain.m_ResLang.GetString("MAIN_ALERT19"), FormMain.m_ResLang.GetString("MAIN_GENERAL_NAME"));
                         m_Rect.Size = new Size(0, 0);
