@@ -1010,9 +1010,9 @@ namespace DrariRen
                 return;
             }
 
-            int grayvline = tbarPicCropGrayLevel.Value;
+            int nGrayLevel = tbarPicCropGrayLevel.Value;
 
-            if (grayvline == 0)
+            if (nGrayLevel == 0)
             {
                 CB_PicCropGrayLevel.Checked = false;
                 using (FileStream wFileStream = new FileStream(m_szFileOrg, FileMode.Open, FileAccess.Read))
@@ -1023,7 +1023,7 @@ namespace DrariRen
             {
                 CB_PicCropGrayLevel.Checked = true;
                 this.Enabled = false;
-                form.RemoveGray(grayvline, 1, m_szFileOrg);
+                form.RemoveGray(nGrayLevel, 1, m_szFileOrg);
             }
         }
 
