@@ -44,14 +44,8 @@ namespace DrariRen
             m_stScanProperty = ST_SCAN_PROPERTY.Create();
 
             ENUM_AVISP_STATUS enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
-            // This unmanaged copy of the device info is freed as soon as it is made, since nothing
-            // reads it.
-            IntPtr pDeviceInfo = Marshal.AllocHGlobal(Marshal.SizeOf(m_listActiveDeviceInfo[m_nCurrentDevice]));
-            Marshal.StructureToPtr(m_listActiveDeviceInfo[m_nCurrentDevice], pDeviceInfo, false);
-            Marshal.FreeHGlobal(pDeviceInfo);
 
-            // The managed struct is what goes to AviSP_OpenDevice by ref; the pointer copy above
-            // is not passed.
+            // The managed struct is what goes to AviSP_OpenDevice by ref.
             var stDevice = m_listActiveDeviceInfo[m_nCurrentDevice];
 
             enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
@@ -66,22 +60,10 @@ namespace DrariRen
             }
             Console.WriteLine("AviSP_OpenDevice [Success]");
 
-            // These three blocks copy the current capability structs into unmanaged memory. The
-            // query fills the structs themselves, and the copies are freed right after it.
-            IntPtr hDeviceCapability = Marshal.AllocHGlobal(Marshal.SizeOf(m_stDeviceCap));
-            Marshal.StructureToPtr(m_stDeviceCap, hDeviceCapability, true);
-            IntPtr hDeviceCapabilityEx = Marshal.AllocHGlobal(Marshal.SizeOf(m_stDeviceExtCap));
-            Marshal.StructureToPtr(m_stDeviceExtCap, hDeviceCapabilityEx, true);
-            IntPtr hTwainCapabilityEx = Marshal.AllocHGlobal(Marshal.SizeOf(m_stTwainCap));
-            Marshal.StructureToPtr(m_stTwainCap, hTwainCapabilityEx, true);
-
             enStatus = ENUM_AVISP_STATUS.AVISP_STATUS_FAILED;
             // Fills the three capability structs and m_enaButtonType in place. On failure the
             // method returns before any scan property is set.
             enStatus = DeviceWrapper.AviSP_GetDeviceCapability(m_hAviScanHnd, ref m_stDeviceCap, ref m_stDeviceExtCap, ref m_stTwainCap, out m_enaButtonType);
-            Marshal.FreeHGlobal(hDeviceCapability);
-            Marshal.FreeHGlobal(hDeviceCapabilityEx);
-            Marshal.FreeHGlobal(hTwainCapabilityEx);
             if (enStatus != ENUM_AVISP_STATUS.AVISP_STATUS_SUCCESS)
             {
                 Console.WriteLine("AviSP_GetDeviceCapability [Fail] : " + (int)enStatus);
