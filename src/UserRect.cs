@@ -666,14 +666,14 @@ namespace DrariRen
             FileStream fs;
             EncoderParameters encoderParams;
             IntPtr ptScanProperty;
-            // In slots 0 and 1, a null crop leaves before anything is written.
+            // A box wholly off the image gives no crop: nothing is written, in any slot.
+            if (m_CropImg == null)
+                return;
             switch (_F1.m_nAddPictoIdx) //被user選到的addtopi ctureindex指向pingyin area or keyin area
             {
                 case (int)EXPID.EXP_CropExplanationPic:
                 case (int)EXPID.EXP_WQAttachment:
                     pb = _F1.PB_CropPicture;
-                    if (m_CropImg == null)
-                        return;
 
                     // When PB_CropPicture is empty it simply takes the crop. Otherwise the crop is
                     // appended below the existing picture.
@@ -702,10 +702,6 @@ namespace DrariRen
                     pb = _F1.PB_ConceptPic;
                     break;
             }
-
-            // A box wholly off the image gives no crop in slots 2 and 3 either.
-            if (m_CropImg == null)
-                return;
 
             //暫時轉為通用型通向scan property
             Bitmap bmTmp = new Bitmap(m_CropImg);
