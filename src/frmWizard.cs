@@ -59,6 +59,22 @@ namespace DrariRen
         }
 
         /// <summary>
+        /// Shows the page in the crop preview, sized to its panel. The preview keeps a copy: a
+        /// bitmap read from a stream needs it open while it lives.
+        /// </summary>
+        private void ShowCropPreview(string szPath)
+        {
+            Image wCopy;
+            using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
+            using (Image wRead = new Bitmap(wFileStream))
+                wCopy = new Bitmap(wRead);
+            if (PB_CropPreview.Image != null)
+                PB_CropPreview.Image.Dispose();
+            PB_CropPreview.Image = wCopy;
+            PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wCopy.Size);
+        }
+
+        /// <summary>
         /// This can be called from a thread other than the UI thread, so it marshals the work onto
         /// the main form's thread. Both branches do the same steps, but only the direct branch
         /// reports a missing file.
@@ -73,15 +89,7 @@ namespace DrariRen
                     {
                         m_szPicNow = szPath;
 
-                        // The preview keeps a copy: a bitmap read from a stream needs it open while it lives.
-                        Image wCopy;
-                        using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
-                        using (Image wRead = new Bitmap(wFileStream))
-                            wCopy = new Bitmap(wRead);
-                        if (PB_CropPreview.Image != null)
-                            PB_CropPreview.Image.Dispose();
-                        PB_CropPreview.Image = wCopy;
-                        PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wCopy.Size);
+                        ShowCropPreview(szPath);
 
                         m_szFileOrg = szPath;
 
@@ -105,15 +113,7 @@ namespace DrariRen
                 {
                     m_szPicNow = szPath;
 
-                    // The preview keeps a copy: a bitmap read from a stream needs it open while it lives.
-                    Image wCopy;
-                    using (FileStream wFileStream = new FileStream(szPath, FileMode.Open, FileAccess.Read))
-                    using (Image wRead = new Bitmap(wFileStream))
-                        wCopy = new Bitmap(wRead);
-                    if (PB_CropPreview.Image != null)
-                        PB_CropPreview.Image.Dispose();
-                    PB_CropPreview.Image = wCopy;
-                    PB_CropPreview.Size = getGoodSize(this.panPicCropPreview.Size, wCopy.Size);
+                    ShowCropPreview(szPath);
 
                     m_szFileOrg = szPath;
 
